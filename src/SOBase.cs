@@ -1,0 +1,7 @@
+using UnityEngine;
+using Sirenix.OdinInspector;
+
+public class SOBase : SerializedScriptableObject
+{
+    public virtual void UpdateSelf(SOBase so) { }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ZalviRix
+{
+    public class BoxPage : PageBase
+    {
+      
+    }
+}

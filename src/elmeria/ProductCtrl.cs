@@ -1,0 +1,10 @@
+namespace elmeria
+{
+    using UnityEngine;
+    using UnityEngine.UI;
+    using ZalviRix;
+
+    public class ProductCtrl : BaseCtrl
+    {
+    }
+}
