@@ -111,7 +111,7 @@ public static class Tools
     }
 
 
-    public static string FormatNumberViaChinese(double number)
+    public static string FormatNumberViaChinese(this double number)
     {
 
         if (number > 99999999999999)
@@ -222,6 +222,11 @@ public static class Tools
             if (showError == false)
                 throw new Exception("Convert Error: Method=ConvertObject, Message=" + ex.Message);
         }
+    }
+
+    public static void ConvertObject<T>(T SrcClass, T DesClass, bool convertField = true, bool convertProperty = true, bool showError = false)
+    {
+        ConvertObject((object)SrcClass, DesClass, convertField, convertProperty, showError);
     }
 
     //anchor锚点

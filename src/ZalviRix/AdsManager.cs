@@ -143,7 +143,7 @@ namespace ZalviRix
             // or backslashes.
             string propStr = string.Format("\"#ad_location\": \"{0}\"", inStr);
             string jsonStr = "{" + propStr + "}";
-            TapTap.TapDB.TapDB.TrackEvent("#watch_ad", jsonStr);
+            global::TapTap.TapDB.TapDB.TrackEvent("#watch_ad", jsonStr);
         }
         public int getScreenOrientationConfig(){
             return screenOrientation;

@@ -31,6 +31,10 @@ public enum MusicType
     /// OPEN_LIFT has no case in either PlayUiSound overload, so requesting it plays nothing.
     /// </summary>
     OPEN_LIFT,//听到了诊所的电梯
+    BUILDING_CLICK,
+    BIG_BTN,
+    HOME_PAGE_PRESS_BTN,
+    BUTTON_ENTER,
 }
 
 public class AudioManager : MonoBehaviour

@@ -51,7 +51,7 @@ namespace ZalviRix
         public bool HasUnlockBuilding()
         {
             if (DataManager.Instance.buildingList.Find(x => x.buildingKey == unlockNameType) != null && 
-                DataManager.Instance.buildingList.Find(x => x.buildingKey == unlockNameType).buildingState == BuildingState.Locked)
+                DataManager.Instance.buildingList.Find(x => x.buildingKey == unlockNameType).buildingState == BuildingState.Not_Unlocked)
             {
                 return true;
             }

@@ -155,7 +155,7 @@ public class DataManager : MonoBehaviour
         var zzBuilding = buildingList.Find(o => o.buildingKey == BuildingNameType.ZIZHAI);
 
         // The home building names the first building to recommend through unlockNameType. That
-        // building is offered only while it is still Locked and its current cost is within the
+        // building is offered only while it is still Not_Unlocked and its current cost is within the
         // player's coins. Otherwise nothing changes, so the method can simply be called again
         // later.
         if (zzBuilding != null)
@@ -165,7 +165,7 @@ public class DataManager : MonoBehaviour
 
             if (firstBuilding != null)
             {
-                if (firstBuilding.buildingState == BuildingState.Locked)
+                if (firstBuilding.buildingState == BuildingState.Not_Unlocked)
                 {
                     if (firstBuilding.GetCurrentCost() <= GameManager.Instance.Coins)
                     { 
@@ -212,7 +212,7 @@ public class DataManager : MonoBehaviour
         // Keeps this building's events for this chapter, then drops those that are neither
         // autoAddBuilding nor in the Show or Show_Detail state. For example, an event with
         // autoAddBuilding false whose state is End is excluded.
-        return randomThingsList.FindAll(x => x.targetBuilding == targetBuilding && x.chapType == (ChapterType)levelId).
+        return randomThingsList.FindAll(x => x.targetBuilding == targetBuilding && x.chapType == (ChapType)levelId).
             FindAll(x => (x.autoAddBuilding || !x.autoAddBuilding && (x.currentRTType == CurrentRTType.Show_Detail || x.currentRTType == CurrentRTType.Show))).ToList();
     }
 
@@ -433,7 +433,7 @@ public class DataManager : MonoBehaviour
             return new List<ProductSO>();
         }
         //章节隔离，因为章节有守恒，所以过去章节的book必清掉
-        var tempList = productList.FindAll(x => x.targetBuilding == targetBuilding && x.showChapType == (ChapterType)levelId).ToList();
+        var tempList = productList.FindAll(x => x.targetBuilding == targetBuilding && x.showChapType == (ChapType)levelId).ToList();
         //如果上一章节聊天结束，返回本章的书
         RandomThingSO levelTwo = null;
         RandomThingSO levelThree = null;

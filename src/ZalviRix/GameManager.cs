@@ -12,7 +12,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using TapTap.Bootstrap;
 using TapTap.Common;
-using Storage;
 using elmeria;
 using TapTap.Achievement;
 using System;
@@ -305,13 +304,13 @@ namespace ZalviRix
             //每个人物对应的好感数量
             Application.runInBackground = true;
             // Each chapter label maps to two character keys, and CheckGoods marks the goal met
-            // when either one reaches the required heart count. Label1 to Label3 are the only
+            // when either one reaches the required heart count. Love, Work and Magic are the only
             // keys, so no other ChapTarget value can be looked up here.
             chapTargetListDic = new Dictionary<ChapTarget, List<string>>
             {
-                { ChapTarget.Label1, new List<string>{ "ex","girl1" } },
-                { ChapTarget.Label3, new List<string>{ "nephew", "chickenMan" } },
-                { ChapTarget.Label2, new List<string>{ "friend1", "sister" } },
+                { ChapTarget.Love, new List<string>{ "ex","girl1" } },
+                { ChapTarget.Magic, new List<string>{ "nephew", "chickenMan" } },
+                { ChapTarget.Work, new List<string>{ "friend1", "sister" } },
             };
         }
 
@@ -426,13 +425,13 @@ namespace ZalviRix
         //每秒增加修正值=（每一建筑+建筑加成）*建筑数量
         public void UpdateCoinsPerSecond()
         {
-            // Rebuilt from zero on each call, with only NORMAL buildings above level zero
+            // Rebuilt from zero on each call, with only AutoGain buildings above level zero
             // contributing. The click value is refreshed afterwards because it depends on the new
             // CoinsPerSecond.
             CoinsPerSecond = 0;
             foreach (var item in DataManager.Instance.buildingList)
             {
-                if (item.buildingLevel > 0 && item.buildingType == BuildingType.NORMAL)
+                if (item.buildingLevel > 0 && item.buildingType == BuildingType.AutoGain)
                 {
                     CoinsPerSecond += item.GetCurrentGainPerSecond();
                 }
@@ -633,9 +632,9 @@ namespace ZalviRix
             // ChapTarget.None and any other value skip the check but still post the update.
             switch (chapTarget)
             {
-                case ChapTarget.Label1:
-                case ChapTarget.Label2:
-                case ChapTarget.Label3:
+                case ChapTarget.Love:
+                case ChapTarget.Work:
+                case ChapTarget.Magic:
                     CheckGoods(chapTargetListDic[chapTarget]);
                     break;
             }

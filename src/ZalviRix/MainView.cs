@@ -44,7 +44,7 @@ namespace ZalviRix
                 OfflineManager.Instance.DealOfflineGain();
             }
 
-            if (GameManager.Instance.CheckGuide() && DataManager.Instance.FindTargetBuildingFromKey(BuildingNameType.SISTER).buildingState == BuildingStateType.LOCKED)
+            if (GameManager.Instance.CheckGuide() && DataManager.Instance.FindTargetBuildingFromKey(BuildingNameType.SISTER).buildingState == BuildingState.Not_Unlocked)
             {
                 GameManager.Instance.guideId = 0;
                 EventManager.Instance.PostNotification(EVENT_TYPE.GUIDE_STEP_START, this, new PassInt(0));

@@ -140,7 +140,7 @@ namespace ZalviRix
                 foreach (BuildingController tempController in PoolManager.Instance.buildingControllers)
                 {
                     BuildingSO temp = tempController.building;
-                    if (temp.buildingType == BuildingType.Normal)
+                    if (temp.buildingType == BuildingType.AutoGain)
                     {
                         tempController.ShowInfo();                      
                         if (temp.buildingLevel == temp.levelLimit)

@@ -34,7 +34,7 @@ namespace ZalviRix
         /// <summary>
         /// 播放点击文字
         /// </summary>
-        public void PlayClickText(Vector3 position, Transform parent, bool autoClick)
+        public void PlayClickText(Vector3 position, Transform parent, bool autoClick = false)
         {
             StartCoroutine(OnClickText(position, parent, autoClick));
         }

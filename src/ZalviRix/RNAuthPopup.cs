@@ -19,7 +19,7 @@ namespace ZalviRix
         public Button authBtn;
         public Text tips;
 
-        private const string host = "https://zidv2.market.alicloudapi.com";
+        private static string host { get { return System.Environment.GetEnvironmentVariable("IDCHECK_HOST") ?? "https://zidv2.market.alicloudapi.com"; } }
         private const string path = "/idcheck/Post";
         private const string method = "POST";
         private const string appcode = "YOUR_APPCODE";

@@ -233,7 +233,7 @@ namespace ZalviRix
                             extendFront+= conditionStr+"\n";
                         }
                     }
-                    if(option.consumeType != ResourceType.NULL)
+                    if(option.consumeType != ResourceType.None)
                     {
                         string consumeStr = "消耗：";
                         bool hasConsume = false;
@@ -331,7 +331,7 @@ namespace ZalviRix
                         optionToggle.interactable = false;
                         optionDesc.color = new Color(0.21568627450980393f, 0.21568627450980393f, 0.21568627450980393f);
                     }
-                    else if (option.consumeType != ResourceType.NULL && !CheckConsume(option))
+                    else if (option.consumeType != ResourceType.None && !CheckConsume(option))
                     {
                         optionToggle.interactable = false;
                         optionDesc.color = new Color(0.21568627450980393f, 0.21568627450980393f, 0.21568627450980393f);

@@ -1,4 +1,3 @@
-using Storage;
 using System.Collections.Generic;
 using UnityEngine;
 using elmeria;

@@ -28,19 +28,19 @@ namespace elmeria
         public float _someTalent = 15;
         public float SomeTalent
         {
-            get{ return  ZalviRix.AchievementManager.Instance.GetRealData(_someTalent, AchievementEffectType.LearnMagicSpeedRate);}
+            get{ return  (float)ZalviRix.AchievementManager.Instance.GetRealData(_someTalent, AchievementEffectType.LearnMagicSpeedRate);}
             set { _someTalent = value; }
         }
         public float _manyTalent = 20;
         public float ManyTalent
         {
-            get{ return  ZalviRix.AchievementManager.Instance.GetRealData(_manyTalent, AchievementEffectType.LearnMagicSpeedRate);}
+            get{ return  (float)ZalviRix.AchievementManager.Instance.GetRealData(_manyTalent, AchievementEffectType.LearnMagicSpeedRate);}
             set { _manyTalent = value; }
         }
         public float _fullTalent = 25;
         public float FullTalent
         {
-            get{ return  ZalviRix.AchievementManager.Instance.GetRealData(_fullTalent, AchievementEffectType.LearnMagicSpeedRate);}
+            get{ return  (float)ZalviRix.AchievementManager.Instance.GetRealData(_fullTalent, AchievementEffectType.LearnMagicSpeedRate);}
             set { _fullTalent = value; }
         }
 
@@ -129,7 +129,7 @@ namespace elmeria
                     learnBtn.onClick.RemoveAllListeners();
                     learnBtn.onClick.AddListener(() =>
                     {
-                        ZalviRix.AudioManager.Instance.PlayUiSound(MusicType.BOOK_AND_SETTING);
+                        ZalviRix.AudioManager.Instance.PlayUiSound(ZalviRix.MusicType.BOOK_AND_SETTING);
                         LearnClick();
                     });
                 }

@@ -26,7 +26,7 @@ namespace elmeria
                 for (int i = 0; i < pList.Count; i++)
                 {
                     ProductSO p = pList[i];
-                    if (p.ProductState == ProductState.OnSale)
+                    if (p.ProductState == ProductState.NOT_BUY)
                     {
                         SingleProduct clone = GameManager.Instance.GetChild(transform, i, productItem).GetComponent<SingleProduct>();
                         clone.product = p;
