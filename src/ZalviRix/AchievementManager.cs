@@ -582,7 +582,7 @@ namespace ZalviRix
                 {
                     switch (item.achievementType)
                     {
-                        case AchievementType.TotalReachXCoin:
+                        case AchievementType.ResolveXThingByMagic:
                         UpdateAchievementProgress(GameManager.Instance.MagicResolveTimes,item);
                         break;
                     }
