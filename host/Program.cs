@@ -22,7 +22,11 @@ namespace GameHost
             HostSession session = HostSession.Start(null, scene);
             string line;
             while ((line = input.ReadLine()) != null)
+            {
                 Console.Write(session.Run(line));
+                if (line.Trim() == "quit")
+                    break;
+            }
         }
     }
 }

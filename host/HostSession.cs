@@ -1,0 +1,331 @@
+// One game run by the host: starts the engine with the build list and plays input commands
+// (DESIGN.md "Host input"), one frame after each.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using ZalviRix;
+
+namespace GameHost
+{
+    public class HostSession
+    {
+        public static HostSession Start(string dataDir, string scene = null)
+        {
+            if (dataDir != null)
+                Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+            Engine.Reset();
+            Scenes.Register();
+            if (scene == null)
+                SceneManager.LoadScene(0);
+            else
+                SceneManager.LoadScene(scene);
+            Engine.RunFrame();
+            return new HostSession();
+        }
+
+        /// <summary>Runs one command line and a frame; returns what was printed meanwhile.</summary>
+        public string Run(string commandLine)
+        {
+            var output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                string line = commandLine.Trim();
+                if (line != "")
+                {
+                    Console.WriteLine("> " + line);
+                    if (!line.StartsWith("#"))
+                    {
+                        try { Execute(line); }
+                        catch (Exception e) { Engine.LogException(e is TargetInvocationException ? e.InnerException : e); }
+                        Engine.RunFrame();
+                    }
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        private static void Execute(string line)
+        {
+            int space = line.IndexOf(' ');
+            string command = space < 0 ? line : line.Substring(0, space);
+            string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+            string tail;
+            GameObject go;
+            switch (command)
+            {
+                case "click":
+                    go = Find(rest, out tail);
+                    var button = Get<Button>(go);
+                    if (Usable(go, button, rest, "button"))
+                        button.onClick.Invoke();
+                    break;
+                case "toggle":
+                    go = Find(rest, out tail);
+                    var toggle = Get<Toggle>(go);
+                    if (Usable(go, toggle, rest, "toggle"))
+                        toggle.isOn = tail == "on";
+                    break;
+                case "type":
+                    go = Find(rest, out tail);
+                    var input = Get<InputField>(go);
+                    if (Usable(go, input, rest, "input field"))
+                        input.text = tail;
+                    break;
+                case "tap":
+                    go = Find(rest, out tail);
+                    if (Usable(go, go.transform, rest, "object"))
+                        Send(go, "OnMouseUp");
+                    break;
+                case "call":
+                    go = Find(rest, out tail);
+                    if (go != null)
+                        Call(go, tail);
+                    else
+                        Error("unknown path: " + rest);
+                    break;
+                case "wait":
+                    int frames = (int)Math.Round(double.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime);
+                    for (int i = 1; i < frames; i++)
+                        Engine.RunFrame();
+                    break;
+                case "show":
+                    Show(rest);
+                    break;
+                case "pause":
+                case "resume":
+                    foreach (GameObject root in Roots())
+                        Send(root, "OnApplicationPause", command == "pause", true);
+                    break;
+                case "quit":
+                    foreach (GameObject root in Roots())
+                        Send(root, "OnApplicationQuit", null, true);
+                    break;
+                default:
+                    Error("unknown command: " + command);
+                    break;
+            }
+        }
+
+        private static void Error(string message)
+        {
+            Console.WriteLine("! " + message);
+        }
+
+        private static bool Usable(GameObject go, Component component, string path, string what)
+        {
+            if (go == null)
+                Error("unknown path: " + path);
+            else if (component == null)
+                Error("no " + what + " at " + path);
+            else if (!go.activeInHierarchy || (component is Selectable selectable && !selectable.interactable))
+                Error(what + " not active: " + path);
+            else
+                return true;
+            return false;
+        }
+
+        private static IEnumerable<GameObject> Roots()
+        {
+            return Scenes.Roots.Where(r => r != null && r.transform.parent == null);
+        }
+
+        private static IEnumerable<Transform> Children(Transform parent)
+        {
+            for (int i = 0; i < parent.childCount; i++)
+                yield return parent.GetChild(i);
+        }
+
+        // The name shown and matched: "name", or "name[k]" for the k-th of siblings of one name.
+        private static string Label(Transform t, IEnumerable<Transform> siblings)
+        {
+            var same = siblings.Where(s => s.name == t.name).ToList();
+            return same.Count > 1 ? t.name + "[" + same.IndexOf(t) + "]" : t.name;
+        }
+
+        private static GameObject FindPath(string path)
+        {
+            IEnumerable<Transform> level = Roots().Select(r => r.transform).ToList();
+            Transform found = null;
+            foreach (string name in path.Split('/'))
+            {
+                var siblings = level.ToList();
+                found = siblings.FirstOrDefault(t => Label(t, siblings) == name || t.name == name);
+                if (found == null)
+                    return null;
+                level = Children(found);
+            }
+            return found == null ? null : found.gameObject;
+        }
+
+        // The longest run of leading words that names an object (paths may hold spaces); the rest is left in tail.
+        private static GameObject Find(string text, out string tail)
+        {
+            string[] words = text.Split(' ');
+            for (int n = words.Length; n > 0; n--)
+            {
+                GameObject go = FindPath(string.Join(" ", words.Take(n)));
+                if (go != null)
+                {
+                    tail = string.Join(" ", words.Skip(n));
+                    return go;
+                }
+            }
+            tail = "";
+            return null;
+        }
+
+        // Without adding: the engine's GetComponent adds what is missing.
+        private static T Get<T>(GameObject go) where T : Component
+        {
+            return go == null ? null : go.GetComponents<Component>().OfType<T>().FirstOrDefault();
+        }
+
+        // A message as Unity sends it: the method of that name on the most derived type declaring it.
+        private static MethodInfo Message(Type type, string name)
+        {
+            for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (method != null)
+                    return method;
+            }
+            return null;
+        }
+
+        private static void Send(GameObject go, string message, object arg = null, bool down = false)
+        {
+            if (!go.activeInHierarchy)
+                return;
+            foreach (var behaviour in go.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo method = Message(behaviour.GetType(), message);
+                if (method == null)
+                    continue;
+                try { method.Invoke(behaviour, method.GetParameters().Length == 0 ? null : new[] { arg }); }
+                catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
+            }
+            if (down)
+                foreach (Transform child in Children(go.transform).ToList())
+                    Send(child.gameObject, message, arg, true);
+        }
+
+        // call PATH COMPONENT METHOD [ARG]
+        private static void Call(GameObject go, string text)
+        {
+            string[] words = text.Split(new[] { ' ' }, 3);
+            Component component = words.Length < 2 ? null : go.GetComponents<Component>()
+                .FirstOrDefault(c => c.GetType().Name == words[0] || c.GetType().FullName == words[0]);
+            if (component == null)
+            {
+                Error("no component " + text);
+                return;
+            }
+            MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(m => m.Name == words[1] && m.GetParameters().Length == (words.Length > 2 ? 1 : 0));
+            if (method == null)
+            {
+                Error("no method " + words[1] + " on " + words[0]);
+                return;
+            }
+            object[] args = null;
+            if (words.Length > 2)
+            {
+                Type type = method.GetParameters()[0].ParameterType;
+                args = new[] { type.IsEnum ? Enum.Parse(type, words[2]) : Convert.ChangeType(words[2], type, CultureInfo.InvariantCulture) };
+            }
+            method.Invoke(component, args);
+        }
+
+        // show [PATH]: the active objects with their texts, toggles, buttons and buildings.
+        private static void Show(string path)
+        {
+            var output = new StringBuilder();
+            if (path == "")
+            {
+                foreach (GameObject root in Roots())
+                    Show(root.transform, Roots().Select(r => r.transform), 0, output);
+            }
+            else
+            {
+                GameObject go = FindPath(path);
+                if (go == null)
+                {
+                    Error("unknown path: " + path);
+                    return;
+                }
+                if (!go.activeInHierarchy)
+                    output.AppendLine(go.name + " (inactive)");
+                else
+                    Show(go.transform, new[] { go.transform }, 0, output);
+            }
+            Console.Write(output.ToString());
+        }
+
+        // One line an active object that has something to show in it or below it.
+        private static bool Show(Transform t, IEnumerable<Transform> siblings, int depth, StringBuilder output)
+        {
+            if (!t.gameObject.activeSelf)
+                return false;
+            var below = new StringBuilder();
+            var children = Children(t).ToList();
+            foreach (Transform child in children)
+                Show(child, children, depth + 1, below);
+            string facts = Facts(t.gameObject);
+            if (facts == "" && below.Length == 0)
+                return false;
+            output.Append(new string(' ', depth * 2)).Append(Label(t, siblings)).AppendLine(facts);
+            output.Append(below);
+            return true;
+        }
+
+        private static string Facts(GameObject go)
+        {
+            var facts = new StringBuilder();
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                switch (c)
+                {
+                    case InputField input:
+                        facts.Append(" [input \"").Append(Line(input.text)).Append("\"]");
+                        break;
+                    case Text text:
+                        facts.Append(" \"").Append(Line(text.text)).Append('"');
+                        break;
+                    case TMP_Text tmp:
+                        facts.Append(" \"").Append(Line(tmp.text)).Append('"');
+                        break;
+                    case Toggle toggle:
+                        facts.Append(toggle.isOn ? " [on]" : " [off]").Append(toggle.interactable ? "" : " (disabled)");
+                        break;
+                    case Button button:
+                        facts.Append(button.interactable ? " [button]" : " [button disabled]");
+                        break;
+                    case BuildingController building when building.building != null:
+                        facts.Append(" {").Append(building.building.buildingKey).Append(' ').Append(building.building.buildingState)
+                            .Append(" lv").Append(building.building.buildingLevel).Append('}');
+                        break;
+                }
+            }
+            return facts.ToString();
+        }
+
+        private static string Line(string text)
+        {
+            return (text ?? "").Replace("\r", "").Replace("\n", "\\n");
+        }
+    }
+}
