@@ -88,7 +88,7 @@ namespace GameHost
                 case "tap":
                     go = Find(rest, out tail);
                     if (Usable(go, go.transform, rest, "object"))
-                        Send(go, "OnMouseUp");
+                        OnMouseUp(go);
                     break;
                 case "call":
                     go = Find(rest, out tail);
@@ -107,12 +107,10 @@ namespace GameHost
                     break;
                 case "pause":
                 case "resume":
-                    foreach (GameObject root in Roots())
-                        Send(root, "OnApplicationPause", command == "pause", true);
+                    Engine.SendToAll("OnApplicationPause", command == "pause");
                     break;
                 case "quit":
-                    foreach (GameObject root in Roots())
-                        Send(root, "OnApplicationQuit", null, true);
+                    Engine.SendToAll("OnApplicationQuit");
                     break;
                 default:
                     Error("unknown command: " + command);
@@ -138,11 +136,6 @@ namespace GameHost
             return false;
         }
 
-        private static IEnumerable<GameObject> Roots()
-        {
-            return Scenes.Roots.Where(r => r != null && r.transform.parent == null);
-        }
-
         private static IEnumerable<Transform> Children(Transform parent)
         {
             for (int i = 0; i < parent.childCount; i++)
@@ -158,7 +151,7 @@ namespace GameHost
 
         private static GameObject FindPath(string path)
         {
-            IEnumerable<Transform> level = Roots().Select(r => r.transform).ToList();
+            IEnumerable<Transform> level = Engine.Roots.Select(r => r.transform).ToList();
             Transform found = null;
             foreach (string name in path.Split('/'))
             {
@@ -194,33 +187,17 @@ namespace GameHost
             return go == null ? null : go.GetComponents<Component>().OfType<T>().FirstOrDefault();
         }
 
-        // A message as Unity sends it: the method of that name on the most derived type declaring it.
-        private static MethodInfo Message(Type type, string name)
+        // OnMouseUp as Unity sends it: on the most derived type declaring it, on each script of the object.
+        private static void OnMouseUp(GameObject go)
         {
-            for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
-            {
-                MethodInfo method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (method != null)
-                    return method;
-            }
-            return null;
-        }
-
-        private static void Send(GameObject go, string message, object arg = null, bool down = false)
-        {
-            if (!go.activeInHierarchy)
-                return;
             foreach (var behaviour in go.GetComponents<MonoBehaviour>())
             {
-                MethodInfo method = Message(behaviour.GetType(), message);
-                if (method == null)
-                    continue;
-                try { method.Invoke(behaviour, method.GetParameters().Length == 0 ? null : new[] { arg }); }
-                catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
+                MethodInfo method = null;
+                for (Type type = behaviour.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
+                    method = type.GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                if (method != null)
+                    method.Invoke(behaviour, null);
             }
-            if (down)
-                foreach (Transform child in Children(go.transform).ToList())
-                    Send(child.gameObject, message, arg, true);
         }
 
         // call PATH COMPONENT METHOD [ARG]
@@ -256,8 +233,9 @@ namespace GameHost
             var output = new StringBuilder();
             if (path == "")
             {
-                foreach (GameObject root in Roots())
-                    Show(root.transform, Roots().Select(r => r.transform), 0, output);
+                var roots = Engine.Roots.Select(r => r.transform).ToList();
+                foreach (Transform root in roots)
+                    Show(root, roots, 0, output);
             }
             else
             {

@@ -14,25 +14,14 @@ namespace GameHost
 {
     public static class Scenes
     {
-        /// <summary>The roots the builders made, for the host's paths (destroyed ones drop out).</summary>
-        public static readonly List<GameObject> Roots = new List<GameObject>();
-
         public static void Register()
         {
-            Roots.Clear();
             Engine.AddScene("StartHere!!!", BuildStart);
             // Build indexes 1 and 2 are the prototype scenes HomeCtrl's buttons load (issue 13 fills them).
             Engine.AddScene("Demo", () => { });
             Engine.AddScene("gameplay test", () => { });
             Engine.AddScene("Main", BuildMain);
             Engine.RegisterPrefab("Prefabs/Building/BuildingOfSpriteType", BuildingPrefab());
-        }
-
-        private static GameObject Root(string name)
-        {
-            var go = new GameObject(name);
-            Roots.Add(go);
-            return go;
         }
 
         // Transform.Find makes the missing objects of the path (the engine's convention).
@@ -52,8 +41,8 @@ namespace GameHost
             // a reloaded scene's copies would only destroy themselves.
             if (MainManager.Instance == null)
             {
-                Root("Dialogue Manager").AddComponent<DialogueSystemController>();
-                var main = Root("MainManager");
+                new GameObject("Dialogue Manager").AddComponent<DialogueSystemController>();
+                var main = new GameObject("MainManager");
                 main.AddComponent<MainManager>();
                 Add<EventManager>(main, "EventManager");
                 Add<GameManager>(main, "GameManager");
@@ -74,16 +63,16 @@ namespace GameHost
                 Add<TriggerManager>(main, "TriggerManager");
             }
             // StartView finds its LoginBtn and RNAuthPopup children.
-            Root("StartView").AddComponent<StartView>();
+            new GameObject("StartView").AddComponent<StartView>();
         }
 
         private static void BuildMain()
         {
-            var camera = Root("Main Camera");
+            var camera = new GameObject("Main Camera");
             camera.AddComponent<Camera>();
             camera.tag = "MainCamera";
 
-            var canvas = Root("MainCanvas");
+            var canvas = new GameObject("MainCanvas");
             canvas.AddComponent<Canvas>();
             canvas.AddComponent<MainView>();
             var mePanel = Add<MePanel>(canvas, "Panel/MePanel");
@@ -114,9 +103,9 @@ namespace GameHost
             magicAnim.assetList = new List<SkeletonDataAsset> { ScriptableObject.CreateInstance<SkeletonDataAsset>() };
             info.magicAnimGo = magicAnim.gameObject;
 
-            Root("MapManager").AddComponent<MapManager>();
-            Root("MenuManager").AddComponent<MenuManager>();
-            Root("GuideManager").AddComponent<GuideManager>();
+            new GameObject("MapManager").AddComponent<MapManager>();
+            new GameObject("MenuManager").AddComponent<MenuManager>();
+            new GameObject("GuideManager").AddComponent<GuideManager>();
         }
 
         private static GameObject Popup<T>(InfoPanelCtrl info, string name) where T : Component

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using elmeria;
-using I2.Loc;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

@@ -2,7 +2,8 @@
 // PathType, PathMode values the game passes; no DOTween here). Every playing tween is advanced once
 // a frame on UnityEngine.Engine.OnFrame: delay, then duration per loop (Restart or Yoyo), then
 // OnComplete. Easing is linear. A tween whose target was destroyed stops without completing, a
-// finished tween is killed (auto-kill) and Engine.Reset clears them all.
+// finished tween is killed (auto-kill), so is one whose update or callback throws (the exception is
+// logged), and Engine.Reset clears them all.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -51,7 +52,13 @@ namespace DG.Tweening
         {
             foreach (Tween t in playing.ToArray())
             {
-                if (playing.Contains(t)) t.Step(Time.deltaTime);
+                if (!playing.Contains(t)) continue;
+                try { t.Step(Time.deltaTime); }
+                catch (Exception e)
+                {
+                    t.Kill();
+                    Engine.LogException(e);
+                }
             }
         }
 
@@ -70,14 +77,12 @@ namespace DG.Tweening
                 begin();
             }
             float run = elapsed - delay;
-            if (duration <= 0f || run >= duration * loops)
+            if (duration <= 0f || run >= duration * loops - 1e-4f)
             {
                 playing.Remove(this);
                 killed = autoKill;
                 apply(loopType == LoopType.Yoyo && loops % 2 == 0 ? 0f : 1f);
-                if (onComplete == null) return;
-                try { onComplete(); }
-                catch (Exception e) { Engine.LogException(e); }
+                if (onComplete != null) onComplete();
                 return;
             }
             int cycle = (int)(run / duration);

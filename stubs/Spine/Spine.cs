@@ -53,7 +53,7 @@ namespace Spine
             {
                 if (GetCurrent(entry.trackIndex) != entry) continue;
                 entry.time += delta;
-                if (entry.time < Duration) continue;
+                if (entry.time < Duration - 1e-4f) continue;
                 entry.time -= Duration;
                 Raise(Complete, entry);
                 if (entry.loop) continue;

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         readonly string className;
         readonly object[] made;   // the arguments this object was made with (a toast keeps its text here)
@@ -23,7 +23,6 @@ namespace UnityEngine
             if (methodName == "runOnUiThread" && args.Length > 0 && args[0] is AndroidJavaRunnable run) run();
             if (methodName == "show" && className == "android.widget.Toast" && made.Length > 1) Debug.Log("Toast: " + made[1]);
         }
-        public T Call<T>(string methodName, params object[] args) { Log(methodName, args); return Make<T>(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args)
         {
             Log(methodName, args);
@@ -35,7 +34,6 @@ namespace UnityEngine
         {
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name, args ?? new object[0]) : default(T);
         }
-        public void Dispose() { }
         public override string ToString() { return className; }
     }
 

@@ -17,7 +17,7 @@ namespace UnityEngine
         public static event Action OnReset;
 
         internal static double now;
-        internal static int frame, currentScene = -1;
+        internal static int frame;
         internal static bool makingAsset;
         static int pendingScene = -1, suppress;
         static bool sceneLoaded;   // before the first scene load nothing wakes (templates built by the host stay asleep)
@@ -48,17 +48,7 @@ namespace UnityEngine
             Resources.prefabs[resourcesPath] = template;
         }
 
-        /// <summary>The object at PATH (from a root, as GameObject.Find takes it), inactive ones included, or null; creates nothing.</summary>
-        public static GameObject FindPath(string path)
-        {
-            string[] parts = path.Trim('/').Split('/');
-            GameObject cur = Roots.OrderBy(r => r.active ? 0 : 1).FirstOrDefault(r => r.name == parts[0]);
-            for (int i = 1; i < parts.Length && !(cur is null); i++)
-                cur = cur.transform.children.Select(c => c.gameObject).FirstOrDefault(g => !g.destroyed && g.name == parts[i]);
-            return cur;
-        }
-
-        /// <summary>Calls a message (OnApplicationPause, OnApplicationQuit, ...) on every awake script of an active object.</summary>
+        /// <summary>Calls a message (OnApplicationPause, OnApplicationQuit) on every awake script of an active object.</summary>
         public static void SendToAll(string message, params object[] args)
         {
             foreach (MonoBehaviour mb in live.ToArray())
@@ -96,7 +86,7 @@ namespace UnityEngine
             roots.Clear(); live.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear();
             Resources.Clear();
             PlayerPrefs.Unload();
-            now = 0; frame = 0; currentScene = pendingScene = -1; suppress = 0; sceneLoaded = false;
+            now = 0; frame = 0; pendingScene = -1; suppress = 0; sceneLoaded = false;
             OnReset?.Invoke();
         }
 
@@ -109,7 +99,6 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- scenes
 
-        internal static string SceneName(int index) { return index >= 0 && index < scenes.Count ? scenes[index].Key : ""; }
         internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
         internal static void RequestScene(int index, string asked)
         {
@@ -122,7 +111,6 @@ namespace UnityEngine
             int index = pendingScene;
             pendingScene = -1;
             foreach (GameObject r in roots.ToArray()) if (!r.dontDestroy) DestroyNow(r);
-            currentScene = index;
             suppress++;
             try { scenes[index].Value(); }
             catch (Exception e) { LogException(e); }
@@ -155,8 +143,6 @@ namespace UnityEngine
             return child;
         }
 
-        internal static int RootIndex(GameObject go) { return roots.IndexOf(go); }
-
         static void MoveUnder(Transform t, Transform p)
         {
             if (t.parentT is null) roots.Remove(t.gameObject); else t.parentT.children.Remove(t);
@@ -165,12 +151,10 @@ namespace UnityEngine
             else p.children.Add(t);
         }
 
-        internal static void SetParent(Transform t, Transform p, bool worldPositionStays)
+        internal static void SetParent(Transform t, Transform p)
         {
             bool was = Running(t.gameObject);
-            Vector3 world = t.position;
             MoveUnder(t, p);
-            if (worldPositionStays) t.position = world;
             Changed(t.gameObject, was);
         }
 
@@ -267,7 +251,6 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-            internal IEnumerator first;
             internal int resumeFrame;
             internal double wakeAt;
             internal Coroutine waitFor;
@@ -282,7 +265,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Routine r = new Routine { owner = mb, first = e };
+            Routine r = new Routine { owner = mb };
             r.stack.Push(e);
             Coroutine handle = new Coroutine { routine = r };
             Step(r);
@@ -327,26 +310,19 @@ namespace UnityEngine
             routines.RemoveAll(r => r.done);
         }
 
-        internal static void StopRoutines(MonoBehaviour mb, IEnumerator which)
-        {
-            foreach (Routine r in routines) if (r.owner == mb && (which == null || r.first == which)) r.done = true;
-        }
-
         class Invocation { internal MonoBehaviour owner; internal string name; internal double due; internal float rate; }
 
         internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate)
         {
             invokes.Add(new Invocation { owner = mb, name = name, due = now + time, rate = rate });
         }
-        internal static void CancelInvokes(MonoBehaviour mb, string name) { invokes.RemoveAll(i => i.owner == mb && (name == null || i.name == name)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string name) { return invokes.Any(i => i.owner == mb && i.name == name); }
 
         static void TickInvokes()
         {
             foreach (Invocation i in invokes.ToArray())
             {
                 if (i.owner.destroyed) { invokes.Remove(i); continue; }
-                if (i.due > now + 1e-6 || !invokes.Contains(i)) continue;
+                if (i.due > now + 1e-6) continue;
                 if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
                 Send(i.owner, i.name);
             }
@@ -469,7 +445,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- Instantiate
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
+        internal static Object Clone(Object original, Transform parent)
         {
             if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -485,18 +461,14 @@ namespace UnityEngine
             foreach (KeyValuePair<object, object> kv in map.ToArray())
                 if (kv.Key is Component c && !(c is Transform)) CopyFields(c, (Object)kv.Value, map);
             top.name = src.name + "(Clone)";
-            if (!(parent is null))
-            {
-                MoveUnder(top.transform, parent);
-                if (worldPositionStays) top.transform.position = src.transform.position;
-            }
+            if (!(parent is null)) MoveUnder(top.transform, parent);
             if (Running(top)) Activate(top);
             return (Object)map[original];
         }
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
-            GameObject go = new GameObject(src.name) { active = src.active, tag = src.tag, layer = src.layer };
+            GameObject go = new GameObject(src.name) { active = src.active, tag = src.tag };
             go.transform.CopyFrom(src.transform);
             map[src] = go;
             map[src.transform] = go.transform;

@@ -11,11 +11,9 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, dontDestroy, isAsset;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) { this.name = name; Engine.NewGameObject(this); }
-        public GameObject(string name, params Type[] components) : this(name) { foreach (Type t in components) AddComponent(t); }
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
@@ -42,10 +40,9 @@ namespace UnityEngine
             if (c is null && Engine.CanAdd(type)) c = AddComponent(type);
             return c;
         }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            T found = GetComponentInChildrenOnly<T>(includeInactive);
+            T found = GetComponentInChildrenOnly<T>(false);
             if (found is null) found = GetComponentInChildrenOnly<T>(true);   // an inactive one rather than a second one
             if (found is null && Engine.CanAdd(typeof(T))) found = (T)(object)AddComponent(typeof(T));
             return found;
@@ -73,26 +70,18 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.destroyed && c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        // Active objects only, as Unity's default.
+        public T[] GetComponentsInChildren<T>()
         {
             List<T> list = new List<T>();
-            Collect(list, includeInactive);
+            Collect(list);
             return list.ToArray();
         }
-        void Collect<T>(List<T> list, bool includeInactive)
+        void Collect<T>(List<T> list)
         {
-            if (!includeInactive && !activeInHierarchy) return;
+            if (!activeInHierarchy) return;
             list.AddRange(GetComponents<T>());
-            foreach (Transform child in transform.children) child.gameObject.Collect(list, includeInactive);
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value)
-        {
-            object[] args = value == null ? new object[0] : new object[] { value };
-            foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && !mb.destroyed) Engine.Send(mb, methodName, args);
+            foreach (Transform child in transform.children) child.gameObject.Collect(list);
         }
 
         // Rule 1: the path's missing objects are created (GameObject.Find never returns null here).
@@ -110,14 +99,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
+        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
+        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
     }
 
     public class Behaviour : Component
@@ -130,14 +115,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, routine); }
-        public void StopAllCoroutines() { Engine.StopRoutines(this, null); }
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvokes(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
         public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -9,21 +9,14 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.FrameTime; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float time { get { return (float)Engine.now; } }
-        public static float unscaledTime { get { return (float)Engine.now; } }
-        public static int frameCount { get { return Engine.frame; } }
     }
 
     // One line per message on standard output.
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(message == null ? "Null" : message.ToString()); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Log("Warning: " + message); }
         public static void LogError(object message) { Log("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Engine.LogException(exception); }
     }
 
@@ -63,25 +56,19 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
     }
 
-    public struct RaycastHit
-    {
-        public Collider collider { get { return null; } }
-        public Transform transform { get { return null; } }
-        public Vector3 point { get { return Vector3.zero; } }
-    }
+    public struct RaycastHit { }
 
     // Nothing is ever hit: there is no physics world here.
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
     }
 
     public sealed class Camera : Behaviour
     {
         float size = 5f;
         public float orthographicSize { get { return size; } set { size = value; } }
-        public Ray ScreenPointToRay(Vector3 pos) { return new Ray(pos, Vector3.forward); }
+        public Ray ScreenPointToRay(Vector3 pos) { return new Ray(pos, new Vector3(0, 0, 1)); }
         // The first active camera tagged "MainCamera", else the first active camera.
         public static Camera main
         {
@@ -106,14 +93,13 @@ namespace UnityEngine
         int order;
         public bool enabled { get { return on; } set { on = value; } }
         public Material material { get { return mat; } set { mat = value; } }
-        public Material sharedMaterial { get { return mat; } set { mat = value; } }
         public int sortingOrder { get { return order; } set { order = value; } }
     }
 
     public sealed class SpriteRenderer : Renderer
     {
         Sprite spr;
-        Color col = Color.white;
+        Color col = new Color(1, 1, 1);
         public Sprite sprite { get { return spr; } set { spr = value; } }
         public Color color { get { return col; } set { col = value; } }
     }
@@ -128,9 +114,7 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour
     {
         Camera cam;
-        int order;
         public Camera worldCamera { get { return cam; } set { cam = value; } }
-        public int sortingOrder { get { return order; } set { order = value; } }
     }
 
     public sealed class CanvasGroup : Behaviour

@@ -5,21 +5,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
-    public struct Scene
-    {
-        internal int index;
-        public int buildIndex { get { return index; } }
-        public string name { get { return Engine.SceneName(index); } }
-        public GameObject[] GetRootGameObjects() { return Engine.Roots.ToArray(); }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Engine.RequestScene(Engine.SceneIndex(sceneName), sceneName); }
         public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene(sceneBuildIndex, "#" + sceneBuildIndex); }
-        public static Scene GetActiveScene() { return new Scene { index = Engine.currentScene }; }
     }
 }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Transform and RectTransform (no Unity here): the hierarchy, sibling order and
-// plain positions (no rotation math). Find and GetChild create what is missing (scene by convention, rules 1 and 2).
+// local positions only (no world space, no rotation). Find and GetChild create what is missing (scene by convention, rules 1 and 2).
 // Every GameObject carries a RectTransform, so GetComponent<RectTransform>() always finds one.
 using System;
 using System.Collections;
@@ -12,13 +12,11 @@ namespace UnityEngine
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
         internal Vector3 localPos, localScl = Vector3.one;
-        internal Quaternion localRot = Quaternion.identity;
 
-        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-        public Transform root { get { Transform t = this; while (!(t.parentT is null)) t = t.parentT; return t; } }
+        public Transform parent { get { return parentT; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays) { Engine.SetParent(this, p, worldPositionStays); }
+        public void SetParent(Transform p) { Engine.SetParent(this, p); }
+        public void SetParent(Transform p, bool worldPositionStays) { Engine.SetParent(this, p); }
 
         public Transform GetChild(int index)
         {
@@ -38,50 +36,36 @@ namespace UnityEngine
             }
             return cur;
         }
-        public bool IsChildOf(Transform p) { for (Transform t = this; !(t is null); t = t.parentT) if (ReferenceEquals(t, p)) return true; return false; }
 
-        List<Transform> Siblings { get { return parentT is null ? null : parentT.children; } }
-        public int GetSiblingIndex() { List<Transform> s = Siblings; return s == null ? Engine.RootIndex(gameObject) : s.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
-            List<Transform> s = Siblings;
+            List<Transform> s = parentT?.children;
             if (s == null) return;
             s.Remove(this);
             s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Vector3 position
-        {
-            get { return parentT is null ? localPos : parentT.position + localPos; }
-            set { localPos = parentT is null ? value : value - parentT.position; }
-        }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
-        public Quaternion rotation { get { return localRot; } set { localRot = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
-        public Vector3 eulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
         // Indexed like Unity's own enumerator, so objects created while iterating are visited too.
         public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 
-        internal virtual void CopyFrom(Transform src) { localPos = src.localPos; localScl = src.localScl; localRot = src.localRot; }
+        internal virtual void CopyFrom(Transform src) { localPos = src.localPos; localScl = src.localScl; }
     }
 
     public sealed class RectTransform : Transform
     {
-        Vector2 min = new Vector2(0.5f, 0.5f), max = new Vector2(0.5f, 0.5f), anchored, size = new Vector2(100f, 100f), piv = new Vector2(0.5f, 0.5f);
+        Vector2 min = new Vector2(0.5f, 0.5f), max = new Vector2(0.5f, 0.5f), anchored, size = new Vector2(100f, 100f);
         public Vector2 anchorMin { get { return min; } set { min = value; } }
         public Vector2 anchorMax { get { return max; } set { max = value; } }
         public Vector2 anchoredPosition { get { return anchored; } set { anchored = value; } }
         public Vector2 sizeDelta { get { return size; } set { size = value; } }
-        public Vector2 pivot { get { return piv; } set { piv = value; } }
         internal override void CopyFrom(Transform src)
         {
             base.CopyFrom(src);
-            if (src is RectTransform r) { min = r.min; max = r.max; anchored = r.anchored; size = r.size; piv = r.piv; }
+            if (src is RectTransform r) { min = r.min; max = r.max; anchored = r.anchored; size = r.size; }
         }
     }
 }

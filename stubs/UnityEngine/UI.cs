@@ -9,12 +9,10 @@ namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        Color col = Color.white;
+        Color col = new Color(1, 1, 1);
         Material mat;
-        bool raycast = true;
         public virtual Color color { get { return col; } set { col = value; } }
         public virtual Material material { get { return mat; } set { mat = value; } }
-        public bool raycastTarget { get { return raycast; } set { raycast = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
@@ -22,36 +20,23 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         Sprite spr;
         float fill = 1f;
-        Type kind;
         public Sprite sprite { get { return spr; } set { spr = value; } }
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
-        public Type type { get { return kind; } set { kind = value; } }
         public void SetNativeSize() { }
     }
 
     public class Text : MaskableGraphic
     {
         string txt = "";
-        int size = 14;
         public virtual string text { get { return txt; } set { txt = value ?? ""; } }
-        public int fontSize { get { return size; } set { size = value; } }
     }
 
     public class Selectable : UIBehaviour
     {
         bool inter = true;
         public bool interactable { get { return inter; } set { inter = value; } }
-        // Also false under a CanvasGroup that is not interactable, as in Unity.
-        public bool IsInteractable()
-        {
-            if (!inter) return false;
-            for (Transform t = transform; !(t is null); t = t.parent)
-                if (t.gameObject.Own(typeof(CanvasGroup)) is CanvasGroup g && g.enabled && !g.interactable) return false;
-            return true;
-        }
     }
 
     public class Button : Selectable
@@ -71,45 +56,37 @@ namespace UnityEngine.UI
         public ToggleGroup group
         {
             get { return grp; }
-            set { grp = value; if (on && grp != null && isActiveAndEnabled) grp.TurnOffOthers(this, true); }
+            set { grp = value; if (on && grp != null && isActiveAndEnabled) grp.TurnOffOthers(this); }
         }
-        public bool isOn { get { return on; } set { Set(value, true); } }
-        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
 
-        // Turning one on turns the others of its group off (their events first); a group that does not allow
-        // switching off keeps its last toggle on. Only active toggles take part in a group, as in Unity.
-        void Set(bool value, bool notify)
+        // Turning one on turns the others of its group off (their events first); the group keeps its last toggle on
+        // (Unity's default, allowSwitchOff false). Only active toggles take part in a group, as in Unity.
+        public bool isOn
         {
-            if (on == value) return;
-            bool inGroup = grp != null && isActiveAndEnabled;
-            if (!value && inGroup && !grp.allowSwitchOff && !grp.AnyOtherOn(this)) return;
-            on = value;
-            if (value && inGroup) grp.TurnOffOthers(this, notify);
-            if (notify) onValueChanged.Invoke(on);
+            get { return on; }
+            set
+            {
+                if (on == value) return;
+                bool inGroup = grp != null && isActiveAndEnabled;
+                if (!value && inGroup && !grp.AnyOtherOn(this)) return;
+                on = value;
+                if (value && inGroup) grp.TurnOffOthers(this);
+                onValueChanged.Invoke(on);
+            }
         }
     }
 
     public class ToggleGroup : UIBehaviour
     {
-        bool switchOff;
-        public bool allowSwitchOff { get { return switchOff; } set { switchOff = value; } }
-
-        IEnumerable<Toggle> Members()
+        List<Toggle> Members()
         {
+            List<Toggle> list = new List<Toggle>();
             foreach (MonoBehaviour mb in Engine.Behaviours())
-                if (mb is Toggle t && !t.destroyed && ReferenceEquals(t.group, this) && t.isActiveAndEnabled) yield return t;
+                if (mb is Toggle t && !t.destroyed && ReferenceEquals(t.group, this) && t.isActiveAndEnabled) list.Add(t);
+            return list;
         }
-        internal bool AnyOtherOn(Toggle me)
-        {
-            foreach (Toggle t in Members()) if (t != me && t.isOn) return true;
-            return false;
-        }
-        internal void TurnOffOthers(Toggle me, bool notify)
-        {
-            foreach (Toggle t in new List<Toggle>(Members()))
-                if (t != me && t.isOn) { if (notify) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
-        }
-        public bool AnyTogglesOn() { foreach (Toggle t in Members()) if (t.isOn) return true; return false; }
+        internal bool AnyOtherOn(Toggle me) { return Members().Exists(t => t != me && t.isOn); }
+        internal void TurnOffOthers(Toggle me) { foreach (Toggle t in Members()) if (t != me && t.isOn) t.isOn = false; }
     }
 
     public class InputField : Selectable
@@ -127,30 +104,18 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        SliderEvent change = new SliderEvent();
-        float min, max = 1f, val;
-        public SliderEvent onValueChanged { get { return change; } set { change = value; } }
-        public float minValue { get { return min; } set { min = value; } }
-        public float maxValue { get { return max; } set { max = value; } }
-        public float value
-        {
-            get { return val; }
-            set { value = Mathf.Clamp(value, min, max); if (val == value) return; val = value; change.Invoke(val); }
-        }
+        float val;
+        public float value { get { return val; } set { val = Mathf.Clamp01(value); } }
     }
 
-    public class GraphicRaycaster : BaseRaycaster
+    public class GraphicRaycaster : UIBehaviour
     {
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
+        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }
 
-    public abstract class LayoutGroup : UIBehaviour { }
-    public class GridLayoutGroup : LayoutGroup { }
-    public class VerticalLayoutGroup : LayoutGroup { }
-    public class HorizontalLayoutGroup : LayoutGroup { }
+    public class GridLayoutGroup : UIBehaviour { }
 
-    public class LayoutRebuilder
+    public static class LayoutRebuilder
     {
         public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
     }
