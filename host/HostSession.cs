@@ -27,7 +27,8 @@ namespace GameHost
                 SceneManager.LoadScene(0);
             else
                 SceneManager.LoadScene(scene);
-            Engine.RunFrame();
+            Engine.RunFrame();   // the load
+            Engine.RunFrame();   // the scene's first frame (Start)
             return new HostSession();
         }
 
@@ -70,24 +71,24 @@ namespace GameHost
                 case "click":
                     go = Find(rest, out tail);
                     var button = Get<Button>(go);
-                    if (Usable(go, button, rest, "button"))
+                    if (Usable(go, button, rest, tail, "button"))
                         button.onClick.Invoke();
                     break;
                 case "toggle":
                     go = Find(rest, out tail);
                     var toggle = Get<Toggle>(go);
-                    if (Usable(go, toggle, rest, "toggle"))
+                    if (Usable(go, toggle, rest, tail, "toggle"))
                         toggle.isOn = tail == "on";
                     break;
                 case "type":
                     go = Find(rest, out tail);
                     var input = Get<InputField>(go);
-                    if (Usable(go, input, rest, "input field"))
+                    if (Usable(go, input, rest, tail, "input field"))
                         input.text = tail;
                     break;
                 case "tap":
                     go = Find(rest, out tail);
-                    if (Usable(go, go.transform, rest, "object"))
+                    if (Usable(go, go.transform, rest, tail, "object"))
                         OnMouseUp(go);
                     break;
                 case "call":
@@ -123,8 +124,9 @@ namespace GameHost
             Console.WriteLine("! " + message);
         }
 
-        private static bool Usable(GameObject go, Component component, string path, string what)
+        private static bool Usable(GameObject go, Component component, string text, string tail, string what)
         {
+            string path = text.Substring(0, text.Length - tail.Length).Trim();
             if (go == null)
                 Error("unknown path: " + path);
             else if (component == null)
@@ -291,6 +293,9 @@ namespace GameHost
                         break;
                     case Button button:
                         facts.Append(button.interactable ? " [button]" : " [button disabled]");
+                        break;
+                    case Image image when image.sprite != null:
+                        facts.Append(" <").Append(image.sprite.name).Append('>');
                         break;
                     case BuildingController building when building.building != null:
                         facts.Append(" {").Append(building.building.buildingKey).Append(' ').Append(building.building.buildingState)

@@ -60,6 +60,8 @@ namespace GameHost
                 Add<AchievementManager>(main, "AchievementManager");
                 Add<OfflineManager>(main, "OfflineManager");
                 Add<PoolManager>(main, "PoolManager");
+                // the conversation starts when TriggerManager switches it on
+                Add<DialogueSystemTrigger>(main, "DialogueTrigger").gameObject.SetActive(false);
                 Add<TriggerManager>(main, "TriggerManager");
             }
             // StartView finds its LoginBtn and RNAuthPopup children.
@@ -79,6 +81,13 @@ namespace GameHost
             // index i is TimeType(2 - i): evening, afternoon, morning
             mePanel.oneDayTimes = new[] { "Evening", "Afternoon", "Morning" }
                 .Select(n => At(mePanel.gameObject, "Top/Core/Oppo/OneDay/" + n).transform).ToArray();
+            // the week's calendar: a day icon and its name (UpdateOppo walks DayNormal's children)
+            string[] days = { "周一", "周二", "周三", "周四", "周五", "周六", "周日" };
+            for (int i = 0; i < days.Length; i++)
+            {
+                var day = Add<Image>(mePanel.gameObject, "Top/Core/Oppo/DayNormal/Day" + (i + 1));
+                Add<Text>(day.gameObject, "Text").text = days[i];
+            }
             Add<GroundView>(canvas, "GroundView");
 
             var info = Add<InfoPanelCtrl>(canvas, "InfoPanel");
@@ -179,6 +188,7 @@ namespace GameHost
             {
                 var item = Add<TestMagicToggle>(popup.toggleParent.gameObject, "Magic" + i);
                 item.toggle = item.gameObject.AddComponent<Toggle>();
+                item.magicName = Add<Text>(item.gameObject, "magicName");   // read in the popup's OnEnable, before the item wakes
             }
             return popup.gameObject;
         }

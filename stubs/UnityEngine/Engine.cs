@@ -37,6 +37,9 @@ namespace UnityEngine
         /// <summary>The root GameObjects of the loaded scene and the DontDestroyOnLoad ones, in order (a copy).</summary>
         public static List<GameObject> Roots { get { return roots.Where(r => !r.destroyed).ToList(); } }
 
+        /// <summary>The name of the scene loaded last.</summary>
+        public static string Scene { get; private set; }
+
         public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 
         /// <summary>Resources.Load of this path returns the template. Build it before the first scene load or inside a
@@ -110,6 +113,7 @@ namespace UnityEngine
         {
             int index = pendingScene;
             pendingScene = -1;
+            Scene = scenes[index].Key;
             foreach (GameObject r in roots.ToArray()) if (!r.dontDestroy) DestroyNow(r);
             suppress++;
             try { scenes[index].Value(); }

@@ -1,0 +1,26 @@
+using Xunit;
+using ZalviRix;
+
+public class StartTests
+{
+    [Fact]
+    public void NewPlayerLogsInPassesRealNameCheckAndReachesMain_ReturningPlayerGoesStraightIn()
+    {
+        string dir = Play.NewDataDir();
+        var game = Play.Boot(dir);
+        Assert.Contains("LoginBtn [button]", game.Run("show StartView"));
+
+        game.Run("click StartView/LoginBtn");
+        Assert.Contains("RNAuthPopup", game.Run("show StartView"));
+        Play.Auth(game, "张三", Play.AdultId);
+        game.Run("wait 2");
+        Assert.Equal("Main", UnityEngine.Engine.Scene);
+        string screen = game.Run("show MainCanvas");
+        Assert.Contains("序章", screen);
+
+        game = Play.Boot(dir);
+        game.Run("wait 2");
+        Assert.Equal("Main", UnityEngine.Engine.Scene);
+        Assert.Equal(0, LevelManager.Instance.CurrentLevel);
+    }
+}
