@@ -22,5 +22,14 @@ public class StartTests
         game.Run("wait 2");
         Assert.Equal("Main", UnityEngine.Engine.Scene);
         Assert.Equal(0, LevelManager.Instance.CurrentLevel);
+        Assert.Equal(0f, LoadingManager.Instance.GetComponent<UnityEngine.CanvasGroup>().alpha);
+
+        game.Run("click MainCanvas/Panel/MePanel/Top/SettingBtn");
+        game.Run("click MainCanvas/InfoPanel/SettingPopup/logoutBtn");
+        game.Run("wait 1");
+        Assert.Contains("LoginBtn [button]", game.Run("show StartView"));
+        game.Run("click StartView/LoginBtn");
+        game.Run("wait 2");
+        Assert.Equal("Main", UnityEngine.Engine.Scene);
     }
 }
