@@ -81,6 +81,9 @@ namespace GameHost
             // index i is TimeType(2 - i): evening, afternoon, morning
             mePanel.oneDayTimes = new[] { "Evening", "Afternoon", "Morning" }
                 .Select(n => At(mePanel.gameObject, "Top/Core/Oppo/OneDay/" + n).transform).ToArray();
+            // the dial's art: the big icon shows the time of day now
+            foreach (var time in mePanel.oneDayTimes)
+                Add<Image>(time.gameObject, "Big").sprite = Resources.Load<Sprite>("Sprites/dial_" + time.name);
             // the week's calendar: a day icon and its name (UpdateOppo walks DayNormal's children)
             string[] days = { "周一", "周二", "周三", "周四", "周五", "周六", "周日" };
             for (int i = 0; i < days.Length; i++)
