@@ -102,7 +102,13 @@ namespace GameHost
             info.settingPopup = Popup<SettingPopup>(info, "SettingPopup");
             info.achievementPopup = Popup<AchievementPopup>(info, "AchievementPopup");
             info.useMagicPanelGo = Popup<UseMagicPopup>(info, "UseMagicPopup");
-            info.endingPopupGo = Popup<EndingPopup>(info, "EndingPopup");
+            // An option's ending shows the popup and then hides all popups (TriggerManager): the ending sits outside them.
+            var ending = Add<EndingPopup>(canvas, "EndingPopup");
+            // the ending's achievement name and effect sit in achParent, hidden when there is none
+            ending.achParent = At(ending.gameObject, "achParent");
+            ending.achName = Add<Text>(ending.achParent, "achName");
+            ending.achEffect = Add<Text>(ending.achParent, "achEffect");
+            info.endingPopupGo = ending.gameObject;
             info.chapterReplayGo = Popup<ChapterReplayPopup>(info, "ChapterReplayPopup");
             info.chapterEndGo = Popup<ChapterEndPopup>(info, "ChapterEndPopup");
             info.testPopup = TestPopup(Add<TestPopup>(info.gameObject, "TestPopup"));
@@ -160,6 +166,8 @@ namespace GameHost
             }
             // SignelCourse looks four levels up from an item for LearnBtn and Paint.
             At(go, "Panel/coursePanel").GetComponent<CoursePage>().content = At(go, "Panel/coursePanel/ScrollView/Viewport/Content").transform;
+            // ChapterEndPage hides the ad button's parent (its own group), not the page.
+            At(go, "Panel/ChapterEndPanel").GetComponent<ChapterEndPage>().adsBtn = Add<Button>(go, "Panel/ChapterEndPanel/Ads/adsBtn");
             // The fried-chicken shop's work and the three trainings (isTrain: the gain is basicConfigure.trainAdd).
             Work(At(go, "Panel/WorkPanel"), "FriedChicken", "在炸鸡店打了一天工", 1, 30, PropType.Prop_A, 0, false);
             Work(At(go, "Panel/TrainingPanel"), "TrainA", "锻炼了体魄", 1, 0, PropType.Prop_A, 0, true);

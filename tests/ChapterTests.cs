@@ -1,0 +1,166 @@
+// Jobs 17 and 18: the end of a chapter on the home building (next chapter, replay, the day-8 ad) and the endings.
+using elmeria;
+using UnityEngine;
+using Xunit;
+using ZalviRix;
+
+public class ChapterTests
+{
+    const string Popup = "MainCanvas/InfoPanel/BuildingPopup/";
+    const string EndPage = Popup + "Panel/ChapterEndPanel/";
+
+    static string Home()
+    {
+        Transform area = GameObject.Find("MapManager/BuildingArea").transform;
+        int i = 0;
+        while (area.GetChild(i).GetComponent<BuildingController>().building.buildingKey != BuildingNameType.ZIZHAI)
+            i++;
+        return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + i + "]";
+    }
+
+    // Every day bought and no stamina left: the home building offers the chapter's end.
+    static string OpenChapterEnd(GameHost.HostSession game)
+    {
+        GameManager.Instance.currentConsumeIndex = GameManager.Instance.consumeLightList.Count;
+        GameManager.Instance.Oppos = 0;
+        game.Run("tap " + Home());
+        game.Run("toggle " + Popup + "SwitchBtns/ChapterEndToggle on");
+        return game.Run("show " + Popup + "Panel");
+    }
+
+    // The prologue's end: the end button, the popup's path animation, then its next button.
+    static void NextChapter(GameHost.HostSession game)
+    {
+        OpenChapterEnd(game);
+        game.Run("click " + EndPage + "endBtn");
+        game.Run("wait 3");
+        game.Run("click MainCanvas/InfoPanel/ChapterEndPopup/toNextBtn");
+        game.Run("wait 2");
+        for (int i = 0; i < 3; i++)                              // "gameTarget_phrase" opens chapter 1
+            game.Run("click Dialogue Manager/Continue");
+    }
+
+    [Fact]
+    public void PrologueEnds_TheNextButtonStartsChapterOneWithItsBuildingsDaysAndSave()
+    {
+        var game = Play.Enter();
+        GameManager.Instance.Coins = 35;
+        string page = OpenChapterEnd(game);
+        Assert.Contains("endText \"结束本章\"", page);
+        Assert.DoesNotContain("adsBtn", page);                   // no day-8 ad in the prologue
+        game.Run("click " + EndPage + "endBtn");
+        string popup = game.Run("show MainCanvas/InfoPanel/ChapterEndPopup");
+        Assert.Contains("chapterNow \"序\"", popup);
+        Assert.Contains("chapterNext \"1\"", popup);
+        Assert.DoesNotContain("toNextBtn", popup);               // shown once the head has walked its path
+        game.Run("wait 3");
+        Assert.Contains("toNextBtn [button]", game.Run("show MainCanvas/InfoPanel/ChapterEndPopup"));
+
+        game.Run("click MainCanvas/InfoPanel/ChapterEndPopup/toNextBtn");
+        game.Run("wait 2");
+        Assert.Equal("Main", Engine.Scene);
+        Assert.Equal(1, LevelManager.Instance.CurrentLevel);
+        Assert.Contains("Value \"第一章\"", game.Run("show MainCanvas/Panel/MePanel/Top"));
+        Assert.Contains("{FRIEND1 Not_Unlocked lv0}", game.Run("show MapManager"));
+        Assert.Equal(0, GameManager.Instance.Coins);
+        Assert.Equal(3, GameManager.Instance.Oppos);
+        Assert.Equal(new double[] { 30, 60, 120, 240, 480, 960 }, GameManager.Instance.consumeLightList);
+        Assert.Equal(1, PlayerPrefs.GetInt("LevelSavedES3"));
+        Assert.Equal(1, PlayerPrefs.GetInt("GameSavedES3"));
+    }
+
+    [Fact]
+    public void AChapterGoesOnWhenItsTargetIsMetOrFreedom()
+    {
+        var game = Play.Enter();
+        LevelManager.Instance.CurrentLevel = 4;
+        GameManager.Instance.SetTarget(ChapTarget.Freedom);
+        OpenChapterEnd(game);
+        game.Run("click " + EndPage + "endBtn");
+        string popup = game.Run("show MainCanvas/InfoPanel/ChapterEndPopup");
+        Assert.Contains("chapterNow \"4\"", popup);
+        Assert.Contains("chapterNext \"终\"", popup);
+
+        LevelManager.Instance.CurrentLevel = 2;
+        GameManager.Instance.chapTarget = ChapTarget.Love;
+        GameManager.Instance.hasGot = true;
+        OpenChapterEnd(game);
+        game.Run("click " + EndPage + "endBtn");
+        Assert.Contains("chapterNext \"3\"", game.Run("show MainCanvas/InfoPanel/ChapterEndPopup"));
+        Assert.Contains("ChapterReplayPopup (inactive)", game.Run("show MainCanvas/InfoPanel/ChapterReplayPopup"));
+    }
+
+    [Fact]
+    public void TargetNotMet_Day8AdGivesThreeStamina_ReplayLoadsTheChapterSave()
+    {
+        var game = Play.Enter();
+        NextChapter(game);
+        GameManager.Instance.Coins = 500;
+        string page = OpenChapterEnd(game);
+        Assert.Contains("adsBtn [button]", page);
+        game.Run("click " + EndPage + "Ads/adsBtn");             // the reward ad: a day 8 with 3 more stamina
+        Assert.Equal(3, GameManager.Instance.Oppos);
+        Assert.True(GameManager.Instance.isInDay8);
+        game.Run("tap " + Home());
+        game.Run("toggle " + Popup + "SwitchBtns/ChapterEndToggle on");
+        Assert.DoesNotContain("adsBtn", game.Run("show " + Popup + "Panel"));
+
+        game.Run("click " + EndPage + "endBtn");                 // no target chosen: the chapter is played again
+        Assert.Contains("replayBtn [button]", game.Run("show MainCanvas/InfoPanel/ChapterReplayPopup"));
+        game.Run("click MainCanvas/InfoPanel/ChapterReplayPopup/replayBtn");
+        game.Run("wait 2");
+        Assert.Equal(1, LevelManager.Instance.CurrentLevel);
+        Assert.Equal(0, GameManager.Instance.Coins);
+        Assert.Equal(3, GameManager.Instance.Oppos);
+        Assert.Equal(0, GameManager.Instance.currentConsumeIndex);
+        Assert.False(GameManager.Instance.isInDay8);
+        Assert.Contains("Value \"第一章\"", game.Run("show MainCanvas/Panel/MePanel/Top"));
+    }
+
+    [Fact]
+    public void FinalChoiceEndsTheGame_EndingPopupReplayStartsANewGame()
+    {
+        var game = Play.Boot();
+        DataManager.Instance.basicConfigure.initialLevel = 5;   // start in the last chapter, as the test tool does
+        game.Run("click StartView/LoginBtn");
+        Play.Auth(game, "张三", Play.AdultId);
+        game.Run("wait 2");
+        DataManager.Instance.basicConfigure.initialLevel = 0;
+        game.Run("tap " + Home());
+        game.Run("click " + Popup + "Panel/randomThingPanel_new/randomThingBtn");
+        game.Run("toggle " + Popup + "Panel/randomThingPanel_new/optionParent/0/optionToggle on");
+        game.Run("click " + Popup + "Panel/randomThingPanel_new/confirmBtn");
+        game.Run("click Dialogue Manager/Continue");
+        game.Run("wait 1");
+        string ending = game.Run("show MainCanvas/EndingPopup");
+        Assert.Contains("endingPaint <ending_ending_free>", ending);
+        Assert.Contains("achName \"自由之身\"", ending);
+        Assert.True(DataManager.Instance.GetAchievementByKey("ending_free").IsActive);
+
+        game.Run("click MainCanvas/EndingPopup/replayBtn");
+        Assert.Equal(0, PlayerPrefs.GetInt("GameSavedES3"));
+        Assert.Equal(0, PlayerPrefs.GetInt("LevelSavedES3"));
+        game.Run("wait 2");
+        Assert.Equal("Main", Engine.Scene);                      // a new game, past the prologue once played through
+        Assert.Equal(1, LevelManager.Instance.CurrentLevel);
+        Assert.False(GameManager.Instance.endingAchPair.Key);
+        Assert.Equal(CurrentRTType.Show, DataManager.Instance.GetRandomthingByKey("final_choice").currentRTType);
+    }
+
+    [Fact]
+    public void LastChapterEndsWithoutAnEnding_ShownAgainAfterARestart()
+    {
+        string dir = Play.NewDataDir();
+        var game = Play.Enter(dir);
+        LevelManager.Instance.CurrentLevel = 5;
+        Assert.Contains("endText \"结束\"", OpenChapterEnd(game));
+        game.Run("click " + EndPage + "endBtn");
+        string ending = game.Run("show MainCanvas/EndingPopup");
+        Assert.Contains("endingPaint <ending_Nothing>", ending);
+        Assert.DoesNotContain("achName", ending);
+
+        game = Play.Boot(dir);
+        game.Run("wait 2");
+        Assert.Contains("replayBtn [button]", game.Run("show MainCanvas/EndingPopup"));
+    }
+}
