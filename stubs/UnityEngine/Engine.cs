@@ -66,7 +66,8 @@ namespace UnityEngine
             {
                 bool any = false;
                 foreach (MonoBehaviour mb in live.ToArray())
-                    if (!mb.started && !mb.destroyed && mb.isActiveAndEnabled && Live(mb.go)) { mb.started = any = true; Send(mb, "Start"); }
+                    // As in Unity, a script starting gets OnApplicationPause(false) after Awake/OnEnable.
+                    if (!mb.started && !mb.destroyed && mb.isActiveAndEnabled && Live(mb.go)) { mb.started = any = true; Send(mb, "OnApplicationPause", false); Send(mb, "Start"); }
                 if (!any) break;
             }
             foreach (MonoBehaviour mb in live.ToArray())
