@@ -46,6 +46,8 @@ namespace ZalviRix
                 SceneManager.LoadScene("StartHere!!!");
             });
 
+            achievementBtn.onClick.AddListener(() => EventManager.Instance.PostNotification(EVENT_TYPE.SHOW_ACHIEVEMENT_POPUP, this));
+
             closeBtn.onClick.RemoveAllListeners();
             closeBtn.onClick.AddListener(() =>
             {
