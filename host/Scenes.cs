@@ -88,6 +88,7 @@ namespace GameHost
                 var day = Add<Image>(mePanel.gameObject, "Top/Core/Oppo/DayNormal/Day" + (i + 1));
                 Add<Text>(day.gameObject, "Text").text = days[i];
             }
+            At(mePanel.gameObject, "Top/BuffTips").SetActive(false);   // shown while an income buff runs
             Add<GroundView>(canvas, "GroundView");
 
             var info = Add<InfoPanelCtrl>(canvas, "InfoPanel");
@@ -100,6 +101,11 @@ namespace GameHost
             info.offlineGainPopup = Popup<OfflineGainPopup>(info, "OfflineGainPopup");
             info.offlineGainPopup.SetActive(false);
             info.settingPopup = Popup<SettingPopup>(info, "SettingPopup");
+            // sound effects and music are on in the scene; ReloadPopup switches them off when muted
+            var setting = info.settingPopup.GetComponent<SettingPopup>();
+            setting.soundEffect = Add<Toggle>(info.settingPopup, "soundEffect");
+            setting.soundMusic = Add<Toggle>(info.settingPopup, "soundMusic");
+            setting.soundEffect.isOn = setting.soundMusic.isOn = true;
             info.achievementPopup = Popup<AchievementPopup>(info, "AchievementPopup");
             info.useMagicPanelGo = Popup<UseMagicPopup>(info, "UseMagicPopup");
             info.endingPopupGo = Popup<EndingPopup>(info, "EndingPopup");
