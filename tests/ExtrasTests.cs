@@ -1,0 +1,255 @@
+using System;
+using GameHost;
+using UnityEngine;
+using Xunit;
+using ZalviRix;
+
+// Achievements, offline gain, the income buff ad, settings, the test tools, TapTap Moment and sound (jobs 20-24, 28, 29).
+public class ExtrasTests
+{
+    const string Me = "MainCanvas/Panel/MePanel/";
+    const string Info = "MainCanvas/InfoPanel/";
+
+    static AchievementSO Ach(string key) { return DataManager.Instance.GetAchievementByKey(key); }
+
+    static string Building(BuildingNameType key)
+    {
+        var bc = PoolManager.Instance.GetBuildingCtrlByKey(key);
+        return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + PoolManager.Instance.buildingControllers.IndexOf(bc) + "]";
+    }
+
+    // A game whose sister's house is built: 1 coin a second.
+    static HostSession EnterWithIncome(string dir)
+    {
+        var game = Play.Enter(dir);
+        GameManager.Instance.Coins = 100;
+        game.Run("tap " + Building(BuildingNameType.SISTER));
+        game.Run("click " + Info + "BuildingPopup/Panel/BuildingPanel/LevelUpBtn");
+        Assert.Equal(1, GameManager.Instance.CoinsPerSecond);
+        return game;
+    }
+
+    static void LeftAgo(double seconds)
+    {
+        PlayerPrefs.SetString("lastOffline", DateTime.Now.AddSeconds(-seconds).ToBinary().ToString());
+    }
+
+    [Fact]
+    public void CoinAchievementRaisesClickValueReachesTapTapOutlivesRestartAndIsListedFromSettings()
+    {
+        string dir = Play.NewDataDir();
+        var game = Play.Enter(dir);
+        GameManager.Instance.Coins = 99;
+        Assert.Contains("[TapTap] achievement reached: coin_1", game.Run("click " + Me + "ClickBtn"));
+        Assert.Equal(GameManager.Instance._coinsPerClick + 1, GameManager.Instance.CoinsPerClick);
+        Assert.Contains("achievement page: 1 reached: coin_1", game.Run("click " + Me + "Top/AchBtn"));
+
+        game = Play.Boot(dir);
+        game.Run("wait 2");
+        Assert.True(Ach("coin_1").IsActive);
+        Assert.Equal(GameManager.Instance._coinsPerClick + 1, GameManager.Instance.CoinsPerClick);
+        game.Run("click " + Me + "Top/SettingBtn");
+        game.Run("click " + Info + "SettingPopup/achievementBtn");
+        string screen = game.Run("show MainCanvas/InfoPanel");
+        Assert.DoesNotContain("SettingPopup", screen);
+        Assert.Contains("nameText \"富甲一方\"", screen);   // the next coin step
+        Assert.Contains("advanceProgress \"2/2\"", screen);
+        Assert.Contains("progressText \"0/5\"", screen);   // Prop_A 5
+        game.Run("click " + Info + "AchievementPopup/closeBtn");
+        Assert.Contains("AchievementPopup (inactive)", game.Run("show " + Info + "AchievementPopup"));
+    }
+
+    [Fact]
+    public void CounterAchievementsUnlockAtTheirThresholdsOnTheirOwnListenerTypes()
+    {
+        Play.Enter();
+        var gm = GameManager.Instance;
+        gm.WorkTimes = 2;
+        Assert.False(Ach("work_3").IsActive);
+        Assert.Equal(2, Ach("work_3").progressValue);
+        gm.WorkTimes = 3;
+        gm.TrainingTimes = 3;
+        gm.MagicResolveTimes = 1;
+        gm.PropA = 5;
+        foreach (string key in new[] { "work_3", "training_3", "magic_resolve", "prop_a" })
+            Assert.True(Ach(key).IsActive, key);
+        Assert.False(Ach("cash_has").IsActive);
+        Assert.Equal(35, AchievementManager.Instance.GetRealData(30, AchievementEffectType.WorkGain));
+        Assert.Equal(1, AchievementManager.Instance.GetRealData(0, AchievementEffectType.BuyBookAllProp));
+    }
+
+    [Fact]
+    public void RestartAfterTenMinutesAwayPaysTheTimeAwayAndThePopupsAdDoublesIt()
+    {
+        string dir = Play.NewDataDir();
+        EnterWithIncome(dir);
+        double saved = GameManager.Instance.Coins;
+        LeftAgo(600);
+        var game = Play.Boot(dir);
+        game.Run("wait 2");
+        double gain = OfflineManager.Instance.currentOfflineGain;
+        Assert.InRange(gain, 600, 601);
+        Assert.InRange(GameManager.Instance.Coins - saved, 600, 604);
+        Assert.Contains("offlineGain \"6.0百\"", game.Run("show " + Info + "OfflineGainPopup"));
+
+        double before = GameManager.Instance.Coins;
+        Assert.Contains("verify:True", game.Run("click " + Info + "OfflineGainPopup/adsGainBtn"));
+        Assert.Equal(before + gain, GameManager.Instance.Coins, 3);
+        Assert.Contains("OfflineGainPopup (inactive)", game.Run("show " + Info + "OfflineGainPopup"));
+    }
+
+    [Fact]
+    public void ResumingPaysShortAbsencesWithoutPopupAndCapsLongOnesAtTheLimit()
+    {
+        var game = EnterWithIncome(Play.NewDataDir());
+        double before = GameManager.Instance.Coins;
+        LeftAgo(200);
+        game.Run("pause");
+        game.Run("resume");
+        Assert.InRange(GameManager.Instance.Coins - before, 200, 201);
+        Assert.Contains("OfflineGainPopup (inactive)", game.Run("show " + Info + "OfflineGainPopup"));
+
+        before = GameManager.Instance.Coins;
+        LeftAgo(5000);
+        game.Run("resume");
+        Assert.Equal(before + 1800, GameManager.Instance.Coins, 3);
+        Assert.Contains("offlineGain \"18.0百\"", game.Run("show " + Info + "OfflineGainPopup"));
+        game.Run("click " + Info + "OfflineGainPopup/closeBtn");
+        Assert.Equal(before + 1800, GameManager.Instance.Coins, 3);
+    }
+
+    [Fact]
+    public void MoviePlaceAdDoublesIncomeForItsTimeWithCountdownThenIsOfferedAgain()
+    {
+        var game = Play.Enter();
+        game.Run("click " + Me + "Test/OpenAll");
+        game.Run("wait 2");
+        var movie = PoolManager.Instance.GetBuildingCtrlByKey(BuildingNameType.MOVIE_PLACE);
+        Assert.True(movie.adsTips.activeInHierarchy);
+        double income = GameManager.Instance.CoinsPerSecond;
+        Assert.Contains("BuffTips (inactive)", game.Run("show " + Me + "Top/BuffTips"));
+        game.Run("tap " + Building(BuildingNameType.MOVIE_PLACE));
+        Assert.Contains("GainBuffToggle [on]", game.Run("show " + Info + "BuildingPopup"));
+        game.Run("click " + Info + "BuildingPopup/Panel/GainBuffPanel/adsBtn");
+        game.Run("wait 1.2");
+        Assert.Equal(2 * income, GameManager.Instance.CoinsPerSecond);
+        Assert.False(movie.tips.activeInHierarchy);
+        string tips = game.Run("show " + Me + "Top/BuffTips");
+        Assert.Contains("BuffRate \"x2\"", tips);
+        Assert.Contains("BuffTime \"30秒\"", tips);
+
+        GameManager.Instance.buffStartTime = GameManager.Instance.buffStartTime.AddSeconds(-31);
+        game.Run("wait 1.2");
+        Assert.Equal(income, GameManager.Instance.CoinsPerSecond);
+        Assert.Contains("BuffTips (inactive)", game.Run("show " + Me + "Top/BuffTips"));
+        Assert.False(GameManager.Instance.isOfferBuffAds);
+
+        GameManager.Instance.buffStartTime = GameManager.Instance.buffStartTime.AddSeconds(-30);
+        game.Run("wait 1.2");
+        Assert.True(movie.adsTips.activeInHierarchy);
+    }
+
+    [Fact]
+    public void SettingsMuteAndSaveSoundReplayTheChapterCloseAndLogOut()
+    {
+        string dir = Play.NewDataDir();
+        var game = Play.Enter(dir);
+        const string S = Info + "SettingPopup/";
+        string click = game.Run("click " + Me + "Top/SettingBtn");
+        Assert.Contains("[FMOD] start event:/ui/ui_click_papers", click);
+        Assert.DoesNotContain("bgmIdx", click);   // opening leaves the music alone
+        game.Run("toggle " + S + "soundEffect off");
+        Assert.Contains("[FMOD] stop event:/bgm/bgmMaster", game.Run("toggle " + S + "soundMusic off"));
+        Assert.DoesNotContain("[FMOD]", game.Run("click " + S + "closeBtn"));
+        Assert.Contains("SettingPopup (inactive)", game.Run("show " + Info + "SettingPopup"));
+
+        game = Play.Boot(dir);
+        string start = game.Run("wait 2");
+        Assert.True(AudioManager.Instance.isSoundEffectMute && AudioManager.Instance.isSoundMusicMute);
+        Assert.DoesNotContain("[FMOD]", start + game.Run("click " + Me + "Top/SettingBtn"));
+        string screen = game.Run("show " + Info + "SettingPopup");
+        Assert.Contains("soundEffect [off]", screen);
+        Assert.Contains("soundMusic [off]", screen);
+        Assert.Contains("[FMOD] play event:/bgm/bgmMaster", game.Run("toggle " + S + "soundMusic on"));
+
+        GameManager.Instance.Coins = 500;
+        game.Run("click " + S + "replayBtn");
+        game.Run("wait 1");
+        Assert.Equal(0, GameManager.Instance.Coins);
+        Assert.Equal("Main", Engine.Scene);
+
+        game.Run("click " + Me + "Top/SettingBtn");
+        game.Run("click " + S + "logoutBtn");
+        game.Run("wait 1");
+        Assert.Equal("StartHere!!!", Engine.Scene);
+        Assert.Contains("LoginBtn [button]", game.Run("show StartView"));
+    }
+
+    [Fact]
+    public void TestToolsSetValuesAndMagicsReopenTheChapterAndClearTheCacheIntoAChosenChapter()
+    {
+        var game = Play.Enter();
+        const string T = Info + "TestPopup/";
+        game.Run("click " + Me + "Test/TestBtn");
+        Assert.Contains("magicName \"嘴炮魔法\"", game.Run("show " + Info + "TestPopup"));
+        foreach (var (field, value) in new[] { ("coin", "500"), ("cash", "40"), ("gx", "5"), ("time", "7") })
+        {
+            game.Run("type " + T + field + "Inout " + value);
+            game.Run("click " + T + field + "Btn");
+        }
+        game.Run("toggle " + T + "Magics/Magic0 on");
+        var gm = GameManager.Instance;
+        Assert.Equal((500.0, 40, 5, 7), (gm.Coins, gm.Cash, gm.PropA, gm.Oppos));
+        Assert.True(DataManager.Instance.allMagicList[0].IsActive);
+        Assert.Contains("Value \"40\"", game.Run("show " + Me + "Top/Core/Cash"));
+
+        game.Run("toggle " + Me + "Test/TestToggle on");
+        Assert.Equal(1001, gm.CoinsPerClick);   // coin_1 came with the 500 coins
+        Assert.Contains("bgmIdx=1", game.Run("click " + Me + "Test/SwitchMusic"));
+
+        game.Run("click " + Me + "Test/ReopenBtn");
+        game.Run("wait 1");
+        gm = GameManager.Instance;
+        Assert.Equal((0.0, 0, 3), (gm.Coins, gm.PropA, gm.Oppos));
+
+        game.Run("type " + Me + "Test/ClearCacheBtn/InputField 2");
+        game.Run("click " + Me + "Test/ClearCacheBtn");
+        game.Run("wait 1");
+        Assert.Equal("StartHere!!!", Engine.Scene);
+        Play.Auth(game, "张三", Play.AdultId);
+        game.Run("wait 2");
+        Assert.Equal(2, LevelManager.Instance.CurrentLevel);
+        Assert.Equal(2, AudioManager.Instance.currentMuxicIdx);   // the chapter's music
+        Assert.Contains("第二章", game.Run("show " + Me + "Top/Core/Oppo/Chapter"));
+    }
+
+    [Fact]
+    public void MomentButtonHidesTheRedPointAndOpensTheCommunityPage()
+    {
+        var game = Play.Enter();
+        var redPoint = GameObject.Find(Me + "Top/MomentBtn/RedPoint");
+        Assert.True(redPoint.activeSelf);
+        string output = game.Run("click " + Me + "Top/MomentBtn");
+        Assert.Contains("[TapTap] Moment page opened", output);
+        Assert.Contains("[FMOD] start event:/ui/ui_click_papers", output);
+        Assert.False(redPoint.activeSelf);
+        game.Run("wait 61");   // the notification fetch finds nothing new
+        Assert.False(redPoint.activeSelf);
+    }
+
+    [Fact]
+    public void MusicFollowsChapterAndTimeOfDayAndUiSoundsPlay()
+    {
+        var game = Play.Enter();
+        var emitter = AudioManager.Instance.GetComponent<FMODUnity.StudioEventEmitter>();
+        Assert.True(emitter.IsPlaying());
+        Assert.Equal(0, AudioManager.Instance.currentMuxicIdx);
+        Assert.Equal(1, AudioManager.Instance.currentDayNight);   // morning
+        GameManager.Instance.Oppos = 2;
+        Assert.Equal(2, AudioManager.Instance.currentDayNight);   // afternoon
+        GameManager.Instance.Oppos = 0;
+        Assert.Equal(0, AudioManager.Instance.currentDayNight);   // night
+        Assert.Contains("[FMOD] start event:/ui/ui_click_common", game.Run("tap " + Building(BuildingNameType.ZIZHAI)));
+        Assert.Contains("[FMOD] start event:/ui/ui_click_close", game.Run("click " + Info + "BuildingPopup/CloseBtn"));
+    }
+}
