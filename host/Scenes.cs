@@ -110,6 +110,7 @@ namespace GameHost
             info.magicPopup.SetActive(false);
             var magicAnim = Add<TestMagic>(info.gameObject, "MagicAnim");
             magicAnim.assetList = new List<SkeletonDataAsset> { ScriptableObject.CreateInstance<SkeletonDataAsset>() };
+            Add<TMPro.TextMeshProUGUI>(magicAnim.gameObject, "magicName");   // TestMagic shows and hides this child (found in children, or it hides itself)
             info.magicAnimGo = magicAnim.gameObject;
 
             new GameObject("MapManager").AddComponent<MapManager>();
@@ -159,13 +160,22 @@ namespace GameHost
                 popup.toggles.Add(toggle);
             }
             // SignelCourse looks four levels up from an item for LearnBtn and Paint.
-            At(go, "Panel/coursePanel").GetComponent<CoursePage>().content = At(go, "Panel/coursePanel/ScrollView/Viewport/Content").transform;
+            At(go, "Panel/coursePanel").GetComponent<CoursePage>().content = SwitchOff(At(go, "Panel/coursePanel/ScrollView/Viewport/Content"));
+            At(go, "Panel/StorePanel").GetComponent<StorePage>().goodsContainer = SwitchOff(At(go, "Panel/StorePanel/goodsContainer"));
+            At(go, "Panel/itemPanel").GetComponent<ItemPage>().itemContainer = SwitchOff(At(go, "Panel/itemPanel/itemContainer"));
             // The fried-chicken shop's work and the three trainings (isTrain: the gain is basicConfigure.trainAdd).
             Work(At(go, "Panel/WorkPanel"), "FriedChicken", "在炸鸡店打了一天工", 1, 30, PropType.Prop_A, 0, false);
             Work(At(go, "Panel/TrainingPanel"), "TrainA", "锻炼了体魄", 1, 0, PropType.Prop_A, 0, true);
             Work(At(go, "Panel/TrainingPanel"), "TrainB", "锻炼了口才", 1, 0, PropType.Prop_B, 0, true);
             Work(At(go, "Panel/TrainingPanel"), "TrainC", "锻炼了心智", 1, 0, PropType.Prop_C, 0, true);
             return go;
+        }
+
+        // A list whose choice can be taken back (the pages set isOn false and hide their button; Unity's allowSwitchOff).
+        private static Transform SwitchOff(GameObject list)
+        {
+            list.AddComponent<ToggleGroup>().allowSwitchOff = true;
+            return list.transform;
         }
 
         private static void Work(GameObject panel, string name, string desc, int costTime, int addCash, PropType propType, int addValue, bool isTrain)
