@@ -23,6 +23,7 @@ namespace elmeria
             for (int i = 0; i < allcourse.Count; i++)
             {
                 SignelCourse singleItem = GameManager.Instance.GetChild(content, i, courseItem).GetComponent<SignelCourse>();
+                singleItem.courseToggle = singleItem.GetComponent<UnityEngine.UI.Toggle>();
                 singleItem.course = allcourse[i];
                 singleItem.UpdateCourse();
             }

@@ -12,6 +12,11 @@ namespace elmeria
         public Text peopleNameText;
         public PeopleSO people;
 
+        void Start()
+        {
+            EventManager.Instance.AddListener(EVENT_TYPE.ADD_PEOPLE_HEART, this);
+        }
+
 
         public void UpdatePeople()
         {

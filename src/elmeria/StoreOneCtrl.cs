@@ -19,7 +19,7 @@ namespace elmeria
 
         void ReloadPage()
         {
-            List<ProductSO> pList = fatherCtrl.AcitveProdcts();
+            List<ProductSO> pList = fatherCtrl.productList;
             if (fatherCtrl.productList != null && pList.Count > 0)
             {
                 GameManager.Instance.HideAllChildren(this.transform);
