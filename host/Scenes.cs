@@ -9,6 +9,7 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using ZalviRix;
+using elmeria;
 
 namespace GameHost
 {
@@ -17,10 +18,12 @@ namespace GameHost
         public static void Register()
         {
             Engine.AddScene("StartHere!!!", BuildStart);
-            // Build indexes 1 and 2 are the prototype scenes HomeCtrl's buttons load (issue 13 fills them).
-            Engine.AddScene("Demo", () => { });
-            Engine.AddScene("gameplay test", () => { });
+            // Build indexes 1 and 2 are the prototype scenes HomeCtrl's buttons load.
+            Engine.AddScene("Demo", BuildDemo);
+            Engine.AddScene("gameplay test", BuildGameplayTest);
             Engine.AddScene("Main", BuildMain);
+            // HomeCtrl's scene: nothing in the code loads it; the host's command line does (--scene Home).
+            Engine.AddScene("Home", () => new GameObject("Home").AddComponent<HomeCtrl>());
             Engine.RegisterPrefab("Prefabs/Building/BuildingOfSpriteType", BuildingPrefab());
         }
 
@@ -36,6 +39,13 @@ namespace GameHost
         }
 
         private static void BuildStart()
+        {
+            Managers();
+            // StartView finds its LoginBtn and RNAuthPopup children.
+            new GameObject("StartView").AddComponent<StartView>();
+        }
+
+        private static void Managers()
         {
             // MainManager and its managers and the Dialogue System's manager live on (DontDestroyOnLoad);
             // a reloaded scene's copies would only destroy themselves.
@@ -64,8 +74,6 @@ namespace GameHost
                 Add<DialogueSystemTrigger>(main, "DialogueTrigger").gameObject.SetActive(false);
                 Add<TriggerManager>(main, "TriggerManager");
             }
-            // StartView finds its LoginBtn and RNAuthPopup children.
-            new GameObject("StartView").AddComponent<StartView>();
         }
 
         private static void BuildMain()
@@ -191,6 +199,90 @@ namespace GameHost
                 item.magicName = Add<Text>(item.gameObject, "magicName");   // read in the popup's OnEnable, before the item wakes
             }
             return popup.gameObject;
+        }
+
+        // The elmeria prototype: DataController and ChapCtrl on the root, their panels below. The panels call the managers
+        // of "StartHere!!!" (EventManager, GameManager, DataManager, AchievementManager, AudioManager); made here when
+        // none live on, their DataManager holds the prototype's own lists.
+        private static void BuildDemo()
+        {
+            var demo = new GameObject("Demo");
+            var data = demo.AddComponent<DataController>();
+            var chap = demo.AddComponent<ChapCtrl>();
+            data.currentThing = "";
+            data.randomThingsList = Resources.LoadAll<RandomThingSO>("Data/RandomThings").ToList();
+            data.courses = Resources.LoadAll<CourseSO>("Data/Courses").ToList();
+            data.peopleList = Resources.LoadAll<PeopleSO>("Data/People").ToList();
+            data.productList = Resources.LoadAll<ProductSO>("Data/Products").ToList();
+            data.allMagicList = Resources.LoadAll<MagicSO>("Data/Magics").ToList();
+            if (MainManager.Instance == null)
+            {
+                Managers();
+                var manager = GameObject.Find("MainManager/DataManager").GetComponent<DataManager>();
+                manager.peopleList = data.peopleList;
+                manager.productList = data.productList;
+                manager.allMagicList = data.allMagicList;
+                manager.achievementList = Resources.LoadAll<AchievementSO>("Data/Acievements").ToList();
+            }
+            Add<Text>(demo, "infoPanel/dataPanel/chapterText").text = "章节 1";
+
+            // The bottom tabs show the main page or the event page; ChapCtrl's Start switches the main one on.
+            var group = Add<ToggleGroup>(demo, "Bottom");
+            var main = At(demo, "MainPage");
+            main.SetActive(false);
+            var events = At(demo, "RandomThingPage");
+            events.AddComponent<RandomThingPanel>();
+            events.SetActive(false);
+            chap.mainTab = Tab(group, "mainTab", main);
+            chap.randomThingTab = Tab(group, "randomThingTab", events);
+
+            chap.propretyGo = Add<PropretyCtrl>(main, "Proprety").gameObject;
+            Add<MagicCtrl>(main, "Magic");
+            chap.magicGo = At(main, "Magic/info");   // the magics are shown from chapter 2
+            Add<ItemCtrl>(main, "Item");
+            Add<PeopleCtrl>(main, "People");
+            var mission = Add<MissionCtrl>(main, "Mission");
+            var missionItem = Add<SingleMissionCtrl>(mission.gameObject, "missionItem");
+            var done = Add<Text>(missionItem.gameObject, "doneTips");
+            done.text = "已完成";
+            missionItem.doneTips = done.gameObject;
+            missionItem.gameObject.SetActive(false);
+            mission.missionItem = missionItem.gameObject;
+            // SignelCourse looks four levels up from an item for LearnBtn and Paint.
+            Add<CoursePanel>(main, "Course").content = At(main, "Course/ScrollView/Viewport/Content").transform;
+            At(main, "Course/LearnBtn").SetActive(false);   // shown while a course is chosen
+            Add<StoreOneCtrl>(main, "Store");
+
+            // Work: the boring button draws the events of no chapter, one button a chapter draws that chapter's,
+            // the four trainings are wired in the inspector; chapter N's button shows from chapter N.
+            var work = Add<WorkCtrl>(main, "Work");
+            work.randomThingKeyList = data.randomThingsList.Where(x => x.chapType == ChapType.Pre).Select(x => x.randomThingKey).ToList();
+            work.chapRandomThingBtn = Enumerable.Range(1, 5).Select(n => Add<Button>(work.gameObject, "WorkPanel/chap" + n + "Btn")).ToList();
+            chap.chapOneShowList = new List<GameObject> { work.chapRandomThingBtn[0].gameObject };
+            chap.chapTwoShowList = new List<GameObject> { work.chapRandomThingBtn[1].gameObject };
+            chap.chapThreeShowList = new List<GameObject> { work.chapRandomThingBtn[2].gameObject };
+            chap.chapFourShowList = new List<GameObject> { work.chapRandomThingBtn[3].gameObject };
+            chap.chapFiveShowList = new List<GameObject> { work.chapRandomThingBtn[4].gameObject };
+            Add<Button>(work.gameObject, "WorkPanel/daydreamBtn").onClick.AddListener(work.DayDreamClick);
+            Add<Button>(work.gameObject, "WorkPanel/countSheepBtn").onClick.AddListener(work.CountSheepClick);
+            Add<Button>(work.gameObject, "WorkPanel/fightBtn").onClick.AddListener(work.FightBtnClick);
+            Add<Button>(work.gameObject, "WorkPanel/plankBtn").onClick.AddListener(work.PlankBtnClick);
+        }
+
+        private static GameObject Tab(ToggleGroup group, string name, GameObject page)
+        {
+            var toggle = Add<Toggle>(group.gameObject, name);
+            toggle.group = group;
+            toggle.onValueChanged.AddListener(page.SetActive);
+            return toggle.gameObject;
+        }
+
+        // The dialogue test: its button starts conversation "qwe" (wired in the inspector).
+        private static void BuildGameplayTest()
+        {
+            var test = new GameObject("TestConversation").AddComponent<TestConversationCtrl>();
+            test.dialogueBtn = Add<Button>(test.gameObject, "dialogueBtn");
+            test.dialogueBtn.onClick.AddListener(test.ClickStartDialogue);
         }
 
         // The building prefab with its mission (BuildingController.mission is set nowhere in code).
