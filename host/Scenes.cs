@@ -160,6 +160,15 @@ namespace GameHost
             }
             // SignelCourse looks four levels up from an item for LearnBtn and Paint.
             At(go, "Panel/coursePanel").GetComponent<CoursePage>().content = At(go, "Panel/coursePanel/ScrollView/Viewport/Content").transform;
+            // An event's detail view (head, text, options, confirm and magic buttons) is hidden while only its "new event" button shows.
+            var rt = At(go, "Panel/randomThingPanel_new").GetComponent<RandomthingPage>();
+            rt.randomThing = At(rt.gameObject, "randomThing").transform;
+            rt.smallHead = Add<Image>(rt.randomThing.gameObject, "smallHead");
+            rt.descText = Add<Text>(rt.randomThing.gameObject, "descText");
+            rt.optionParent = At(rt.randomThing.gameObject, "optionParent").transform;
+            rt.optionParent.gameObject.AddComponent<ToggleGroup>().allowSwitchOff = true;   // reloading the page clears the choice
+            rt.confirmBtn = Add<Button>(rt.randomThing.gameObject, "confirmBtn");
+            rt.useMagicBtn = Add<Button>(rt.randomThing.gameObject, "useMagicBtn");
             // The fried-chicken shop's work and the three trainings (isTrain: the gain is basicConfigure.trainAdd).
             Work(At(go, "Panel/WorkPanel"), "FriedChicken", "在炸鸡店打了一天工", 1, 30, PropType.Prop_A, 0, false);
             Work(At(go, "Panel/TrainingPanel"), "TrainA", "锻炼了体魄", 1, 0, PropType.Prop_A, 0, true);

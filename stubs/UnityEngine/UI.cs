@@ -60,7 +60,7 @@ namespace UnityEngine.UI
         }
 
         // Turning one on turns the others of its group off (their events first); the group keeps its last toggle on
-        // (Unity's default, allowSwitchOff false). Only active toggles take part in a group, as in Unity.
+        // unless allowSwitchOff (Unity's default false). Only active toggles take part in a group, as in Unity.
         public bool isOn
         {
             get { return on; }
@@ -68,7 +68,7 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 bool inGroup = grp != null && isActiveAndEnabled;
-                if (!value && inGroup && !grp.AnyOtherOn(this)) return;
+                if (!value && inGroup && !grp.allowSwitchOff && !grp.AnyOtherOn(this)) return;
                 on = value;
                 if (value && inGroup) grp.TurnOffOthers(this);
                 onValueChanged.Invoke(on);
@@ -78,6 +78,7 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
+        public bool allowSwitchOff;
         List<Toggle> Members()
         {
             List<Toggle> list = new List<Toggle>();
