@@ -188,6 +188,14 @@ namespace GameHost
             At(go, "Panel/itemPanel").GetComponent<ItemPage>().itemContainer = SwitchOff(At(go, "Panel/itemPanel/itemContainer"));
             // ChapterEndPage hides the ad button's parent (its own group), not the page.
             At(go, "Panel/ChapterEndPanel").GetComponent<ChapterEndPage>().adsBtn = Add<Button>(go, "Panel/ChapterEndPanel/Ads/adsBtn");
+            // An event's detail view (head, text, options, confirm and magic buttons) is hidden while only its "new event" button shows.
+            var rt = At(go, "Panel/randomThingPanel_new").GetComponent<RandomthingPage>();
+            rt.randomThing = At(rt.gameObject, "randomThing").transform;
+            rt.smallHead = Add<Image>(rt.randomThing.gameObject, "smallHead");
+            rt.descText = Add<Text>(rt.randomThing.gameObject, "descText");
+            rt.optionParent = SwitchOff(At(rt.randomThing.gameObject, "optionParent"));   // reloading the page clears the choice
+            rt.confirmBtn = Add<Button>(rt.randomThing.gameObject, "confirmBtn");
+            rt.useMagicBtn = Add<Button>(rt.randomThing.gameObject, "useMagicBtn");
             // The fried-chicken shop's work and the three trainings (isTrain: the gain is basicConfigure.trainAdd).
             Work(At(go, "Panel/WorkPanel"), "FriedChicken", "在炸鸡店打了一天工", 1, 30, PropType.Prop_A, 0, false);
             Work(At(go, "Panel/TrainingPanel"), "TrainA", "锻炼了体魄", 1, 0, PropType.Prop_A, 0, true);

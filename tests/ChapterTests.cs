@@ -128,8 +128,8 @@ public class ChapterTests
         DataManager.Instance.basicConfigure.initialLevel = 0;
         game.Run("tap " + Home());
         game.Run("click " + Popup + "Panel/randomThingPanel_new/randomThingBtn");
-        game.Run("toggle " + Popup + "Panel/randomThingPanel_new/optionParent/0/optionToggle on");
-        game.Run("click " + Popup + "Panel/randomThingPanel_new/confirmBtn");
+        game.Run("toggle " + Popup + "Panel/randomThingPanel_new/randomThing/optionParent/0/optionToggle on");
+        game.Run("click " + Popup + "Panel/randomThingPanel_new/randomThing/confirmBtn");
         game.Run("click Dialogue Manager/Continue");
         game.Run("wait 1");
         string ending = game.Run("show MainCanvas/EndingPopup");

@@ -133,7 +133,7 @@ public class ShopTests
         Assert.DoesNotContain("用魔法逗她笑", screen);
         Assert.Contains("Cost \"15.0\"", screen);
 
-        game.Run("click " + Event + "useMagicBtn");
+        game.Run("click " + Event + "randomThing/useMagicBtn");
         Assert.Contains("magicNameText \"嘴炮魔法\"", game.Run("show MainCanvas/InfoPanel/UseMagicPopup"));
         game.Run("click MainCanvas/InfoPanel/UseMagicPopup/magicPanelTr/singleMagicGo(Clone)");
         Assert.Equal(85, Gm.Coins);
@@ -145,7 +145,7 @@ public class ShopTests
         game.Run("wait 3");
         Assert.Contains("(inactive)", game.Run("show MainCanvas/InfoPanel/MagicAnim"));
 
-        game.Run("click " + Event + "useMagicBtn");   // still there: the fire option is hidden
+        game.Run("click " + Event + "randomThing/useMagicBtn");   // still there: the fire option is hidden
         game.Run("click MainCanvas/InfoPanel/UseMagicPopup/magicPanelTr/singleMagicGo(Clone)");
         Assert.Contains("重复使用了魔法，并没有什么新的效果", Show(game, Infos));
         Assert.Equal(70, Gm.Coins);
@@ -168,7 +168,7 @@ public class ShopTests
         DataManager.Instance.randomThingsList.Find(x => x.randomThingKey == "friend_drink").currentRTType = CurrentRTType.Show_Detail;
         Gm.Coins = 100;
         Tap(game, friend);
-        game.Run("click " + Event + "useMagicBtn");
+        game.Run("click " + Event + "randomThing/useMagicBtn");
         game.Run("click MainCanvas/InfoPanel/UseMagicPopup/magicPanelTr/singleMagicGo(Clone)");
         Assert.Contains("使用了 嘴炮魔法, 但是什么都没有发生。", Show(game, Infos));
         Assert.Equal(85, Gm.Coins);
