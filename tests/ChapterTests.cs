@@ -9,21 +9,12 @@ public class ChapterTests
     const string Popup = "MainCanvas/InfoPanel/BuildingPopup/";
     const string EndPage = Popup + "Panel/ChapterEndPanel/";
 
-    static string Home()
-    {
-        Transform area = GameObject.Find("MapManager/BuildingArea").transform;
-        int i = 0;
-        while (area.GetChild(i).GetComponent<BuildingController>().building.buildingKey != BuildingNameType.ZIZHAI)
-            i++;
-        return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + i + "]";
-    }
-
     // Every day bought and no stamina left: the home building offers the chapter's end.
     static string OpenChapterEnd(GameHost.HostSession game)
     {
         GameManager.Instance.currentConsumeIndex = GameManager.Instance.consumeLightList.Count;
         GameManager.Instance.Oppos = 0;
-        game.Run("tap " + Home());
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         game.Run("toggle " + Popup + "SwitchBtns/ChapterEndToggle on");
         return game.Run("show " + Popup + "Panel");
     }
@@ -101,7 +92,7 @@ public class ChapterTests
         game.Run("click " + EndPage + "Ads/adsBtn");             // the reward ad: a day 8 with 3 more stamina
         Assert.Equal(3, GameManager.Instance.Oppos);
         Assert.True(GameManager.Instance.isInDay8);
-        game.Run("tap " + Home());
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         game.Run("toggle " + Popup + "SwitchBtns/ChapterEndToggle on");
         Assert.DoesNotContain("adsBtn", game.Run("show " + Popup + "Panel"));
 
@@ -126,7 +117,7 @@ public class ChapterTests
         Play.Auth(game, "张三", Play.AdultId);
         game.Run("wait 2");
         DataManager.Instance.basicConfigure.initialLevel = 0;
-        game.Run("tap " + Home());
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         game.Run("click " + Popup + "Panel/randomThingPanel_new/randomThingBtn");
         game.Run("toggle " + Popup + "Panel/randomThingPanel_new/randomThing/optionParent/0/optionToggle on");
         game.Run("click " + Popup + "Panel/randomThingPanel_new/randomThing/confirmBtn");

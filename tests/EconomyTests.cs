@@ -14,12 +14,6 @@ public class EconomyTests
 
     static GameManager Gm { get { return GameManager.Instance; } }
 
-    // The map's building of this key, as the host addresses it.
-    static string Building(BuildingNameType key)
-    {
-        return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + PoolManager.Instance.buildingControllers.FindIndex(b => b.building.buildingKey == key) + "]";
-    }
-
     static BuildingSO Data(BuildingNameType key) { return DataManager.Instance.FindTargetBuildingFromKey(key); }
 
     static string Guide(HostSession game) { return game.Run("show GuideManager"); }
@@ -52,7 +46,7 @@ public class EconomyTests
         Assert.Contains("infoText \"姐姐家可以建造了，点一下看看\"", Guide(game));
 
         // the home's SelfHome tab has its own click button
-        game.Run("tap " + Building(BuildingNameType.ZIZHAI));
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         Assert.Contains("SelfHomeToggle [on]", game.Run("show " + Popup));
         game.Run("click " + Popup + "/Panel/SelfHomePanel/ClickBtn");
         Assert.Equal(7.5, Gm.Coins);
@@ -65,9 +59,9 @@ public class EconomyTests
         var game = Enter();
         Gm.Coins = 5;
         game.Run("click " + Me + "/ClickBtn");
-        game.Run("tap " + Building(BuildingNameType.SISTER));
+        game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         game.Run("click " + LevelUp);
-        Assert.Contains("cpsText \"1.0/s(Lv.1)\"", game.Run("show " + Building(BuildingNameType.SISTER)));
+        Assert.Contains("cpsText \"1.0/s(Lv.1)\"", game.Run("show " + Play.Building(BuildingNameType.SISTER)));
         Assert.Equal(1, Gm.CoinsPerSecond);
         Assert.Equal(2.1, Gm.CoinsPerClick, 6);   // levels 2 x 0.5 + income 1 x 0.1 + 1
 
@@ -85,7 +79,7 @@ public class EconomyTests
         var game = Enter(dir);
         Gm.Coins = 5;
         game.Run("click " + Me + "/ClickBtn");
-        game.Run("tap " + Building(BuildingNameType.SISTER));
+        game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         string screen = game.Run("show " + Popup);
         Assert.Contains("BuildingToggle [on]", screen);
         Assert.Contains("Level \"实体化\"", screen);
@@ -109,7 +103,7 @@ public class EconomyTests
         game.Run("click " + LevelUp);   // level 3 is the top: its hidden event shows
         Assert.Contains("事件解锁！发生在 姐姐家 。", game.Run("show MainCanvas/Infos"));
         Assert.Equal(CurrentRTType.Show, DataManager.Instance.GetRandomthingByKey("xuzhang_ex").currentRTType);
-        Assert.Contains("cpsText \"3.0/s(MAX)\"", game.Run("show " + Building(BuildingNameType.SISTER)));
+        Assert.Contains("cpsText \"3.0/s(MAX)\"", game.Run("show " + Play.Building(BuildingNameType.SISTER)));
         Assert.Contains("LevelUpBtn [button disabled]", game.Run("show " + Popup));
 
         game = Play.Boot(dir);
@@ -122,7 +116,7 @@ public class EconomyTests
     public void DaysTabBuysADayForItsCoins_ThreeStaminaAndCalendarDay_NoButtonWhenWeekIsUsed()
     {
         var game = Enter();
-        game.Run("tap " + Building(BuildingNameType.ZIZHAI));
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
         string screen = game.Run("show " + Popup);
         Assert.Contains("descTMP \"消耗 10.0 <sprite=0>，获得新的一天。(+3<sprite=3>)\"", screen);
@@ -139,11 +133,11 @@ public class EconomyTests
         Assert.Contains("Day6 <day_unlocked>", screen);
 
         Gm.Coins = 30;   // the prologue's second and last day
-        game.Run("tap " + Building(BuildingNameType.ZIZHAI));
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
         game.Run("click " + GetDay);
         Assert.Equal(9, Gm.Oppos);
-        game.Run("tap " + Building(BuildingNameType.ZIZHAI));
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
         screen = game.Run("show " + Popup);
         Assert.Contains("descTMP \"一周结束了，再也没有更多的时间了。\"", screen);
@@ -169,7 +163,7 @@ public class EconomyTests
         Assert.Equal("custom-skin[aft]", cloud.Skeleton.Skin.ToString());
         Assert.Equal("building_aft_ZIZHAI", home.buildingRenderer.sprite.name);
         Assert.Equal(2, AudioManager.Instance.currentDayNight);
-        game.Run("tap " + Building(BuildingNameType.ZIZHAI));
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
         Assert.Contains("daysBg <daysBg_Afternoon>", game.Run("show " + Popup));
 
@@ -180,7 +174,7 @@ public class EconomyTests
         Gm.Oppos = 0;   // night: evening map, night music, the home offers a day
         Assert.Equal(TimeType.Evening, MapManager.Instance.CurrentTime);
         Assert.Equal(0, AudioManager.Instance.currentDayNight);
-        Assert.Contains("HeadBg <daysTipsBg>", game.Run("show " + Building(BuildingNameType.ZIZHAI)));
+        Assert.Contains("HeadBg <daysTipsBg>", game.Run("show " + Play.Building(BuildingNameType.ZIZHAI)));
     }
 
     [Fact]
@@ -190,7 +184,7 @@ public class EconomyTests
         Assert.Contains("infoText \"点击按钮赚取金币\"", Guide(game));
         Gm.Coins = 100;
         game.Run("click " + Me + "/ClickBtn");
-        game.Run("tap " + Building(BuildingNameType.SISTER));
+        game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         Assert.Contains("infoText \"花费金币，把姐姐家实体化\"", Guide(game));
         game.Run("click " + LevelUp);
         Assert.DoesNotContain("infoText", Guide(game));
@@ -198,7 +192,7 @@ public class EconomyTests
         game.Run("click " + LevelUp);
         Assert.Contains("infoText \"有事件发生了！点击姐姐家查看\"", Guide(game));
         game.Run("click " + Popup + "/CloseBtn");
-        game.Run("tap " + Building(BuildingNameType.SISTER));
+        game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         Assert.Contains("infoText \"点击查看事件详情\"", Guide(game));
         game.Run("click " + Popup + "/Panel/randomThingPanel_new/randomThingBtn");
         Assert.DoesNotContain("infoText", Guide(game));
@@ -207,14 +201,14 @@ public class EconomyTests
 
         Gm.guideId = 5;   // as the nephew's dialogue leaves it
         game.Run("click " + Popup + "/CloseBtn");
-        game.Run("tap " + Building(BuildingNameType.ZIZHAI));
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         Assert.Contains("infoText \"花费金币，获得新的一天\"", Guide(game));
         game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
         game.Run("click " + GetDay);
         Assert.DoesNotContain("infoText", Guide(game));
 
         Gm.guideId = 7;   // as the evening's dialogue leaves it
-        game.Run("tap " + Building(BuildingNameType.ZIZHAI));
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         Assert.Contains("infoText \"点击结束本章\"", Guide(game));
     }
 

@@ -12,18 +12,12 @@ public class ExtrasTests
 
     static AchievementSO Ach(string key) { return DataManager.Instance.GetAchievementByKey(key); }
 
-    static string Building(BuildingNameType key)
-    {
-        var bc = PoolManager.Instance.GetBuildingCtrlByKey(key);
-        return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + PoolManager.Instance.buildingControllers.IndexOf(bc) + "]";
-    }
-
     // A game whose sister's house is built: 1 coin a second.
     static HostSession EnterWithIncome(string dir)
     {
         var game = Play.Enter(dir);
         GameManager.Instance.Coins = 100;
-        game.Run("tap " + Building(BuildingNameType.SISTER));
+        game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         game.Run("click " + Info + "BuildingPopup/Panel/BuildingPanel/LevelUpBtn");
         Assert.Equal(1, GameManager.Instance.CoinsPerSecond);
         return game;
@@ -128,7 +122,7 @@ public class ExtrasTests
         Assert.True(movie.adsTips.activeInHierarchy);
         double income = GameManager.Instance.CoinsPerSecond;
         Assert.Contains("BuffTips (inactive)", game.Run("show " + Me + "Top/BuffTips"));
-        game.Run("tap " + Building(BuildingNameType.MOVIE_PLACE));
+        game.Run("tap " + Play.Building(BuildingNameType.MOVIE_PLACE));
         Assert.Contains("GainBuffToggle [on]", game.Run("show " + Info + "BuildingPopup"));
         game.Run("click " + Info + "BuildingPopup/Panel/GainBuffPanel/adsBtn");
         game.Run("wait 1.2");
@@ -249,7 +243,7 @@ public class ExtrasTests
         Assert.Equal(2, AudioManager.Instance.currentDayNight);   // afternoon
         GameManager.Instance.Oppos = 0;
         Assert.Equal(0, AudioManager.Instance.currentDayNight);   // night
-        Assert.Contains("[FMOD] start event:/ui/ui_click_common", game.Run("tap " + Building(BuildingNameType.ZIZHAI)));
+        Assert.Contains("[FMOD] start event:/ui/ui_click_common", game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI)));
         Assert.Contains("[FMOD] start event:/ui/ui_click_close", game.Run("click " + Info + "BuildingPopup/CloseBtn"));
     }
 }

@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using GameHost;
+using ZalviRix;
 
 public static class Play
 {
@@ -44,6 +45,12 @@ public static class Play
         Auth(game, "张三", AdultId);
         game.Run("wait 2");
         return game;
+    }
+
+    /// <summary>The host path of the map's building of this key.</summary>
+    public static string Building(BuildingNameType key)
+    {
+        return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + PoolManager.Instance.buildingControllers.FindIndex(b => b.building.buildingKey == key) + "]";
     }
 
     public static string Auth(HostSession game, string name, string id)

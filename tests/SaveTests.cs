@@ -8,15 +8,6 @@ public class SaveTests
 {
     const string Popup = "MainCanvas/InfoPanel/BuildingPopup/";
 
-    static string Building(BuildingNameType key)
-    {
-        Transform area = GameObject.Find("MapManager/BuildingArea").transform;
-        int i = 0;
-        while (area.GetChild(i).GetComponent<BuildingController>().building.buildingKey != key)
-            i++;
-        return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + i + "]";
-    }
-
     [Fact]
     public void ActionsSaveThePlayedGame_ARestartedHostContinuesItAsItWas()
     {
@@ -35,10 +26,10 @@ public class SaveTests
         data.GetCourseByKey("basicMagicBook").currentProcess = 40;
         data.GetMagicByKey("basicMagic").IsActive = true;
         gm.Coins = 120;                                          // reaches "小有积蓄" (coin_1): the achievements are saved
-        game.Run("tap " + Building(BuildingNameType.ZIZHAI));    // buy a day: 10 coins, +3 stamina
+        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));    // buy a day: 10 coins, +3 stamina
         game.Run("toggle " + Popup + "SwitchBtns/DaysToggle on");
         game.Run("click " + Popup + "Panel/DaysPanel/getDaysBtn");
-        game.Run("tap " + Building(BuildingNameType.SISTER));    // build the sister's house: 5 coins, the game is saved
+        game.Run("tap " + Play.Building(BuildingNameType.SISTER));    // build the sister's house: 5 coins, the game is saved
         game.Run("click " + Popup + "Panel/BuildingPanel/LevelUpBtn");
         game.Run("wait 1");
         Assert.Contains("{SISTER Unlocked lv1}", game.Run("show MapManager"));

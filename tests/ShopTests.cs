@@ -20,11 +20,10 @@ public class ShopTests
     // A building of this chapter's map, built; returns the host path to tap it.
     static string Open(BuildingNameType key)
     {
-        int k = PoolManager.Instance.buildingControllers.FindIndex(c => c.building.buildingKey == key);
-        var building = PoolManager.Instance.buildingControllers[k].building;
+        var building = DataManager.Instance.FindTargetBuildingFromKey(key);
         building.buildingState = BuildingState.Unlocked;
         building.buildingLevel = 1;
-        return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + k + "]";
+        return Play.Building(key);
     }
 
     static string Show(HostSession game, string path)

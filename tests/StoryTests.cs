@@ -12,13 +12,6 @@ public class StoryTests
     const string Page = Popup + "/Panel/randomThingPanel_new";
     const string Detail = Page + "/randomThing";
 
-    static string BuildingPath(BuildingNameType key)
-    {
-        Transform t = PoolManager.Instance.GetBuildingCtrlByKey(key).transform;
-        var same = Enumerable.Range(0, t.parent.childCount).Select(t.parent.GetChild).Where(c => c.name == t.name).ToList();
-        return "MapManager/BuildingArea/" + t.name + "[" + same.IndexOf(t) + "]";
-    }
-
     static string Talk(HostSession game)
     {
         string said = "";
@@ -29,7 +22,7 @@ public class StoryTests
 
     static string OpenEvents(HostSession game, BuildingNameType key)
     {
-        game.Run("tap " + BuildingPath(key));
+        game.Run("tap " + Play.Building(key));
         game.Run("toggle " + Popup + "/SwitchBtns/RandomthingToggle on");
         return game.Run("show " + Page);
     }
@@ -60,7 +53,7 @@ public class StoryTests
         string dir = Play.NewDataDir();
         var game = Play.Enter(dir);
         GameManager.Instance.Coins = 100;
-        game.Run("tap " + BuildingPath(BuildingNameType.SISTER));
+        game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         for (int i = 0; i < 3; i++)
             game.Run("click " + Popup + "/Panel/BuildingPanel/LevelUpBtn");
         game.Run("toggle " + Popup + "/SwitchBtns/RandomthingToggle on");
@@ -215,7 +208,7 @@ public class StoryTests
         game.Run("toggle " + Detail + "/optionParent/1/optionToggle on");
         game.Run("click " + Detail + "/confirmBtn");
         Talk(game);
-        game.Run("tap " + BuildingPath(BuildingNameType.SISTER));
+        game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         game.Run("toggle " + Popup + "/SwitchBtns/CashBoxToggle on");
         string screen = game.Run("show " + Popup + "/Panel/CashBoxPanel");
         Assert.Contains("Cost \"消耗：1机会点\"", screen);
