@@ -226,6 +226,9 @@ public class ExtrasTests
         string output = game.Run("click " + Me + "Top/MomentBtn");
         Assert.Contains("[TapTap] Moment page opened", output);
         Assert.Contains("[FMOD] start event:/ui/ui_click_papers", output);
+        // the music pauses while the page is open and plays again on return
+        int stop = output.IndexOf("[FMOD] stop event:/bgm/bgmMaster");
+        Assert.True(stop >= 0 && output.IndexOf("[FMOD] play event:/bgm/bgmMaster", stop) > stop, output);
         Assert.False(redPoint.activeSelf);
         game.Run("wait 61");   // the notification fetch finds nothing new
         Assert.False(redPoint.activeSelf);
