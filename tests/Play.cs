@@ -53,6 +53,15 @@ public static class Play
         return "MapManager/BuildingArea/BuildingOfSpriteType(Clone)[" + PoolManager.Instance.buildingControllers.FindIndex(b => b.building.buildingKey == key) + "]";
     }
 
+    /// <summary>Builds the map's building of this key (level 1) and returns its host path.</summary>
+    public static string Built(BuildingNameType key)
+    {
+        var building = DataManager.Instance.FindTargetBuildingFromKey(key);
+        building.buildingState = BuildingState.Unlocked;
+        building.buildingLevel = 1;
+        return Building(key);
+    }
+
     public static string Auth(HostSession game, string name, string id)
     {
         game.Run("type StartView/RNAuthPopup/realName " + name);

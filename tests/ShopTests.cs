@@ -17,15 +17,6 @@ public class ShopTests
 
     static GameManager Gm { get { return GameManager.Instance; } }
 
-    // A building of this chapter's map, built; returns the host path to tap it.
-    static string Open(BuildingNameType key)
-    {
-        var building = DataManager.Instance.FindTargetBuildingFromKey(key);
-        building.buildingState = BuildingState.Unlocked;
-        building.buildingLevel = 1;
-        return Play.Building(key);
-    }
-
     static string Show(HostSession game, string path)
     {
         return game.Run("show " + path.TrimEnd('/'));
@@ -41,7 +32,7 @@ public class ShopTests
     public void BuyWithCash_SameTypeClosed_BookOpensCourse_ItemsListed()
     {
         var game = Play.Enter();
-        string store = Open(BuildingNameType.PRODUCT_STORE), books = Open(BuildingNameType.BOOK_STORE), home = Open(BuildingNameType.ZIZHAI);
+        string store = Play.Built(BuildingNameType.PRODUCT_STORE), books = Play.Built(BuildingNameType.BOOK_STORE), home = Play.Built(BuildingNameType.ZIZHAI);
         Gm.Cash = 25;
         Tap(game, store);
         Assert.Contains("法杖B", Show(game, Store));
@@ -85,7 +76,7 @@ public class ShopTests
     public void CourseSpendsStaminaGainsPropProgressesByTalent_MagicLearnedAt100_MagicPopupListsIt()
     {
         var game = Play.Enter();
-        string home = Open(BuildingNameType.ZIZHAI);
+        string home = Play.Built(BuildingNameType.ZIZHAI);
         DataManager.Instance.ActiveCourse("basicMagicBook");   // needs Prop_A 2; gives Prop_A 1
         Gm.Oppos = 1;
         Tap(game, home);
@@ -123,7 +114,7 @@ public class ShopTests
     public void MagicOnEventShowsHiddenOptionWithSuccessAnimation_RepeatSaysSo()
     {
         var game = Play.Enter();
-        string ex = Open(BuildingNameType.EX);
+        string ex = Play.Built(BuildingNameType.EX);
         DataManager.Instance.LearnedMagic("basicMagic");
         DataManager.Instance.randomThingsList.Find(x => x.randomThingKey == "ex_meet").currentRTType = CurrentRTType.Show_Detail;
         Gm.Coins = 100;
@@ -163,7 +154,7 @@ public class ShopTests
         game.Run("wait 1");
         while (Show(game, "Dialogue Manager").Contains("Continue [button]"))   // the chapter's opening lines
             game.Run("click Dialogue Manager/Continue");
-        string friend = Open(BuildingNameType.FRIEND1);
+        string friend = Play.Built(BuildingNameType.FRIEND1);
         DataManager.Instance.randomThingsList.Find(x => x.randomThingKey == "friend_drink").currentRTType = CurrentRTType.Show_Detail;
         Gm.Coins = 100;
         Tap(game, friend);
@@ -180,7 +171,7 @@ public class ShopTests
     public void WorkAndTrainingTurnStaminaIntoCashOrProps()
     {
         var game = Play.Enter();
-        string chicken = Open(BuildingNameType.CHICKEN_STORE), sports = Open(BuildingNameType.SPORTS_GROUND);
+        string chicken = Play.Built(BuildingNameType.CHICKEN_STORE), sports = Play.Built(BuildingNameType.SPORTS_GROUND);
         Gm.Oppos = 2;
         Tap(game, chicken);
         game.Run("toggle " + Popup + "Panel/WorkPanel/FriedChicken on");
@@ -214,7 +205,7 @@ public class ShopTests
     public void MissionPaysItsCostInCoinsStaminaOrCash_ThenEnds()
     {
         var game = Play.Enter();
-        string ex = Open(BuildingNameType.EX);
+        string ex = Play.Built(BuildingNameType.EX);
         var end = new GameObject("probe").AddComponent<MissionEnd>();
         EventManager.Instance.AddListener(EVENT_TYPE.MISSION_END, end);
         Gm.Coins = 10;

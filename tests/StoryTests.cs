@@ -40,13 +40,6 @@ public class StoryTests
         return DataManager.Instance.GetRandomthingByKey(key);
     }
 
-    static void Unlock(BuildingNameType key)
-    {
-        var building = DataManager.Instance.FindTargetBuildingFromKey(key);
-        building.buildingState = BuildingState.Unlocked;
-        building.buildingLevel = 1;
-    }
-
     [Fact]
     public void AnEventOnABuildingPlaysItsDialogueAndItsChosenOption()
     {
@@ -95,7 +88,7 @@ public class StoryTests
     public void OptionsPayCashPropsKnowledgeAndABookThatOpensItsCourse()
     {
         var game = Play.Enter();
-        Unlock(BuildingNameType.SISTER);
+        Play.Built(BuildingNameType.SISTER);
         Event("xuzhang_ex").currentRTType = CurrentRTType.Show;
         OpenEvents(game, BuildingNameType.SISTER);
         Choose(game, 1);
@@ -118,7 +111,7 @@ public class StoryTests
     public void AnOptionIsUnavailableUntilItsNeedsAreMet_AnEndingOptionEndsTheGame()
     {
         var game = Play.Enter();
-        Unlock(BuildingNameType.EX);
+        Play.Built(BuildingNameType.EX);
         Event("ex_meet").currentRTType = CurrentRTType.Show;
         OpenEvents(game, BuildingNameType.EX);
         game.Run("click " + Page + "/randomThingBtn");
@@ -148,7 +141,7 @@ public class StoryTests
     static HostSession SisterHelp()
     {
         var game = Play.Enter();
-        Unlock(BuildingNameType.SISTER);
+        Play.Built(BuildingNameType.SISTER);
         DataManager.Instance.TriggerRandomThing("sister_help");
         OpenEvents(game, BuildingNameType.SISTER);
         return game;
@@ -246,7 +239,7 @@ public class StoryTests
         var completeBg = Object.FindObjectOfType<InfoPanelCtrl>().chapTargetPanelGo.transform.Find("CompleteBg").gameObject;
         Assert.False(completeBg.activeSelf);
 
-        Unlock(BuildingNameType.EX);
+        Play.Built(BuildingNameType.EX);
         OpenEvents(game, BuildingNameType.EX);
         Choose(game, 1);
         Assert.Equal(CurrentRTType.Show_Detail, Event("ex_date").currentRTType);   // an Always option
