@@ -128,12 +128,19 @@ public class ChapterTests
         Assert.Contains("achName \"自由之身\"", ending);
         Assert.True(DataManager.Instance.GetAchievementByKey("ending_free").IsActive);
 
+        DataManager.Instance.AddPeopleHeart("sister");
+        GameManager.Instance.Coins = 50;
+        double coinsTotal = GameManager.Instance.CoinsTotalGet;
+        int dialoguesSeen = GameManager.Instance.lookDialogueDic.Count;
         game.Run("click MainCanvas/EndingPopup/replayBtn");
         Assert.Equal(0, PlayerPrefs.GetInt("GameSavedES3"));
         Assert.Equal(0, PlayerPrefs.GetInt("LevelSavedES3"));
         game.Run("wait 2");
-        Assert.Equal("Main", Engine.Scene);                      // a new game, past the prologue once played through
-        Assert.Equal(1, LevelManager.Instance.CurrentLevel);
+        Assert.Equal("Main", Engine.Scene);                      // a new game, at the prologue
+        Assert.Equal(0, LevelManager.Instance.CurrentLevel);
+        Assert.True(DataManager.Instance.GetAchievementByKey("ending_free").IsActive);   // the achievements stay
+        Assert.Equal(coinsTotal, GameManager.Instance.CoinsTotalGet);
+        Assert.Equal(dialoguesSeen, GameManager.Instance.lookDialogueDic.Count);
         Assert.False(GameManager.Instance.endingAchPair.Key);
         Assert.Equal(CurrentRTType.Show, DataManager.Instance.GetRandomthingByKey("final_choice").currentRTType);
     }

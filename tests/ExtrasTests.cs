@@ -37,10 +37,14 @@ public class ExtrasTests
         Assert.Contains("[TapTap] achievement reached: coin_1", game.Run("click " + Me + "ClickBtn"));
         Assert.Equal(GameManager.Instance._coinsPerClick + 1, GameManager.Instance.CoinsPerClick);
         Assert.Contains("achievement page: 1 reached: coin_1", game.Run("click " + Me + "Top/AchBtn"));
+        GameManager.Instance.PropA = 5;                   // 多愁善感 unlocks and is saved
+        GameManager.Instance.TrainingTimes = 3;
 
         game = Play.Boot(dir);
         game.Run("wait 2");
         Assert.True(Ach("coin_1").IsActive);
+        Assert.True(Ach("prop_a").IsActive);              // loading the counters saves nothing over the list
+        Assert.Equal(3, GameManager.Instance.TrainingTimes);
         Assert.Equal(GameManager.Instance._coinsPerClick + 1, GameManager.Instance.CoinsPerClick);
         game.Run("click " + Me + "Top/SettingBtn");
         game.Run("click " + Info + "SettingPopup/achievementBtn");
@@ -48,7 +52,7 @@ public class ExtrasTests
         Assert.DoesNotContain("SettingPopup", screen);
         Assert.Contains("nameText \"富甲一方\"", screen);   // the next coin step
         Assert.Contains("advanceProgress \"2/2\"", screen);
-        Assert.Contains("progressText \"0/5\"", screen);   // Prop_A 5
+        Assert.Contains("progressText \"5/5\"", screen);   // 多愁善感 as it was
         game.Run("click " + Info + "AchievementPopup/closeBtn");
         Assert.Contains("AchievementPopup (inactive)", game.Run("show " + Info + "AchievementPopup"));
     }

@@ -44,6 +44,8 @@ public class SaveTests
         Assert.Equal(1, gm.currentConsumeIndex);
         Assert.Equal(4, gm.PropA);
         Assert.Equal(0, LevelManager.Instance.CurrentLevel);
+        Assert.False(data.GetAchievementByKey("chapter_1").IsActive);   // still the prologue
+        Assert.Contains("序章", game.Run("show MainCanvas/Panel/MePanel/Top/Core/Oppo/Chapter"));
         Assert.Contains("{SISTER Unlocked lv1}", game.Run("show MapManager"));
         Assert.Equal(1, data.GetPeopleHeartNum("sister"));
         Assert.Equal(CurrentRTType.Show, data.GetRandomthingByKey("sister_gift").currentRTType);

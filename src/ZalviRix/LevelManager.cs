@@ -43,7 +43,7 @@ namespace ZalviRix
         {
             // PlayerPrefs.GetInt returns 0 when the key is missing, so a fresh install starts at
             // level 0, the guide level, while a saved flag skips straight to 1.
-            if (PlayerPrefs.GetInt("AchSavedES3") == 1)
+            if (PlayerPrefs.GetInt("AchievementSaved") == 1)
                 CurrentLevel = 1;
             else
                 CurrentLevel = 0;

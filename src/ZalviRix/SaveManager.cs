@@ -260,12 +260,12 @@ namespace ZalviRix
             achBasic = ES3.Load<AchBasicSO>("AchBasic", setting);
             //读取存储游戏数据
 
+            DataManager.Instance.achievementList = ES3.Load<List<AchievementSO>>("SaveAch", setting);
             if (achBasic != null)
             {
                 achBasic.LoadAchievementData();
             }
 
-            DataManager.Instance.achievementList = ES3.Load<List<AchievementSO>>("SaveAch", setting);
             Debug.Log("成就加载成功");
             
         }

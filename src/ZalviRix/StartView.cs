@@ -39,12 +39,11 @@ namespace ZalviRix
 
             DataManager.Instance.InitAchievementData();
             AchievementManager.Instance.Init();
+            if (PlayerPrefs.GetInt("AchSavedES3") == 1)
+                SaveManager.Instance.LoadAchGameByES3();
             DataManager.Instance.InitData();
             if (PlayerPrefs.GetInt("AchSavedES3") == 1)
-            {
-                SaveManager.Instance.LoadAchGameByES3();
                 AchievementManager.Instance.LoadAchievementEffect();
-            }
 
             GameManager.Instance.AddListeners();
             LevelManager.Instance.AddListeners();

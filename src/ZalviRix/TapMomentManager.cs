@@ -22,11 +22,11 @@ namespace ZalviRix
                         }
                         break;
                     case 30000: // 社区界面返回
-                        AudioManager.Instance.UpdateMusicState(false);
+                        AudioManager.Instance.UpdateMusicState(true);
                         Screen.orientation = ScreenOrientation.Portrait;
                         break;
                     case 30100: // 打开界面，暂停背景音乐
-                        AudioManager.Instance.UpdateMusicState(true);
+                        AudioManager.Instance.UpdateMusicState(false);
                         Screen.orientation = ScreenOrientation.Portrait;
                         break;
                     default:

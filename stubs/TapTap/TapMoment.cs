@@ -1,5 +1,5 @@
 // Stand-in for the TapTap SDK's TapTap.Moment community page (no TapTap here): Open is printed and calls back
-// 30100 (page opened) at once and 30000 (page closed) on the next frame; FetchNotification calls back 20000
+// 30000 (page appeared) at once and 30100 (page closed) on the next frame; FetchNotification calls back 20000
 // with "0" (no new notifications).
 using System;
 using System.Collections.Generic;
@@ -30,7 +30,7 @@ namespace TapTap.Moment
                 if (!closePending) return;
                 closePending = false;
                 Debug.Log("[TapTap] Moment page closed");
-                Call(30000, "");
+                Call(30100, "");
             };
         }
 
@@ -47,7 +47,7 @@ namespace TapTap.Moment
         public static void Open(Orientation orientation)
         {
             Debug.Log("[TapTap] Moment page opened");
-            Call(30100, "");
+            Call(30000, "");
             closePending = true;
         }
 
