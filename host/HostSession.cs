@@ -87,16 +87,13 @@ namespace GameHost
                         input.text = tail;
                     break;
                 case "tap":
+                    // Unity sends OnMouseUp only where an enabled Collider takes the touch.
                     go = Find(rest, out tail);
-                    if (Usable(go, go.transform, rest, tail, "object"))
+                    var collider = Get<Collider>(go);
+                    if (go != null && (collider == null || !collider.enabled))
+                        Error("object not tappable: " + rest);
+                    else if (Usable(go, collider, rest, tail, "object"))
                         OnMouseUp(go);
-                    break;
-                case "call":
-                    go = Find(rest, out tail);
-                    if (go != null)
-                        Call(go, tail);
-                    else
-                        Error("unknown path: " + rest);
                     break;
                 case "wait":
                     int frames = (int)Math.Round(double.Parse(rest, CultureInfo.InvariantCulture) / Engine.FrameTime);
@@ -200,33 +197,6 @@ namespace GameHost
                 if (method != null)
                     method.Invoke(behaviour, null);
             }
-        }
-
-        // call PATH COMPONENT METHOD [ARG]
-        private static void Call(GameObject go, string text)
-        {
-            string[] words = text.Split(new[] { ' ' }, 3);
-            Component component = words.Length < 2 ? null : go.GetComponents<Component>()
-                .FirstOrDefault(c => c.GetType().Name == words[0] || c.GetType().FullName == words[0]);
-            if (component == null)
-            {
-                Error("no component " + text);
-                return;
-            }
-            MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == words[1] && m.GetParameters().Length == (words.Length > 2 ? 1 : 0));
-            if (method == null)
-            {
-                Error("no method " + words[1] + " on " + words[0]);
-                return;
-            }
-            object[] args = null;
-            if (words.Length > 2)
-            {
-                Type type = method.GetParameters()[0].ParameterType;
-                args = new[] { type.IsEnum ? Enum.Parse(type, words[2]) : Convert.ChangeType(words[2], type, CultureInfo.InvariantCulture) };
-            }
-            method.Invoke(component, args);
         }
 
         // show [PATH]: the active objects with their texts, toggles, buttons and buildings.

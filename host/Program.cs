@@ -1,5 +1,5 @@
 // The console host: plays the game from commands on standard input or in a file.
-// Usage: dotnet run --project host [-- [--scene NAME] [COMMAND_FILE]]
+// Usage: dotnet run --project host [-- [--scene Home] [COMMAND_FILE]]
 using System;
 using System.IO;
 
@@ -19,6 +19,12 @@ namespace GameHost
                     input = new StreamReader(args[i]);
             }
 
+            // Only the prototype's menu, which nothing in the game loads, starts elsewhere than "StartHere!!!".
+            if (scene != null && scene != "Home")
+            {
+                Console.Error.WriteLine("--scene takes only Home");
+                return;
+            }
             HostSession session = HostSession.Start(null, scene);
             string line;
             while ((line = input.ReadLine()) != null)

@@ -100,6 +100,10 @@ namespace GameHost
                 Add<Text>(day.gameObject, "Text").text = days[i];
             }
             At(mePanel.gameObject, "Top/BuffTips").SetActive(false);   // shown while an income buff runs
+            // shown when the Moment page has unread news
+            var redPoint = Add<Image>(mePanel.gameObject, "Top/MomentBtn/RedPoint");
+            redPoint.sprite = Resources.Load<Sprite>("Sprites/redPoint");
+            redPoint.gameObject.SetActive(false);
             Add<GroundView>(canvas, "GroundView");
 
             var info = Add<InfoPanelCtrl>(canvas, "InfoPanel");
@@ -197,10 +201,16 @@ namespace GameHost
             rt.confirmBtn = Add<Button>(rt.randomThing.gameObject, "confirmBtn");
             rt.useMagicBtn = Add<Button>(rt.randomThing.gameObject, "useMagicBtn");
             // The fried-chicken shop's work and the three trainings (isTrain: the gain is basicConfigure.trainAdd).
-            Work(At(go, "Panel/WorkPanel"), "FriedChicken", "在炸鸡店打了一天工", 1, 30, PropType.Prop_A, 0, false);
-            Work(At(go, "Panel/TrainingPanel"), "TrainA", "锻炼了体魄", 1, 0, PropType.Prop_A, 0, true);
-            Work(At(go, "Panel/TrainingPanel"), "TrainB", "锻炼了口才", 1, 0, PropType.Prop_B, 0, true);
-            Work(At(go, "Panel/TrainingPanel"), "TrainC", "锻炼了心智", 1, 0, PropType.Prop_C, 0, true);
+            Work(At(go, "Panel/WorkPanel"), "FriedChicken", "打工", "在炸鸡店打了一天工", 1, 30, PropType.Prop_A, 0, false);
+            Work(At(go, "Panel/TrainingPanel"), "TrainA", "锻炼感性", "锻炼了体魄", 1, 0, PropType.Prop_A, 0, true);
+            Work(At(go, "Panel/TrainingPanel"), "TrainB", "锻炼理性", "锻炼了口才", 1, 0, PropType.Prop_B, 0, true);
+            Work(At(go, "Panel/TrainingPanel"), "TrainC", "锻炼力量", "锻炼了心智", 1, 0, PropType.Prop_C, 0, true);
+            // A person's item (the page's prefab): two heart slots, a lit heart shows its art.
+            var person = At(go, "Panel/PeoplePanel/peopleItem");
+            At(go, "Panel/PeoplePanel").GetComponent<PeoplePage>().peopleItem = person;
+            person.AddComponent<SinglePeople>().goodParent = At(person, "goodParent").transform;
+            for (int i = 0; i < 2; i++)
+                Add<Image>(person, "goodParent/" + i + "/LockHeart/Heart").sprite = Resources.Load<Sprite>("Sprites/heart");
             return go;
         }
 
@@ -211,9 +221,10 @@ namespace GameHost
             return list.transform;
         }
 
-        private static void Work(GameObject panel, string name, string desc, int costTime, int addCash, PropType propType, int addValue, bool isTrain)
+        private static void Work(GameObject panel, string name, string title, string desc, int costTime, int addCash, PropType propType, int addValue, bool isTrain)
         {
             var item = Add<SingleWorkView>(panel, name);
+            Add<Text>(item.gameObject, "nameText").text = title;
             item.desc = desc;
             item.costTime = costTime;
             item.addCash = addCash;

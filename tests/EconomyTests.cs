@@ -58,6 +58,9 @@ public class EconomyTests
     {
         var game = Enter();
         Gm.Coins = 5;
+        // not offered yet: its collider is off, the touch does nothing
+        Assert.Contains("! object not tappable", game.Run("tap " + Play.Building(BuildingNameType.SISTER)));
+        Assert.False(GameObject.Find("MainCanvas/InfoPanel/BuildingPopup").activeSelf);
         game.Run("click " + Me + "/ClickBtn");
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         game.Run("click " + LevelUp);

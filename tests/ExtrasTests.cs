@@ -17,6 +17,7 @@ public class ExtrasTests
     {
         var game = Play.Enter(dir);
         GameManager.Instance.Coins = 100;
+        game.Run("click " + Me + "ClickBtn");   // the sister's house is offered
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         game.Run("click " + Info + "BuildingPopup/Panel/BuildingPanel/LevelUpBtn");
         Assert.Equal(1, GameManager.Instance.CoinsPerSecond);
@@ -222,20 +223,22 @@ public class ExtrasTests
     }
 
     [Fact]
-    public void MomentButtonHidesTheRedPointAndOpensTheCommunityPage()
+    public void MomentNewsShowsTheRedPoint_TheButtonHidesItAndOpensTheCommunityPage()
     {
         var game = Play.Enter();
-        var redPoint = GameObject.Find(Me + "Top/MomentBtn/RedPoint");
-        Assert.True(redPoint.activeSelf);
+        string redPoint = Me + "Top/MomentBtn/RedPoint";
+        Assert.Contains("RedPoint (inactive)", game.Run("show " + redPoint));
+        Environment.SetEnvironmentVariable("TAPTAP_MOMENT_UNREAD", "2");
+        try { game.Run("wait 61"); }   // the notification fetch finds two unread
+        finally { Environment.SetEnvironmentVariable("TAPTAP_MOMENT_UNREAD", null); }
+        Assert.Contains("RedPoint <redPoint>", game.Run("show " + redPoint));
         string output = game.Run("click " + Me + "Top/MomentBtn");
         Assert.Contains("[TapTap] Moment page opened", output);
         Assert.Contains("[FMOD] start event:/ui/ui_click_papers", output);
         // the music pauses while the page is open and plays again on return
         int stop = output.IndexOf("[FMOD] stop event:/bgm/bgmMaster");
         Assert.True(stop >= 0 && output.IndexOf("[FMOD] play event:/bgm/bgmMaster", stop) > stop, output);
-        Assert.False(redPoint.activeSelf);
-        game.Run("wait 61");   // the notification fetch finds nothing new
-        Assert.False(redPoint.activeSelf);
+        Assert.Contains("RedPoint (inactive)", game.Run("show " + redPoint));
     }
 
     [Fact]

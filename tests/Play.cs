@@ -59,6 +59,7 @@ public static class Play
         var building = DataManager.Instance.FindTargetBuildingFromKey(key);
         building.buildingState = BuildingState.Unlocked;
         building.buildingLevel = 1;
+        PoolManager.Instance.GetBuildingCtrlByKey(key).UpdateState();
         return Building(key);
     }
 

@@ -29,6 +29,7 @@ public class SaveTests
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));    // buy a day: 10 coins, +3 stamina
         game.Run("toggle " + Popup + "SwitchBtns/DaysToggle on");
         game.Run("click " + Popup + "Panel/DaysPanel/getDaysBtn");
+        game.Run("click MainCanvas/Panel/MePanel/ClickBtn");       // the sister's house is offered
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));    // build the sister's house: 5 coins, the game is saved
         game.Run("click " + Popup + "Panel/BuildingPanel/LevelUpBtn");
         game.Run("wait 1");

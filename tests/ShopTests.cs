@@ -36,8 +36,6 @@ public class ShopTests
         Gm.Cash = 25;
         Tap(game, store);
         Assert.Contains("法杖B", Show(game, Store));
-        game.Run("call " + Popup + "Panel/StorePanel StorePage OnBuyBtnClick");
-        Assert.Contains("请选择商品", Show(game, Infos));
 
         game.Run("toggle " + Store + "goodsContainer/productItem(Clone)[2] on");   // 法杖B, 30
         game.Run("click " + Store + "buyBtn");
@@ -174,6 +172,7 @@ public class ShopTests
         string chicken = Play.Built(BuildingNameType.CHICKEN_STORE), sports = Play.Built(BuildingNameType.SPORTS_GROUND);
         Gm.Oppos = 2;
         Tap(game, chicken);
+        Assert.Contains("nameText \"打工\"", Show(game, Popup + "Panel/WorkPanel/FriedChicken"));
         game.Run("toggle " + Popup + "Panel/WorkPanel/FriedChicken on");
         game.Run("click " + Popup + "Panel/WorkPanel/WorkBtn");
         Assert.Equal(30, Gm.Cash);
@@ -211,8 +210,10 @@ public class ShopTests
         Gm.Coins = 10;
         Tap(game, ex);
         game.Run("toggle " + Popup + "SwitchBtns/MissionToggle on");
-        string screen = Show(game, Popup + "Panel/MissionPanel/Info");
+        string screen = Show(game, Popup + "Panel/MissionPanel");
         Assert.Contains("帮前任搬家，需要一些金币。", screen);
+        Assert.DoesNotContain("descriptionText", screen);   // each text and button once
+        Assert.DoesNotContain("confirmBtn", screen);
         Assert.Contains("Cost \"20\"", screen);
         Assert.Contains("ConfirmBtn [button disabled]", screen);   // 10 coins < 20
 

@@ -46,6 +46,7 @@ public class StoryTests
         string dir = Play.NewDataDir();
         var game = Play.Enter(dir);
         GameManager.Instance.Coins = 100;
+        game.Run("click MainCanvas/Panel/MePanel/ClickBtn");   // the sister's house is offered
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         for (int i = 0; i < 3; i++)
             game.Run("click " + Popup + "/Panel/BuildingPanel/LevelUpBtn");
@@ -175,9 +176,7 @@ public class StoryTests
         string screen = game.Run("show " + Popup + "/Panel/PeoplePanel");
         Assert.Contains("\"姐姐\"", screen);
         Assert.Contains("\"姐姐好感达到1\"", screen);
-        var hearts = GameObject.Find(Popup + "/Panel/PeoplePanel").GetComponentInChildren<SinglePeople>().goodParent;
-        Assert.True(hearts.GetChild(0).Find("LockHeart/Heart").gameObject.activeSelf);
-        Assert.False(hearts.GetChild(1).Find("LockHeart/Heart").gameObject.activeSelf);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "Heart <heart>"));   // one of two lit
     }
 
     [Fact]
@@ -206,6 +205,8 @@ public class StoryTests
         string screen = game.Run("show " + Popup + "/Panel/CashBoxPanel");
         Assert.Contains("Cost \"消耗：1机会点\"", screen);
         Assert.Contains("Gain \"获得：30现金\"", screen);
+        Assert.DoesNotContain("costText", screen);   // each text and button once
+        Assert.DoesNotContain("openBtn", screen);
         game.Run("click " + Popup + "/Panel/CashBoxPanel/OpenBtn");
         Assert.Equal(1, GameManager.Instance.Oppos);
         Assert.Equal(60, GameManager.Instance.Cash);

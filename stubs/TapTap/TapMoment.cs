@@ -1,6 +1,6 @@
 // Stand-in for the TapTap SDK's TapTap.Moment community page (no TapTap here): Open is printed and calls back
 // 30000 (page appeared) at once and 30100 (page closed) on the next frame; FetchNotification calls back 20000
-// with "0" (no new notifications).
+// with the unread count, the setting TAPTAP_MOMENT_UNREAD (default 0).
 using System;
 using System.Collections.Generic;
 using TapTap.Common;
@@ -53,7 +53,7 @@ namespace TapTap.Moment
 
         public static void FetchNotification()
         {
-            Call(20000, "0");
+            Call(20000, Environment.GetEnvironmentVariable("TAPTAP_MOMENT_UNREAD") ?? "0");
         }
     }
 }

@@ -204,10 +204,13 @@ namespace UnityEngine
         {
             if (!mb.awoken)
             {
-                Fill(mb);
+                List<KeyValuePair<FieldInfo, Object>> made = Fill(mb);
                 mb.awoken = true;
                 live.Add(mb);
                 Send(mb, "Awake");
+                // A field the script assigns itself in Awake keeps no object made for it.
+                foreach (KeyValuePair<FieldInfo, Object> m in made)
+                    if (!ReferenceEquals(m.Key.GetValue(mb), m.Value)) DestroyNow(m.Value as GameObject ?? ((Component)m.Value).go);
             }
             if (!mb.destroyed && mb.enabledField && !mb.onEnabled && Running(mb.go)) { mb.onEnabled = true; Send(mb, "OnEnable"); }
         }
@@ -427,8 +430,9 @@ namespace UnityEngine
 
         // Rule 4: before Awake, null serialized fields typed GameObject or with an engine/library type are filled
         // (a component on a new child named after the field, a new child, a blank asset); lists and arrays get empty ones.
-        static void Fill(MonoBehaviour mb)
+        static List<KeyValuePair<FieldInfo, Object>> Fill(MonoBehaviour mb)
         {
+            List<KeyValuePair<FieldInfo, Object>> made = new List<KeyValuePair<FieldInfo, Object>>();
             for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Declared))
                 {
@@ -445,7 +449,9 @@ namespace UnityEngine
                         else if (ct != null) v = Resources.Blank(ct, f.Name);
                     }
                     if (v != null) f.SetValue(mb, v);
+                    if (v is GameObject || v is Component) made.Add(new KeyValuePair<FieldInfo, Object>(f, (Object)v));
                 }
+            return made;
         }
 
         // ---------------------------------------------------------------- Instantiate
