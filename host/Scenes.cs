@@ -205,13 +205,23 @@ namespace GameHost
             Work(At(go, "Panel/TrainingPanel"), "TrainA", "锻炼感性", "锻炼了体魄", 1, 0, PropType.Prop_A, 0, true);
             Work(At(go, "Panel/TrainingPanel"), "TrainB", "锻炼理性", "锻炼了口才", 1, 0, PropType.Prop_B, 0, true);
             Work(At(go, "Panel/TrainingPanel"), "TrainC", "锻炼力量", "锻炼了心智", 1, 0, PropType.Prop_C, 0, true);
-            // A person's item (the page's prefab): two heart slots, a lit heart shows its art.
-            var person = At(go, "Panel/PeoplePanel/peopleItem");
-            At(go, "Panel/PeoplePanel").GetComponent<PeoplePage>().peopleItem = person;
+            At(go, "Panel/PeoplePanel").GetComponent<PeoplePage>().peopleItem = PersonItem(At(go, "Panel/PeoplePanel"));
+            return go;
+        }
+
+        // A person's item (the prefab, hidden): two heart slots whose heart shows, with its art, once lit.
+        private static GameObject PersonItem(GameObject list)
+        {
+            var person = At(list, "peopleItem");
             person.AddComponent<SinglePeople>().goodParent = At(person, "goodParent").transform;
             for (int i = 0; i < 2; i++)
-                Add<Image>(person, "goodParent/" + i + "/LockHeart/Heart").sprite = Resources.Load<Sprite>("Sprites/heart");
-            return go;
+            {
+                var heart = Add<Image>(person, "goodParent/" + i + "/LockHeart/Heart");
+                heart.sprite = Resources.Load<Sprite>("Sprites/heart");
+                heart.gameObject.SetActive(false);
+            }
+            person.SetActive(false);
+            return person;
         }
 
         // A list whose choice can be taken back (the pages set isOn false and hide their button; Unity's allowSwitchOff).
@@ -286,7 +296,12 @@ namespace GameHost
             Add<MagicCtrl>(main, "Magic");
             chap.magicGo = At(main, "Magic/info");   // the magics are shown from chapter 2
             Add<ItemCtrl>(main, "Item");
-            Add<PeopleCtrl>(main, "People");
+            Add<PeopleCtrl>(main, "People").peopleItem = PersonItem(At(main, "People"));
+            // The scene's triggers: a button a person lists that person, a button a magic gives that magic.
+            foreach (var person in data.peopleList)
+                Trigger(At(main, "People/Triggers"), EVENT_TYPE.ACTIVE_PEOPLE, person.peopleKey);
+            foreach (var magic in data.allMagicList)
+                Trigger(At(main, "Magic/Triggers"), EVENT_TYPE.GET_MAGIC, magic.magicKey);
             var mission = Add<MissionCtrl>(main, "Mission");
             var missionItem = Add<SingleMissionCtrl>(mission.gameObject, "missionItem");
             var done = Add<Text>(missionItem.gameObject, "doneTips");
@@ -313,6 +328,14 @@ namespace GameHost
             Add<Button>(work.gameObject, "WorkPanel/countSheepBtn").onClick.AddListener(work.CountSheepClick);
             Add<Button>(work.gameObject, "WorkPanel/fightBtn").onClick.AddListener(work.FightBtnClick);
             Add<Button>(work.gameObject, "WorkPanel/plankBtn").onClick.AddListener(work.PlankBtnClick);
+        }
+
+        private static void Trigger(GameObject parent, EVENT_TYPE passType, string passKey)
+        {
+            var trigger = Add<PeopleTrigger>(parent, passKey);
+            trigger.passType = passType;
+            trigger.passKey = passKey;
+            trigger.gameObject.AddComponent<Button>().onClick.AddListener(trigger.OnTriggerHappened);
         }
 
         private static GameObject Tab(ToggleGroup group, string name, GameObject page)

@@ -103,7 +103,7 @@ public class PrototypeTests
         EventManager.Instance.AddListener(EVENT_TYPE.INFO_WITH_RELOAD, posted);
         game.Run("toggle Demo/Bottom/randomThingTab on");
         game.Run("click " + Option(1));   // the mission's event: 1 time, +20 money
-        DataController.Instance.chapCtrl.myMagic.GetMagic("fireMagic");   // GET_MAGIC's handler (no code posts it)
+        game.Run("click Demo/MainPage/Magic/Triggers/fireMagic");
         Assert.DoesNotContain("\"火球术\"", game.Run("show Demo"));
         for (int i = 0; i < 11; i++)
             game.Run(Work + "daydreamBtn");
@@ -128,11 +128,12 @@ public class PrototypeTests
     public void PanelsShowPeopleItemsMagicsCoursesAndTheStore_WorkButtonsTrainProps()
     {
         var game = HostSession.Start(Play.NewDataDir(), "Home");
-        // Nothing in the prototype unlocks people or courses: the test unlocks one of each.
-        Resources.Load<PeopleSO>("Data/People/girl1").isActive = true;
+        // Nothing in the prototype unlocks courses: the test unlocks one.
         Resources.Load<CourseSO>("Data/Courses/basicMagicBook").isActive = true;
         game.Run("click Home/demoBtn");
         game.Run("wait 0.1");
+        Assert.DoesNotContain("peopleNameText", game.Run("show Demo/MainPage/People"));
+        game.Run("click Demo/MainPage/People/Triggers/girl1");   // the scene's trigger lists her
         string screen = game.Run("show Demo/MainPage");
         Assert.Contains("peopleNameText \"女1\"", screen);
         Assert.Contains("nameText \"奇怪的花\"", screen);
@@ -153,6 +154,8 @@ public class PrototypeTests
         Assert.Equal(1, DataController.Instance.peopleList.Find(p => p.peopleKey == "girl1").GoodNum);
         Assert.Equal("chap1_target", DataController.Instance.currentThing);
         game.Run("click " + Option(0));
+        game.Run("toggle Demo/Bottom/mainTab on");
+        Assert.Contains("Heart <heart>", game.Run("show Demo/MainPage/People"));
 
         // an item gained
         Draw(game, "xuzhang_zhizi");
@@ -166,7 +169,9 @@ public class PrototypeTests
         game.Run("toggle Demo/Bottom/randomThingTab on");
         Assert.Contains("用火球术表演（需要：<color=blue>火球术 </color>", game.Run("show " + Page));
         Assert.Contains("[button disabled]", game.Run("show " + Option(1)));
-        DataController.Instance.chapCtrl.myMagic.GetMagic("fireMagic");   // GET_MAGIC's handler (no code posts it)
+        game.Run("toggle Demo/Bottom/mainTab on");
+        game.Run("click Demo/MainPage/Magic/Triggers/fireMagic");   // the scene's trigger gives it
+        game.Run("toggle Demo/Bottom/randomThingTab on");
         game.Run("click " + Page + "/nextThingBtn");
         Assert.Contains("[button]", game.Run("show " + Option(1)));
 
