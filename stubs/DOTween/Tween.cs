@@ -12,7 +12,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, InQuad, OutBack, InOutExpo }
+    public enum Ease { InQuad, OutBack, InOutExpo }
 
     public enum LoopType { Restart, Yoyo }
 

@@ -48,12 +48,6 @@ namespace TapTap.Common
     {
         public int code;
         public string message;
-
-        public TapException(int code, string message) : base(message)
-        {
-            this.code = code;
-            this.message = message;
-        }
     }
 
     internal static class TapCallback

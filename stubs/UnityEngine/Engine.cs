@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop (no Unity here): the stand-in-only entry points the host drives (RunFrame, AddScene,
-// RegisterPrefab, Reset) and the engine semantics behind UnityEngine.*: lifecycle messages by name, coroutines, Invoke,
+// RegisterPrefab, Reset) and the engine semantics behind UnityEngine.*: lifecycle messages by name, coroutines,
 // deferred Destroy, scene loads at the end of the frame, Instantiate's deep copy and the scene-by-convention rules.
 using System;
 using System.Collections;
@@ -24,7 +24,6 @@ namespace UnityEngine
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
         static readonly List<Routine> routines = new List<Routine>();
-        static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -73,7 +72,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live.ToArray())
                 if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Send(mb, "Update");
             TickRoutines();
-            TickInvokes();
             if (OnFrame != null)
                 foreach (Action a in OnFrame.GetInvocationList())
                     try { a(); } catch (Exception e) { LogException(e); }
@@ -87,7 +85,7 @@ namespace UnityEngine
         {
             foreach (GameObject r in roots.ToArray()) MarkDestroyed(r);
             foreach (GameObject p in Resources.prefabs.Values) MarkDestroyed(p);
-            roots.Clear(); live.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear();
+            roots.Clear(); live.Clear(); routines.Clear(); doomed.Clear(); scenes.Clear();
             Resources.Clear();
             PlayerPrefs.Unload();
             now = 0; frame = 0; pendingScene = -1; suppress = 0; sceneLoaded = false;
@@ -154,13 +152,6 @@ namespace UnityEngine
             t.parentT = p;
             if (p is null) { if (!t.gameObject.isAsset) roots.Add(t.gameObject); }
             else p.children.Add(t);
-        }
-
-        internal static void SetParent(Transform t, Transform p)
-        {
-            bool was = Running(t.gameObject);
-            MoveUnder(t, p);
-            Changed(t.gameObject, was);
         }
 
         static void Changed(GameObject go, bool wasAwake)
@@ -250,7 +241,7 @@ namespace UnityEngine
             catch (Exception e) { LogException(e); }
         }
 
-        // ---------------------------------------------------------------- coroutines and Invoke
+        // ---------------------------------------------------------------- coroutines
 
         internal class Routine
         {
@@ -313,24 +304,6 @@ namespace UnityEngine
                 Step(r);
             }
             routines.RemoveAll(r => r.done);
-        }
-
-        class Invocation { internal MonoBehaviour owner; internal string name; internal double due; internal float rate; }
-
-        internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate)
-        {
-            invokes.Add(new Invocation { owner = mb, name = name, due = now + time, rate = rate });
-        }
-
-        static void TickInvokes()
-        {
-            foreach (Invocation i in invokes.ToArray())
-            {
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
-                if (i.due > now + 1e-6) continue;
-                if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
-                Send(i.owner, i.name);
-            }
         }
 
         // ---------------------------------------------------------------- destroy

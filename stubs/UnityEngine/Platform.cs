@@ -17,7 +17,6 @@ namespace UnityEngine
         public static void Log(object message) { Console.Out.WriteLine(message == null ? "Null" : message.ToString()); }
         public static void LogWarning(object message) { Log("Warning: " + message); }
         public static void LogError(object message) { Log("Error: " + message); }
-        public static void LogException(Exception exception) { Engine.LogException(exception); }
     }
 
     public static class Application
@@ -36,7 +35,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1 }
 
     public static class Screen
     {
@@ -88,10 +87,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        bool on = true;
         Material mat;
         int order;
-        public bool enabled { get { return on; } set { on = value; } }
         public Material material { get { return mat; } set { mat = value; } }
         public int sortingOrder { get { return order; } set { order = value; } }
     }

@@ -13,10 +13,8 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         internal Vector3 localPos, localScl = Vector3.one;
 
-        public Transform parent { get { return parentT; } set { SetParent(value); } }
+        public Transform parent { get { return parentT; } }
         public int childCount { get { return children.Count; } }
-        public void SetParent(Transform p) { Engine.SetParent(this, p); }
-        public void SetParent(Transform p, bool worldPositionStays) { Engine.SetParent(this, p); }
 
         public Transform GetChild(int index)
         {

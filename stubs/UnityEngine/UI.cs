@@ -43,7 +43,7 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         ButtonClickedEvent click = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get { return click; } set { click = value; } }
+        public ButtonClickedEvent onClick { get { return click; } }
     }
 
     public class Toggle : Selectable
@@ -95,7 +95,7 @@ namespace UnityEngine.UI
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         OnChangeEvent change = new OnChangeEvent();
         string txt = "";
-        public OnChangeEvent onValueChanged { get { return change; } set { change = value; } }
+        public OnChangeEvent onValueChanged { get { return change; } }
         public string text
         {
             get { return txt; }
