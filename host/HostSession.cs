@@ -47,7 +47,7 @@ namespace GameHost
                     if (!line.StartsWith("#"))
                     {
                         try { Execute(line); }
-                        catch (Exception e) { Engine.LogException(e is TargetInvocationException ? e.InnerException : e); }
+                        catch (Exception e) { Engine.LogException(e); }
                         Engine.RunFrame();
                     }
                 }
@@ -193,13 +193,7 @@ namespace GameHost
         private static void OnMouseUp(GameObject go)
         {
             foreach (var behaviour in go.GetComponents<MonoBehaviour>())
-            {
-                MethodInfo method = null;
-                for (Type type = behaviour.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
-                    method = type.GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (method != null)
-                    method.Invoke(behaviour, null);
-            }
+                Engine.FindMessage(behaviour.GetType(), "OnMouseUp", 0)?.Invoke(behaviour, null);
         }
 
         // call PATH COMPONENT METHOD [ARG]

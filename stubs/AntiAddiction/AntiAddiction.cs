@@ -85,15 +85,7 @@ namespace AntiAddiction.OpenSource
 
         static void Call(int code, string message)
         {
-            if (callback == null) return;
-            try
-            {
-                callback(code, message);
-            }
-            catch (Exception e)
-            {
-                Engine.LogException(e);
-            }
+            if (callback != null) Engine.RunCallback(() => callback(code, message));
         }
     }
 }

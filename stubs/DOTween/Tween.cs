@@ -53,12 +53,7 @@ namespace DG.Tweening
             foreach (Tween t in playing.ToArray())
             {
                 if (!playing.Contains(t)) continue;
-                try { t.Step(Time.deltaTime); }
-                catch (Exception e)
-                {
-                    t.Kill();
-                    Engine.LogException(e);
-                }
+                if (!Engine.RunCallback(() => t.Step(Time.deltaTime))) t.Kill();
             }
         }
 

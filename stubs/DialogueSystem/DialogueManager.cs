@@ -86,7 +86,7 @@ namespace PixelCrushers.DialogueSystem
 
             Send("OnConversationStart", DialogueManager.actor);
             Transform started = DialogueManager.actor;
-            Call(() => manager.GetComponent<DialogueSystemEvents>().conversationEvents.onConversationStart.Invoke(started));
+            Engine.RunCallback(() => manager.GetComponent<DialogueSystemEvents>().conversationEvents.onConversationStart.Invoke(started));
             manager.ContinueButton.gameObject.SetActive(true);
             ShowLine();
         }
@@ -136,11 +136,11 @@ namespace PixelCrushers.DialogueSystem
                 }
                 foreach (string command in conversation.sequence)
                 {
-                    Call(() => SequencerCommand.Run(command));
+                    Engine.RunCallback(() => SequencerCommand.Run(command));
                 }
             }
             Send("OnConversationEnd", ended);
-            Call(() => manager.GetComponent<DialogueSystemEvents>().conversationEvents.onConversationEnd.Invoke(ended));
+            Engine.RunCallback(() => manager.GetComponent<DialogueSystemEvents>().conversationEvents.onConversationEnd.Invoke(ended));
         }
 
         // Calls the message by name on every behaviour of the participants, as the Dialogue System does.
@@ -151,32 +151,9 @@ namespace PixelCrushers.DialogueSystem
                 if (participant == null) continue;
                 foreach (MonoBehaviour behaviour in participant.GetComponents<MonoBehaviour>())
                 {
-                    for (Type type = behaviour.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
-                    {
-                        MethodInfo method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-                            null, new[] { argument.GetType() }, null);
-                        if (method == null) continue;
-                        Call(() => method.Invoke(behaviour, new[] { argument }));
-                        break;
-                    }
+                    MethodInfo method = Engine.FindMessage(behaviour.GetType(), message, 1);
+                    if (method != null) Engine.RunCallback(() => method.Invoke(behaviour, new[] { argument }));
                 }
-            }
-        }
-
-        // Runs game code called back by the Dialogue System; an exception is logged and the conversation goes on.
-        internal static void Call(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (TargetInvocationException e)
-            {
-                Engine.LogException(e.InnerException);
-            }
-            catch (Exception e)
-            {
-                Engine.LogException(e);
             }
         }
     }

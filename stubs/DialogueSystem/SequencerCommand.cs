@@ -3,7 +3,6 @@
 // by calling its Start(); it runs to its end at once.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 namespace PixelCrushers.DialogueSystem.SequencerCommands
@@ -28,13 +27,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             {
                 instance.parameters = command.Substring(open + 1).TrimEnd().TrimEnd(')').Split(',').Select(p => p.Trim()).ToArray();
             }
-            for (Type t = type; t != typeof(SequencerCommand); t = t.BaseType)
-            {
-                MethodInfo start = t.GetMethod("Start", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (start == null) continue;
-                start.Invoke(instance, null);
-                break;
-            }
+            Engine.FindMessage(type, "Start", 0)?.Invoke(instance, null);
         }
 
         // 0 when the parameter is missing or not a number.

@@ -19,7 +19,7 @@ namespace ByteDance.Union
         public static void InitializeSDK(PangleInitializeCallBack callback)
         {
             Debug.Log("[Pangle] SDK initialised");
-            AdNative.Run(() => callback(true, "ok"));
+            Engine.RunCallback(() => callback(true, "ok"));
         }
     }
 
@@ -88,22 +88,9 @@ namespace ByteDance.Union
             RewardVideoAd ad = new RewardVideoAd(adSlot.codeId);
             nextFrame.Add(() =>
             {
-                Run(() => listener.OnRewardVideoAdLoad(ad));
-                Run(listener.OnRewardVideoCached);
+                Engine.RunCallback(() => listener.OnRewardVideoAdLoad(ad));
+                Engine.RunCallback(listener.OnRewardVideoCached);
             });
-        }
-
-        // Runs game code called back by the SDK; an exception is logged and the SDK goes on.
-        internal static void Run(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception e)
-            {
-                Engine.LogException(e);
-            }
         }
     }
 
@@ -132,10 +119,10 @@ namespace ByteDance.Union
             IRewardAdInteractionListener listener = interactionListener;
             Debug.Log("[Pangle] playing reward video ad " + codeId);
             if (listener == null) return;
-            AdNative.Run(listener.OnAdShow);
-            AdNative.Run(listener.OnVideoComplete);
-            AdNative.Run(() => listener.OnRewardVerify(true, 1, "reward"));
-            AdNative.Run(listener.OnAdClose);
+            Engine.RunCallback(listener.OnAdShow);
+            Engine.RunCallback(listener.OnVideoComplete);
+            Engine.RunCallback(() => listener.OnRewardVerify(true, 1, "reward"));
+            Engine.RunCallback(listener.OnAdClose);
         }
 
         // A disposed ad plays nothing.

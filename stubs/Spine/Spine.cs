@@ -2,7 +2,6 @@
 // SkeletonData, Skin; no Spine here). An animation set on a track starts at once (Start) and
 // plays for a fixed Duration: then it raises Complete, again each cycle while it loops; a
 // non-looping one then raises End and leaves the track. Any skin name is a skin.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -65,9 +64,7 @@ namespace Spine
         // Game handlers run as Spine's would from Update: an exception is logged and play goes on.
         static void Raise(TrackEntryDelegate handlers, TrackEntry entry)
         {
-            if (handlers == null) return;
-            try { handlers(entry); }
-            catch (Exception e) { Engine.LogException(e); }
+            if (handlers != null) Engine.RunCallback(() => handlers(entry));
         }
     }
 

@@ -52,7 +52,7 @@ namespace TapTap.Achievement
 
         public static void InitData()
         {
-            if (callback != null) TapCallback.Run(callback.OnAchievementSDKInitSuccess);
+            if (callback != null) Engine.RunCallback(callback.OnAchievementSDKInitSuccess);
         }
 
         public static void Reach(string displayId)
@@ -62,19 +62,19 @@ namespace TapTap.Achievement
             reached.Add(displayId);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(reached));
             Debug.Log("[TapTap] achievement reached: " + displayId);
-            if (callback != null) TapCallback.Run(() => callback.OnAchievementStatusUpdate(new TapAchievementBean { displayId = displayId }, null));
+            if (callback != null) Engine.RunCallback(() => callback.OnAchievementStatusUpdate(new TapAchievementBean { displayId = displayId }, null));
         }
 
         public static void GetLocalUserAchievementList(Action<List<TapAchievementBean>, TapError> callback)
         {
             List<TapAchievementBean> list = Beans();
-            TapCallback.Run(() => callback(list, null));
+            Engine.RunCallback(() => callback(list, null));
         }
 
         public static void FetchUserAchievementList(Action<List<TapAchievementBean>, TapError> callback)
         {
             List<TapAchievementBean> list = Beans();
-            TapCallback.Run(() => callback(list, null));
+            Engine.RunCallback(() => callback(list, null));
         }
 
         public static void ShowAchievementPage()

@@ -1,7 +1,6 @@
-// Stand-in for the TapTap SDK's TapTap.Common (no TapTap here): the SDK configuration builder, the error and
-// exception types, and the callback runner the other TapTap stand-ins share.
+// Stand-in for the TapTap SDK's TapTap.Common (no TapTap here): the SDK configuration builder and the error
+// and exception types.
 using System;
-using UnityEngine;
 
 namespace TapTap.Common
 {
@@ -48,21 +47,5 @@ namespace TapTap.Common
     {
         public int code;
         public string message;
-    }
-
-    internal static class TapCallback
-    {
-        // Runs game code called back by the SDK; an exception is logged and the SDK goes on.
-        internal static void Run(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception e)
-            {
-                Engine.LogException(e);
-            }
-        }
     }
 }

@@ -36,7 +36,7 @@ namespace TapTap.Moment
 
         static void Call(int code, string message)
         {
-            if (callback != null) TapCallback.Run(() => callback(code, message));
+            if (callback != null) Engine.RunCallback(() => callback(code, message));
         }
 
         public static void SetCallback(Action<int, string> callback)

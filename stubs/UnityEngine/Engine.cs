@@ -73,8 +73,7 @@ namespace UnityEngine
                 if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Send(mb, "Update");
             TickRoutines();
             if (OnFrame != null)
-                foreach (Action a in OnFrame.GetInvocationList())
-                    try { a(); } catch (Exception e) { LogException(e); }
+                foreach (Action a in OnFrame.GetInvocationList()) RunCallback(a);
             foreach (KeyValuePair<Object, double> d in doomed.ToArray())
                 if (d.Value <= now + 1e-6) { doomed.Remove(d); DestroyNow(d.Key); }
             if (pendingScene >= 0) LoadPendingScene();
@@ -97,6 +96,14 @@ namespace UnityEngine
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             MethodBase at = new StackTrace(e).GetFrame(0)?.GetMethod();
             Console.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + (at == null ? "" : " (at " + at.DeclaringType?.Name + "." + at.Name + ")"));
+        }
+
+        /// <summary>Runs game code called back by the engine or a library stand-in: an exception is logged and the
+        /// caller goes on. False when it threw.</summary>
+        public static bool RunCallback(Action callback)
+        {
+            try { callback(); return true; }
+            catch (Exception e) { LogException(e); return false; }
         }
 
         // ---------------------------------------------------------------- scenes
@@ -220,8 +227,9 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- messages
 
-        // The method is looked up on the most derived type that declares it (private or public).
-        static MethodInfo Message(Type type, string name, int argc)
+        /// <summary>The method of that name and number of parameters (private or public) on the most derived type that
+        /// declares it, as Unity finds its messages; null when there is none.</summary>
+        public static MethodInfo FindMessage(Type type, string name, int argc)
         {
             (Type, string, int) key = (type, name, argc);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
@@ -232,13 +240,8 @@ namespace UnityEngine
 
         internal static void Send(MonoBehaviour mb, string name, params object[] args)
         {
-            MethodInfo m = Message(mb.GetType(), name, args.Length);
-            if (m == null) return;
-            try
-            {
-                if (m.Invoke(mb, args) is IEnumerator routine) StartRoutine(mb, routine);
-            }
-            catch (Exception e) { LogException(e); }
+            MethodInfo m = FindMessage(mb.GetType(), name, args.Length);
+            if (m != null) RunCallback(() => { if (m.Invoke(mb, args) is IEnumerator routine) StartRoutine(mb, routine); });
         }
 
         // ---------------------------------------------------------------- coroutines
