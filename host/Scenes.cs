@@ -1,6 +1,7 @@
 // The build list and what Unity's scene and prefab files would hold: the root objects, the
 // components whose place the code cannot find by itself, and the inspector values no code sets.
-// Everything else comes from the stand-in engine's conventions (DESIGN.md).
+// Everything else the stand-in engine makes itself: missing objects for Find and GetChild, missing
+// components for GetComponent, and a script's null fields of engine or library types before its Awake.
 using System;
 using System.Collections.Generic;
 using System.Linq;

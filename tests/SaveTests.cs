@@ -1,4 +1,4 @@
-// Jobs 3 and 19 (issue 5): a new game or the saved one, saves on actions and every minute, a restarted host continuing.
+// Jobs 3 and 19: a new game or the saved one, saves on actions and every minute, a restarted host continuing.
 using elmeria;
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,8 @@
 // Stand-in for the Pixel Crushers Dialogue System's database (no Dialogue System here): DialogueDatabase,
-// Conversation and Subtitle, read from src/Resources/Dialogue/Database.json (format in the team's RULES.md).
+// Conversation and Subtitle, read from src/Resources/Dialogue/Database.json (copied beside the program). The file
+// holds one object: "variables" (Lua variable name to initial value) and "conversations", a list of
+// { "title", "lines": [{ "actor", "text" }], "set": { variable: value }, "sequence": ["Command(a,b)"] }, where
+// "set" and "sequence" may be left out and apply when the conversation reaches its end.
 using System;
 using System.Collections.Generic;
 using System.IO;

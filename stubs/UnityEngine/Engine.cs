@@ -197,7 +197,7 @@ namespace UnityEngine
             return c;
         }
 
-        // Awake (once, after rule 4 fills its fields) and OnEnable when the script is enabled.
+        // Awake (once, after Fill sets its null fields) and OnEnable when the script is enabled.
         static void Wake(MonoBehaviour mb)
         {
             if (!mb.awoken)
@@ -365,7 +365,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- scene by convention
 
-        // Rule 1 for GameObject.Find: the first part names a root (or, alone, any active object); what is missing is created.
+        // GameObject.Find: the first part names a root (or, alone, any active object); what is missing is created.
         internal static GameObject FindOrCreate(string path)
         {
             string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
@@ -401,7 +401,7 @@ namespace UnityEngine
             return c;
         }
 
-        // Rule 4: before Awake, null serialized fields typed GameObject or with an engine/library type are filled
+        // Before Awake, null serialized fields typed GameObject or with an engine/library type are filled
         // (a component on a new child named after the field, a new child, a blank asset); lists and arrays get empty ones.
         static void Fill(MonoBehaviour mb)
         {

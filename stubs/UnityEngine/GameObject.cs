@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.GameObject, Component, Behaviour and MonoBehaviour (no Unity here).
-// GetComponent adds a missing concrete component (scene by convention, rule 3); lifecycle lives in Engine.
+// GetComponent adds a missing concrete component (there is no scene file); lifecycle lives in Engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,7 +84,7 @@ namespace UnityEngine
             foreach (Transform child in transform.children) child.gameObject.Collect(list);
         }
 
-        // Rule 1: the path's missing objects are created (GameObject.Find never returns null here).
+        // The path's missing objects are created (GameObject.Find never returns null here).
         public static GameObject Find(string name) { return Engine.FindOrCreate(name); }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Transform and RectTransform (no Unity here): the hierarchy, sibling order and
-// local positions only (no world space, no rotation). Find and GetChild create what is missing (scene by convention, rules 1 and 2).
+// local positions only (no world space, no rotation). Find and GetChild create what is missing (there is no scene file).
 // Every GameObject carries a RectTransform, so GetComponent<RectTransform>() always finds one.
 using System;
 using System.Collections;
