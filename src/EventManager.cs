@@ -9,7 +9,11 @@ using UnityEngine;
 public class EventManager : MonoBehaviour
 {
     private static EventManager instance;
-    public static EventManager Instance { get => instance; set { } }
+    public static EventManager Instance
+    {
+        get { return instance; }
+        set { }
+    }
 
     private Dictionary<EVENT_TYPE, List<IListener>> listeners = new Dictionary<EVENT_TYPE, List<IListener>>();
 

@@ -26,11 +26,14 @@ namespace ZalviRix
         public override void Start()
         {
             base.Start();
-            foreach (var eventType in new[] { EVENT_TYPE.SHOW_LOGIN_BTN, EVENT_TYPE.HIDE_LOGIN_BTN, EVENT_TYPE.SHOW_RN_AUTH_POPUP, EVENT_TYPE.LOGIN_SUCCESS })
-            {
-                EventManager.Instance.RemoveEvent(eventType);
-                EventManager.Instance.AddListener(eventType, this);
-            }
+            EventManager.Instance.RemoveEvent(EVENT_TYPE.SHOW_LOGIN_BTN);
+            EventManager.Instance.AddListener(EVENT_TYPE.SHOW_LOGIN_BTN, this);
+            EventManager.Instance.RemoveEvent(EVENT_TYPE.HIDE_LOGIN_BTN);
+            EventManager.Instance.AddListener(EVENT_TYPE.HIDE_LOGIN_BTN, this);
+            EventManager.Instance.RemoveEvent(EVENT_TYPE.SHOW_RN_AUTH_POPUP);
+            EventManager.Instance.AddListener(EVENT_TYPE.SHOW_RN_AUTH_POPUP, this);
+            EventManager.Instance.RemoveEvent(EVENT_TYPE.LOGIN_SUCCESS);
+            EventManager.Instance.AddListener(EVENT_TYPE.LOGIN_SUCCESS, this);
             loginBtn.onClick.AddListener(TapTap.Instance.LoginWithTapTap);
 
             TapTap.Instance.InitSDK();
@@ -51,7 +54,7 @@ namespace ZalviRix
             TriggerManager.Instance.Init();
             TriggerManager.Instance.AddListeners();
 
-            _ = TapTap.Instance.CheckLogin();
+            TapTap.Instance.CheckLogin();
         }
 
         private void EnterGame()
