@@ -1,5 +1,5 @@
-// One game run by the host: starts the engine with the build list and plays input commands
-// (DESIGN.md "Host input"), one frame after each.
+// One game run by the host: starts the engine with the build list and plays input commands (click, toggle,
+// type, tap, call, wait, show, pause, resume, quit; a line starting with # is a comment), one frame after each.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,7 +47,7 @@ namespace GameHost
                     if (!line.StartsWith("#"))
                     {
                         try { Execute(line); }
-                        catch (Exception e) { Engine.LogException(e is TargetInvocationException ? e.InnerException : e); }
+                        catch (Exception e) { Engine.LogException(e); }
                         Engine.RunFrame();
                     }
                 }
@@ -190,13 +190,7 @@ namespace GameHost
         private static void OnMouseUp(GameObject go)
         {
             foreach (var behaviour in go.GetComponents<MonoBehaviour>())
-            {
-                MethodInfo method = null;
-                for (Type type = behaviour.GetType(); method == null && type != typeof(MonoBehaviour); type = type.BaseType)
-                    method = type.GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (method != null)
-                    method.Invoke(behaviour, null);
-            }
+                Engine.FindMessage(behaviour.GetType(), "OnMouseUp", 0)?.Invoke(behaviour, null);
         }
 
         // show [PATH]: the active objects with their texts, toggles, buttons and buildings.

@@ -12,7 +12,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, InQuad, OutBack, InOutExpo }
+    public enum Ease { InQuad, OutBack, InOutExpo }
 
     public enum LoopType { Restart, Yoyo }
 
@@ -53,12 +53,7 @@ namespace DG.Tweening
             foreach (Tween t in playing.ToArray())
             {
                 if (!playing.Contains(t)) continue;
-                try { t.Step(Time.deltaTime); }
-                catch (Exception e)
-                {
-                    t.Kill();
-                    Engine.LogException(e);
-                }
+                if (!Engine.RunCallback(() => t.Step(Time.deltaTime))) t.Kill();
             }
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop (no Unity here): the stand-in-only entry points the host drives (RunFrame, AddScene,
-// RegisterPrefab, Reset) and the engine semantics behind UnityEngine.*: lifecycle messages by name, coroutines, Invoke,
+// RegisterPrefab, Reset) and the engine semantics behind UnityEngine.*: lifecycle messages by name, coroutines,
 // deferred Destroy, scene loads at the end of the frame, Instantiate's deep copy and the scene-by-convention rules.
 using System;
 using System.Collections;
@@ -24,7 +24,6 @@ namespace UnityEngine
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
         static readonly List<Routine> routines = new List<Routine>();
-        static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -73,10 +72,8 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live.ToArray())
                 if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Send(mb, "Update");
             TickRoutines();
-            TickInvokes();
             if (OnFrame != null)
-                foreach (Action a in OnFrame.GetInvocationList())
-                    try { a(); } catch (Exception e) { LogException(e); }
+                foreach (Action a in OnFrame.GetInvocationList()) RunCallback(a);
             foreach (KeyValuePair<Object, double> d in doomed.ToArray())
                 if (d.Value <= now + 1e-6) { doomed.Remove(d); DestroyNow(d.Key); }
             if (pendingScene >= 0) LoadPendingScene();
@@ -87,7 +84,7 @@ namespace UnityEngine
         {
             foreach (GameObject r in roots.ToArray()) MarkDestroyed(r);
             foreach (GameObject p in Resources.prefabs.Values) MarkDestroyed(p);
-            roots.Clear(); live.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear();
+            roots.Clear(); live.Clear(); routines.Clear(); doomed.Clear(); scenes.Clear();
             Resources.Clear();
             PlayerPrefs.Unload();
             now = 0; frame = 0; pendingScene = -1; suppress = 0; sceneLoaded = false;
@@ -99,6 +96,14 @@ namespace UnityEngine
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             MethodBase at = new StackTrace(e).GetFrame(0)?.GetMethod();
             Console.Out.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + (at == null ? "" : " (at " + at.DeclaringType?.Name + "." + at.Name + ")"));
+        }
+
+        /// <summary>Runs game code called back by the engine or a library stand-in: an exception is logged and the
+        /// caller goes on. False when it threw.</summary>
+        public static bool RunCallback(Action callback)
+        {
+            try { callback(); return true; }
+            catch (Exception e) { LogException(e); return false; }
         }
 
         // ---------------------------------------------------------------- scenes
@@ -156,13 +161,6 @@ namespace UnityEngine
             else p.children.Add(t);
         }
 
-        internal static void SetParent(Transform t, Transform p)
-        {
-            bool was = Running(t.gameObject);
-            MoveUnder(t, p);
-            Changed(t.gameObject, was);
-        }
-
         static void Changed(GameObject go, bool wasAwake)
         {
             bool isAwake = Running(go);
@@ -199,7 +197,7 @@ namespace UnityEngine
             return c;
         }
 
-        // Awake (once, after rule 4 fills its fields) and OnEnable when the script is enabled.
+        // Awake (once, after Fill sets its null fields) and OnEnable when the script is enabled.
         static void Wake(MonoBehaviour mb)
         {
             if (!mb.awoken)
@@ -232,8 +230,9 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- messages
 
-        // The method is looked up on the most derived type that declares it (private or public).
-        static MethodInfo Message(Type type, string name, int argc)
+        /// <summary>The method of that name and number of parameters (private or public) on the most derived type that
+        /// declares it, as Unity finds its messages; null when there is none.</summary>
+        public static MethodInfo FindMessage(Type type, string name, int argc)
         {
             (Type, string, int) key = (type, name, argc);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
@@ -244,16 +243,11 @@ namespace UnityEngine
 
         internal static void Send(MonoBehaviour mb, string name, params object[] args)
         {
-            MethodInfo m = Message(mb.GetType(), name, args.Length);
-            if (m == null) return;
-            try
-            {
-                if (m.Invoke(mb, args) is IEnumerator routine) StartRoutine(mb, routine);
-            }
-            catch (Exception e) { LogException(e); }
+            MethodInfo m = FindMessage(mb.GetType(), name, args.Length);
+            if (m != null) RunCallback(() => { if (m.Invoke(mb, args) is IEnumerator routine) StartRoutine(mb, routine); });
         }
 
-        // ---------------------------------------------------------------- coroutines and Invoke
+        // ---------------------------------------------------------------- coroutines
 
         internal class Routine
         {
@@ -318,24 +312,6 @@ namespace UnityEngine
             routines.RemoveAll(r => r.done);
         }
 
-        class Invocation { internal MonoBehaviour owner; internal string name; internal double due; internal float rate; }
-
-        internal static void AddInvoke(MonoBehaviour mb, string name, float time, float rate)
-        {
-            invokes.Add(new Invocation { owner = mb, name = name, due = now + time, rate = rate });
-        }
-
-        static void TickInvokes()
-        {
-            foreach (Invocation i in invokes.ToArray())
-            {
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
-                if (i.due > now + 1e-6) continue;
-                if (i.rate > 0) i.due += i.rate; else invokes.Remove(i);
-                Send(i.owner, i.name);
-            }
-        }
-
         // ---------------------------------------------------------------- destroy
 
         internal static void ScheduleDestroy(Object obj, float delay)
@@ -392,7 +368,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- scene by convention
 
-        // Rule 1 for GameObject.Find: the first part names a root (or, alone, any active object); what is missing is created.
+        // GameObject.Find: the first part names a root (or, alone, any active object); what is missing is created.
         internal static GameObject FindOrCreate(string path)
         {
             string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
@@ -428,7 +404,7 @@ namespace UnityEngine
             return c;
         }
 
-        // Rule 4: before Awake, null serialized fields typed GameObject or with an engine/library type are filled
+        // Before Awake, null serialized fields typed GameObject or with an engine/library type are filled
         // (a component on a new child named after the field, a new child, a blank asset); lists and arrays get empty ones.
         static List<KeyValuePair<FieldInfo, Object>> Fill(MonoBehaviour mb)
         {

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.GameObject, Component, Behaviour and MonoBehaviour (no Unity here).
-// GetComponent adds a missing concrete component (scene by convention, rule 3); lifecycle lives in Engine.
+// GetComponent adds a missing concrete component (there is no scene file); lifecycle lives in Engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,7 +84,7 @@ namespace UnityEngine
             foreach (Transform child in transform.children) child.gameObject.Collect(list);
         }
 
-        // Rule 1: the path's missing objects are created (GameObject.Find never returns null here).
+        // The path's missing objects are created (GameObject.Find never returns null here).
         public static GameObject Find(string name) { return Engine.FindOrCreate(name); }
     }
 
@@ -94,14 +94,11 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go?.transform; } }
         public override string name { get { return go is null ? base.name : go.name; } set { if (go is null) base.name = value; else go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public bool CompareTag(string tag) { return go.tag == tag; }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
     }
 
@@ -115,8 +112,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Transform and RectTransform (no Unity here): the hierarchy, sibling order and
-// local positions only (no world space, no rotation). Find and GetChild create what is missing (scene by convention, rules 1 and 2).
+// local positions only (no world space, no rotation). Find and GetChild create what is missing (there is no scene file).
 // Every GameObject carries a RectTransform, so GetComponent<RectTransform>() always finds one.
 using System;
 using System.Collections;
@@ -13,10 +13,8 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         internal Vector3 localPos, localScl = Vector3.one;
 
-        public Transform parent { get { return parentT; } set { SetParent(value); } }
+        public Transform parent { get { return parentT; } }
         public int childCount { get { return children.Count; } }
-        public void SetParent(Transform p) { Engine.SetParent(this, p); }
-        public void SetParent(Transform p, bool worldPositionStays) { Engine.SetParent(this, p); }
 
         public Transform GetChild(int index)
         {
