@@ -3,39 +3,17 @@ using elmeria;
 using UnityEngine;
 using Xunit;
 using ZalviRix;
+using static Play;
 
 public class ChapterTests
 {
-    const string Popup = "MainCanvas/InfoPanel/BuildingPopup/";
     const string EndPage = Popup + "Panel/ChapterEndPanel/";
-
-    // Every day bought and no stamina left: the home building offers the chapter's end.
-    static string OpenChapterEnd(GameHost.HostSession game)
-    {
-        GameManager.Instance.currentConsumeIndex = GameManager.Instance.consumeLightList.Count;
-        GameManager.Instance.Oppos = 0;
-        game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
-        game.Run("toggle " + Popup + "SwitchBtns/ChapterEndToggle on");
-        return game.Run("show " + Popup + "Panel");
-    }
-
-    // The prologue's end: the end button, the popup's path animation, then its next button.
-    static void NextChapter(GameHost.HostSession game)
-    {
-        OpenChapterEnd(game);
-        game.Run("click " + EndPage + "endBtn");
-        game.Run("wait 3");
-        game.Run("click MainCanvas/InfoPanel/ChapterEndPopup/toNextBtn");
-        game.Run("wait 2");
-        for (int i = 0; i < 3; i++)                              // "gameTarget_phrase" opens chapter 1
-            game.Run("click Dialogue Manager/Continue");
-    }
 
     [Fact]
     public void PrologueEnds_TheNextButtonStartsChapterOneWithItsBuildingsDaysAndSave()
     {
         var game = Play.Enter();
-        GameManager.Instance.Coins = 35;
+        Gm.Coins = 35;
         string page = OpenChapterEnd(game);
         Assert.Contains("endText \"结束本章\"", page);
         Assert.DoesNotContain("adsBtn", page);                   // no day-8 ad in the prologue
@@ -53,9 +31,9 @@ public class ChapterTests
         Assert.Equal(1, LevelManager.Instance.CurrentLevel);
         Assert.Contains("Value \"第一章\"", game.Run("show MainCanvas/Panel/MePanel/Top"));
         Assert.Contains("{FRIEND1 Not_Unlocked lv0}", game.Run("show MapManager"));
-        Assert.Equal(0, GameManager.Instance.Coins);
-        Assert.Equal(3, GameManager.Instance.Oppos);
-        Assert.Equal(new double[] { 30, 60, 120, 240, 480, 960 }, GameManager.Instance.consumeLightList);
+        Assert.Equal(0, Gm.Coins);
+        Assert.Equal(3, Gm.Oppos);
+        Assert.Equal(new double[] { 30, 60, 120, 240, 480, 960 }, Gm.consumeLightList);
         Assert.Equal(1, PlayerPrefs.GetInt("LevelSavedES3"));
         Assert.Equal(1, PlayerPrefs.GetInt("GameSavedES3"));
     }
@@ -65,7 +43,7 @@ public class ChapterTests
     {
         var game = Play.Enter();
         LevelManager.Instance.CurrentLevel = 4;
-        GameManager.Instance.SetTarget(ChapTarget.Freedom);
+        Gm.SetTarget(ChapTarget.Freedom);
         OpenChapterEnd(game);
         game.Run("click " + EndPage + "endBtn");
         string popup = game.Run("show MainCanvas/InfoPanel/ChapterEndPopup");
@@ -73,8 +51,8 @@ public class ChapterTests
         Assert.Contains("chapterNext \"终\"", popup);
 
         LevelManager.Instance.CurrentLevel = 2;
-        GameManager.Instance.chapTarget = ChapTarget.Love;
-        GameManager.Instance.hasGot = true;
+        Gm.chapTarget = ChapTarget.Love;
+        Gm.hasGot = true;
         OpenChapterEnd(game);
         game.Run("click " + EndPage + "endBtn");
         Assert.Contains("chapterNext \"3\"", game.Run("show MainCanvas/InfoPanel/ChapterEndPopup"));
@@ -86,12 +64,13 @@ public class ChapterTests
     {
         var game = Play.Enter();
         NextChapter(game);
-        GameManager.Instance.Coins = 500;
+        Talk(game);                                              // "gameTarget_phrase" opens chapter 1
+        Gm.Coins = 500;
         string page = OpenChapterEnd(game);
         Assert.Contains("adsBtn [button]", page);
         game.Run("click " + EndPage + "Ads/adsBtn");             // the reward ad: a day 8 with 3 more stamina
-        Assert.Equal(3, GameManager.Instance.Oppos);
-        Assert.True(GameManager.Instance.isInDay8);
+        Assert.Equal(3, Gm.Oppos);
+        Assert.True(Gm.isInDay8);
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         game.Run("toggle " + Popup + "SwitchBtns/ChapterEndToggle on");
         Assert.DoesNotContain("adsBtn", game.Run("show " + Popup + "Panel"));
@@ -101,10 +80,10 @@ public class ChapterTests
         game.Run("click MainCanvas/InfoPanel/ChapterReplayPopup/replayBtn");
         game.Run("wait 2");
         Assert.Equal(1, LevelManager.Instance.CurrentLevel);
-        Assert.Equal(0, GameManager.Instance.Coins);
-        Assert.Equal(3, GameManager.Instance.Oppos);
-        Assert.Equal(0, GameManager.Instance.currentConsumeIndex);
-        Assert.False(GameManager.Instance.isInDay8);
+        Assert.Equal(0, Gm.Coins);
+        Assert.Equal(3, Gm.Oppos);
+        Assert.Equal(0, Gm.currentConsumeIndex);
+        Assert.False(Gm.isInDay8);
         Assert.Contains("Value \"第一章\"", game.Run("show MainCanvas/Panel/MePanel/Top"));
     }
 
@@ -121,17 +100,16 @@ public class ChapterTests
         game.Run("click " + Popup + "Panel/randomThingPanel_new/randomThingBtn");
         game.Run("toggle " + Popup + "Panel/randomThingPanel_new/randomThing/optionParent/0/optionToggle on");
         game.Run("click " + Popup + "Panel/randomThingPanel_new/randomThing/confirmBtn");
-        game.Run("click Dialogue Manager/Continue");
-        game.Run("wait 1");
+        Talk(game);
         string ending = game.Run("show MainCanvas/EndingPopup");
         Assert.Contains("endingPaint <ending_ending_free>", ending);
         Assert.Contains("achName \"自由之身\"", ending);
         Assert.True(DataManager.Instance.GetAchievementByKey("ending_free").IsActive);
 
         DataManager.Instance.AddPeopleHeart("sister");
-        GameManager.Instance.Coins = 50;
-        double coinsTotal = GameManager.Instance.CoinsTotalGet;
-        int dialoguesSeen = GameManager.Instance.lookDialogueDic.Count;
+        Gm.Coins = 50;
+        double coinsTotal = Gm.CoinsTotalGet;
+        int dialoguesSeen = Gm.lookDialogueDic.Count;
         game.Run("click MainCanvas/EndingPopup/replayBtn");
         Assert.Equal(0, PlayerPrefs.GetInt("GameSavedES3"));
         Assert.Equal(0, PlayerPrefs.GetInt("LevelSavedES3"));
@@ -139,9 +117,9 @@ public class ChapterTests
         Assert.Equal("Main", Engine.Scene);                      // a new game, at the prologue
         Assert.Equal(0, LevelManager.Instance.CurrentLevel);
         Assert.True(DataManager.Instance.GetAchievementByKey("ending_free").IsActive);   // the achievements stay
-        Assert.Equal(coinsTotal, GameManager.Instance.CoinsTotalGet);
-        Assert.Equal(dialoguesSeen, GameManager.Instance.lookDialogueDic.Count);
-        Assert.False(GameManager.Instance.endingAchPair.Key);
+        Assert.Equal(coinsTotal, Gm.CoinsTotalGet);
+        Assert.Equal(dialoguesSeen, Gm.lookDialogueDic.Count);
+        Assert.False(Gm.endingAchPair.Key);
         Assert.Equal(CurrentRTType.Show, DataManager.Instance.GetRandomthingByKey("final_choice").currentRTType);
     }
 

@@ -4,15 +4,12 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 using ZalviRix;
+using static Play;
 
 public class EconomyTests
 {
-    const string Me = "MainCanvas/Panel/MePanel";
-    const string Popup = "MainCanvas/InfoPanel/BuildingPopup";
-    const string LevelUp = Popup + "/Panel/BuildingPanel/LevelUpBtn";
-    const string GetDay = Popup + "/Panel/DaysPanel/getDaysBtn";
-
-    static GameManager Gm { get { return GameManager.Instance; } }
+    const string LevelUp = Popup + "Panel/BuildingPanel/LevelUpBtn";
+    const string GetDay = Popup + "Panel/DaysPanel/getDaysBtn";
 
     static BuildingSO Data(BuildingNameType key) { return DataManager.Instance.FindTargetBuildingFromKey(key); }
 
@@ -33,24 +30,24 @@ public class EconomyTests
     {
         var game = Enter();
         Assert.Equal(1.5, Gm.CoinsPerClick);   // home level 1 x 0.5 + 1
-        game.Run("click " + Me + "/ClickBtn");
-        game.Run("click " + Me + "/ClickBtn");   // within the 0.1 s cooldown: no gain
+        game.Run("click " + Me + "ClickBtn");
+        game.Run("click " + Me + "ClickBtn");   // within the 0.1 s cooldown: no gain
         Assert.Equal(1.5, Gm.Coins);
-        Assert.Contains("clickText(Clone) \"+1.5\"", game.Run("show " + Me + "/ClickBtn"));
+        Assert.Contains("clickText(Clone) \"+1.5\"", game.Run("show " + Me + "ClickBtn"));
         Gm.Coins = 3;
-        game.Run("click " + Me + "/ClickBtn");
-        Assert.Contains("Value \"4.5\"", game.Run("show " + Me + "/Top/Core/Coin"));
+        game.Run("click " + Me + "ClickBtn");
+        Assert.Contains("Value \"4.5\"", game.Run("show " + Me + "Top/Core/Coin"));
         Assert.Equal(BuildingState.Not_Unlocked, Data(BuildingNameType.SISTER).buildingState);
-        game.Run("click " + Me + "/ClickBtn");   // 6 coins: the sister's house (5) is offered
+        game.Run("click " + Me + "ClickBtn");   // 6 coins: the sister's house (5) is offered
         Assert.Equal(BuildingState.Wait_Unlocked, Data(BuildingNameType.SISTER).buildingState);
         Assert.Contains("infoText \"姐姐家可以建造了，点一下看看\"", Guide(game));
 
         // the home's SelfHome tab has its own click button
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
-        Assert.Contains("SelfHomeToggle [on]", game.Run("show " + Popup));
-        game.Run("click " + Popup + "/Panel/SelfHomePanel/ClickBtn");
+        Assert.Contains("SelfHomeToggle [on]", Show(game, Popup));
+        game.Run("click " + Popup + "Panel/SelfHomePanel/ClickBtn");
         Assert.Equal(7.5, Gm.Coins);
-        Assert.Contains("clickText(Clone) \"+1.5\"", game.Run("show " + Popup + "/Panel/SelfHomePanel"));
+        Assert.Contains("clickText(Clone) \"+1.5\"", game.Run("show " + Popup + "Panel/SelfHomePanel"));
     }
 
     [Fact]
@@ -61,7 +58,7 @@ public class EconomyTests
         // not offered yet: its collider is off, the touch does nothing
         Assert.Contains("! object not tappable", game.Run("tap " + Play.Building(BuildingNameType.SISTER)));
         Assert.False(GameObject.Find("MainCanvas/InfoPanel/BuildingPopup").activeSelf);
-        game.Run("click " + Me + "/ClickBtn");
+        game.Run("click " + Me + "ClickBtn");
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         game.Run("click " + LevelUp);
         Assert.Contains("cpsText \"1.0/s(Lv.1)\"", game.Run("show " + Play.Building(BuildingNameType.SISTER)));
@@ -72,7 +69,7 @@ public class EconomyTests
         game.Run("wait 5");
         Assert.InRange(Gm.Coins - before, 4, 5);
         Assert.Equal(0, (Gm.Coins - before) % 1);
-        Assert.Contains("clickText(Clone) \"+1.0\"", game.Run("show " + Me + "/Top/Core/Coin"));
+        Assert.Contains("clickText(Clone) \"+1.0\"", game.Run("show " + Me + "Top/Core/Coin"));
     }
 
     [Fact]
@@ -81,23 +78,23 @@ public class EconomyTests
         string dir = Play.NewDataDir();
         var game = Enter(dir);
         Gm.Coins = 5;
-        game.Run("click " + Me + "/ClickBtn");
+        game.Run("click " + Me + "ClickBtn");
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
-        string screen = game.Run("show " + Popup);
+        string screen = Show(game, Popup);
         Assert.Contains("BuildingToggle [on]", screen);
         Assert.Contains("Level \"实体化\"", screen);
 
         double own = Own();
         game.Run("click " + LevelUp);
         Assert.Equal(own - 5, Own(), 6);
-        screen = game.Run("show " + Popup);
+        screen = Show(game, Popup);
         Assert.Contains("Level \"升级 1/3\"", screen);
         Assert.Contains("CostTMP \"<sprite=8> 5.9\"", screen);   // 5 x 1.19
         Assert.Contains("LevelUpBtn [button disabled]", screen);
         Assert.Equal(BuildingState.Not_Unlocked, Data(BuildingNameType.EX).buildingState);
 
         Gm.Coins = 100;
-        Assert.Contains("LevelUpBtn [button]", game.Run("show " + Popup));
+        Assert.Contains("LevelUpBtn [button]", Show(game, Popup));
         own = Own();
         game.Run("click " + LevelUp);   // level 2 passes unlockNextBuildLevel 1: the ex's place is offered
         Assert.Equal(own - 5 * 1.19, Own(), 6);
@@ -107,7 +104,7 @@ public class EconomyTests
         Assert.Contains("事件解锁！发生在 姐姐家 。", game.Run("show MainCanvas/Infos"));
         Assert.Equal(CurrentRTType.Show, DataManager.Instance.GetRandomthingByKey("xuzhang_ex").currentRTType);
         Assert.Contains("cpsText \"3.0/s(MAX)\"", game.Run("show " + Play.Building(BuildingNameType.SISTER)));
-        Assert.Contains("LevelUpBtn [button disabled]", game.Run("show " + Popup));
+        Assert.Contains("LevelUpBtn [button disabled]", Show(game, Popup));
 
         game = Play.Boot(dir);
         game.Run("wait 2");
@@ -120,13 +117,13 @@ public class EconomyTests
     {
         var game = Enter();
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
-        game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
-        string screen = game.Run("show " + Popup);
+        game.Run("toggle " + Popup + "SwitchBtns/DaysToggle on");
+        string screen = Show(game, Popup);
         Assert.Contains("descTMP \"消耗 10.0 <sprite=0>，获得新的一天。(+3<sprite=3>)\"", screen);
         Assert.Contains("getDaysBtn [button disabled]", screen);
 
         Gm.Coins = 10;
-        Assert.Contains("getDaysBtn [button]", game.Run("show " + Popup));
+        Assert.Contains("getDaysBtn [button]", Show(game, Popup));
         game.Run("click " + GetDay);
         Assert.Equal(0, Gm.Coins);
         Assert.Equal(6, Gm.Oppos);
@@ -137,12 +134,12 @@ public class EconomyTests
 
         Gm.Coins = 30;   // the prologue's second and last day
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
-        game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
+        game.Run("toggle " + Popup + "SwitchBtns/DaysToggle on");
         game.Run("click " + GetDay);
         Assert.Equal(9, Gm.Oppos);
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
-        game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
-        screen = game.Run("show " + Popup);
+        game.Run("toggle " + Popup + "SwitchBtns/DaysToggle on");
+        screen = Show(game, Popup);
         Assert.Contains("descTMP \"一周结束了，再也没有更多的时间了。\"", screen);
         Assert.DoesNotContain("getDaysBtn", screen);
     }
@@ -152,23 +149,23 @@ public class EconomyTests
     {
         var game = Enter();
         var background = GameObject.Find("MapManager/Bg/background").GetComponent<SpriteRenderer>();
-        var cloud = GameObject.Find(Me + "/Top/Cloud").GetComponent<SkeletonAnimation>();
+        var cloud = GameObject.Find(Me + "Top/Cloud").GetComponent<SkeletonAnimation>();
         var home = PoolManager.Instance.GetBuildingCtrlByKey(BuildingNameType.ZIZHAI);
         Assert.Equal(TimeType.Morning, MapManager.Instance.CurrentTime);   // 3 stamina
-        Assert.Contains("Big <dial_Morning>", game.Run("show " + Me + "/Top/Core/Oppo/OneDay"));
+        Assert.Contains("Big <dial_Morning>", game.Run("show " + Me + "Top/Core/Oppo/OneDay"));
         Assert.Equal("mapBg_mor", background.sprite.name);
 
         Gm.Oppos = 2;
         game.Run("wait 1");
         Assert.Equal(TimeType.Afternoon, MapManager.Instance.CurrentTime);
-        Assert.Contains("Big <dial_Afternoon>", game.Run("show " + Me + "/Top/Core/Oppo/OneDay"));
+        Assert.Contains("Big <dial_Afternoon>", game.Run("show " + Me + "Top/Core/Oppo/OneDay"));
         Assert.Equal("mapBg_aft", background.sprite.name);
         Assert.Equal("custom-skin[aft]", cloud.Skeleton.Skin.ToString());
         Assert.Equal("building_aft_ZIZHAI", home.buildingRenderer.sprite.name);
         Assert.Equal(2, AudioManager.Instance.currentDayNight);
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
-        game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
-        Assert.Contains("daysBg <daysBg_Afternoon>", game.Run("show " + Popup));
+        game.Run("toggle " + Popup + "SwitchBtns/DaysToggle on");
+        Assert.Contains("daysBg <daysBg_Afternoon>", Show(game, Popup));
 
         Gm.Oppos = 1;
         Assert.Equal(TimeType.Evening, MapManager.Instance.CurrentTime);
@@ -186,7 +183,7 @@ public class EconomyTests
         var game = Enter();
         Assert.Contains("infoText \"点击按钮赚取金币\"", Guide(game));
         Gm.Coins = 100;
-        game.Run("click " + Me + "/ClickBtn");
+        game.Run("click " + Me + "ClickBtn");
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         Assert.Contains("infoText \"花费金币，把姐姐家实体化\"", Guide(game));
         game.Run("click " + LevelUp);
@@ -194,19 +191,19 @@ public class EconomyTests
         game.Run("click " + LevelUp);
         game.Run("click " + LevelUp);
         Assert.Contains("infoText \"有事件发生了！点击姐姐家查看\"", Guide(game));
-        game.Run("click " + Popup + "/CloseBtn");
+        game.Run("click " + Popup + "CloseBtn");
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         Assert.Contains("infoText \"点击查看事件详情\"", Guide(game));
-        game.Run("click " + Popup + "/Panel/randomThingPanel_new/randomThingBtn");
+        game.Run("click " + Popup + "Panel/randomThingPanel_new/randomThingBtn");
         Assert.DoesNotContain("infoText", Guide(game));
         game.Run("click Dialogue Manager/Continue");
         game.Run("click Dialogue Manager/Continue");
 
         Gm.guideId = 5;   // as the nephew's dialogue leaves it
-        game.Run("click " + Popup + "/CloseBtn");
+        game.Run("click " + Popup + "CloseBtn");
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
         Assert.Contains("infoText \"花费金币，获得新的一天\"", Guide(game));
-        game.Run("toggle " + Popup + "/SwitchBtns/DaysToggle on");
+        game.Run("toggle " + Popup + "SwitchBtns/DaysToggle on");
         game.Run("click " + GetDay);
         Assert.DoesNotContain("infoText", Guide(game));
 
@@ -235,7 +232,7 @@ public class EconomyTests
         game.Run("wait 10");
         Assert.DoesNotContain("消息", game.Run("show MainCanvas/Infos"));
 
-        game.Run("click " + Me + "/Test/OpenAll");   // reloads Main behind the overlay
+        game.Run("click " + Me + "Test/OpenAll");   // reloads Main behind the overlay
         Assert.Equal(1, overlay.alpha);
         Assert.True(overlay.blocksRaycasts);
         game.Run("wait 1");

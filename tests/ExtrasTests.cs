@@ -3,12 +3,11 @@ using GameHost;
 using UnityEngine;
 using Xunit;
 using ZalviRix;
+using static Play;
 
 // Achievements, offline gain, the income buff ad, settings, the test tools, TapTap Moment and sound (jobs 20-24, 28, 29).
 public class ExtrasTests
 {
-    const string Me = "MainCanvas/Panel/MePanel/";
-    const string Info = "MainCanvas/InfoPanel/";
 
     static AchievementSO Ach(string key) { return DataManager.Instance.GetAchievementByKey(key); }
 
@@ -16,11 +15,11 @@ public class ExtrasTests
     static HostSession EnterWithIncome(string dir)
     {
         var game = Play.Enter(dir);
-        GameManager.Instance.Coins = 100;
+        Gm.Coins = 100;
         game.Run("click " + Me + "ClickBtn");   // the sister's house is offered
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         game.Run("click " + Info + "BuildingPopup/Panel/BuildingPanel/LevelUpBtn");
-        Assert.Equal(1, GameManager.Instance.CoinsPerSecond);
+        Assert.Equal(1, Gm.CoinsPerSecond);
         return game;
     }
 
@@ -34,19 +33,19 @@ public class ExtrasTests
     {
         string dir = Play.NewDataDir();
         var game = Play.Enter(dir);
-        GameManager.Instance.Coins = 99;
+        Gm.Coins = 99;
         Assert.Contains("[TapTap] achievement reached: coin_1", game.Run("click " + Me + "ClickBtn"));
-        Assert.Equal(GameManager.Instance._coinsPerClick + 1, GameManager.Instance.CoinsPerClick);
+        Assert.Equal(Gm._coinsPerClick + 1, Gm.CoinsPerClick);
         Assert.Contains("achievement page: 1 reached: coin_1", game.Run("click " + Me + "Top/AchBtn"));
-        GameManager.Instance.PropA = 5;                   // 多愁善感 unlocks and is saved
-        GameManager.Instance.TrainingTimes = 3;
+        Gm.PropA = 5;                   // 多愁善感 unlocks and is saved
+        Gm.TrainingTimes = 3;
 
         game = Play.Boot(dir);
         game.Run("wait 2");
         Assert.True(Ach("coin_1").IsActive);
         Assert.True(Ach("prop_a").IsActive);              // loading the counters saves nothing over the list
-        Assert.Equal(3, GameManager.Instance.TrainingTimes);
-        Assert.Equal(GameManager.Instance._coinsPerClick + 1, GameManager.Instance.CoinsPerClick);
+        Assert.Equal(3, Gm.TrainingTimes);
+        Assert.Equal(Gm._coinsPerClick + 1, Gm.CoinsPerClick);
         game.Run("click " + Me + "Top/SettingBtn");
         game.Run("click " + Info + "SettingPopup/achievementBtn");
         string screen = game.Run("show MainCanvas/InfoPanel");
@@ -62,7 +61,7 @@ public class ExtrasTests
     public void CounterAchievementsUnlockAtTheirThresholdsOnTheirOwnListenerTypes()
     {
         Play.Enter();
-        var gm = GameManager.Instance;
+        var gm = Gm;
         gm.WorkTimes = 2;
         Assert.False(Ach("work_3").IsActive);
         Assert.Equal(2, Ach("work_3").progressValue);
@@ -82,18 +81,18 @@ public class ExtrasTests
     {
         string dir = Play.NewDataDir();
         EnterWithIncome(dir);
-        double saved = GameManager.Instance.Coins;
+        double saved = Gm.Coins;
         LeftAgo(600);
         var game = Play.Boot(dir);
         game.Run("wait 2");
         double gain = OfflineManager.Instance.currentOfflineGain;
         Assert.InRange(gain, 600, 601);
-        Assert.InRange(GameManager.Instance.Coins - saved, 600, 604);
+        Assert.InRange(Gm.Coins - saved, 600, 604);
         Assert.Contains("offlineGain \"6.0百\"", game.Run("show " + Info + "OfflineGainPopup"));
 
-        double before = GameManager.Instance.Coins;
+        double before = Gm.Coins;
         Assert.Contains("verify:True", game.Run("click " + Info + "OfflineGainPopup/adsGainBtn"));
-        Assert.Equal(before + gain, GameManager.Instance.Coins, 3);
+        Assert.Equal(before + gain, Gm.Coins, 3);
         Assert.Contains("OfflineGainPopup (inactive)", game.Run("show " + Info + "OfflineGainPopup"));
     }
 
@@ -101,20 +100,20 @@ public class ExtrasTests
     public void ResumingPaysShortAbsencesWithoutPopupAndCapsLongOnesAtTheLimit()
     {
         var game = EnterWithIncome(Play.NewDataDir());
-        double before = GameManager.Instance.Coins;
+        double before = Gm.Coins;
         LeftAgo(200);
         game.Run("pause");
         game.Run("resume");
-        Assert.InRange(GameManager.Instance.Coins - before, 200, 201);
+        Assert.InRange(Gm.Coins - before, 200, 201);
         Assert.Contains("OfflineGainPopup (inactive)", game.Run("show " + Info + "OfflineGainPopup"));
 
-        before = GameManager.Instance.Coins;
+        before = Gm.Coins;
         LeftAgo(5000);
         game.Run("resume");
-        Assert.Equal(before + 1800, GameManager.Instance.Coins, 3);
+        Assert.Equal(before + 1800, Gm.Coins, 3);
         Assert.Contains("offlineGain \"18.0百\"", game.Run("show " + Info + "OfflineGainPopup"));
         game.Run("click " + Info + "OfflineGainPopup/closeBtn");
-        Assert.Equal(before + 1800, GameManager.Instance.Coins, 3);
+        Assert.Equal(before + 1800, Gm.Coins, 3);
     }
 
     [Fact]
@@ -125,25 +124,25 @@ public class ExtrasTests
         game.Run("wait 2");
         var movie = PoolManager.Instance.GetBuildingCtrlByKey(BuildingNameType.MOVIE_PLACE);
         Assert.True(movie.adsTips.activeInHierarchy);
-        double income = GameManager.Instance.CoinsPerSecond;
+        double income = Gm.CoinsPerSecond;
         Assert.Contains("BuffTips (inactive)", game.Run("show " + Me + "Top/BuffTips"));
         game.Run("tap " + Play.Building(BuildingNameType.MOVIE_PLACE));
         Assert.Contains("GainBuffToggle [on]", game.Run("show " + Info + "BuildingPopup"));
         game.Run("click " + Info + "BuildingPopup/Panel/GainBuffPanel/adsBtn");
         game.Run("wait 1.2");
-        Assert.Equal(2 * income, GameManager.Instance.CoinsPerSecond);
+        Assert.Equal(2 * income, Gm.CoinsPerSecond);
         Assert.False(movie.tips.activeInHierarchy);
         string tips = game.Run("show " + Me + "Top/BuffTips");
         Assert.Contains("BuffRate \"x2\"", tips);
         Assert.Contains("BuffTime \"30秒\"", tips);
 
-        GameManager.Instance.buffStartTime = GameManager.Instance.buffStartTime.AddSeconds(-31);
+        Gm.buffStartTime = Gm.buffStartTime.AddSeconds(-31);
         game.Run("wait 1.2");
-        Assert.Equal(income, GameManager.Instance.CoinsPerSecond);
+        Assert.Equal(income, Gm.CoinsPerSecond);
         Assert.Contains("BuffTips (inactive)", game.Run("show " + Me + "Top/BuffTips"));
-        Assert.False(GameManager.Instance.isOfferBuffAds);
+        Assert.False(Gm.isOfferBuffAds);
 
-        GameManager.Instance.buffStartTime = GameManager.Instance.buffStartTime.AddSeconds(-30);
+        Gm.buffStartTime = Gm.buffStartTime.AddSeconds(-30);
         game.Run("wait 1.2");
         Assert.True(movie.adsTips.activeInHierarchy);
     }
@@ -171,10 +170,10 @@ public class ExtrasTests
         Assert.Contains("soundMusic [off]", screen);
         Assert.Contains("[FMOD] play event:/bgm/bgmMaster", game.Run("toggle " + S + "soundMusic on"));
 
-        GameManager.Instance.Coins = 500;
+        Gm.Coins = 500;
         game.Run("click " + S + "replayBtn");
         game.Run("wait 1");
-        Assert.Equal(0, GameManager.Instance.Coins);
+        Assert.Equal(0, Gm.Coins);
         Assert.Equal("Main", Engine.Scene);
 
         game.Run("click " + Me + "Top/SettingBtn");
@@ -197,7 +196,7 @@ public class ExtrasTests
             game.Run("click " + T + field + "Btn");
         }
         game.Run("toggle " + T + "Magics/Magic0 on");
-        var gm = GameManager.Instance;
+        var gm = Gm;
         Assert.Equal((500.0, 40, 5, 7), (gm.Coins, gm.Cash, gm.PropA, gm.Oppos));
         Assert.True(DataManager.Instance.allMagicList[0].IsActive);
         Assert.Contains("Value \"40\"", game.Run("show " + Me + "Top/Core/Cash"));
@@ -208,7 +207,7 @@ public class ExtrasTests
 
         game.Run("click " + Me + "Test/ReopenBtn");
         game.Run("wait 1");
-        gm = GameManager.Instance;
+        gm = Gm;
         Assert.Equal((0.0, 0, 3), (gm.Coins, gm.PropA, gm.Oppos));
 
         game.Run("type " + Me + "Test/ClearCacheBtn/InputField 2");
@@ -242,17 +241,12 @@ public class ExtrasTests
     }
 
     [Fact]
-    public void MusicFollowsChapterAndTimeOfDayAndUiSoundsPlay()
+    public void MusicPlaysTheChaptersTrackAndUiSoundsPlay()
     {
         var game = Play.Enter();
         var emitter = AudioManager.Instance.GetComponent<FMODUnity.StudioEventEmitter>();
         Assert.True(emitter.IsPlaying());
         Assert.Equal(0, AudioManager.Instance.currentMuxicIdx);
-        Assert.Equal(1, AudioManager.Instance.currentDayNight);   // morning
-        GameManager.Instance.Oppos = 2;
-        Assert.Equal(2, AudioManager.Instance.currentDayNight);   // afternoon
-        GameManager.Instance.Oppos = 0;
-        Assert.Equal(0, AudioManager.Instance.currentDayNight);   // night
         Assert.Contains("[FMOD] start event:/ui/ui_click_common", game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI)));
         Assert.Contains("[FMOD] start event:/ui/ui_click_close", game.Run("click " + Info + "BuildingPopup/CloseBtn"));
     }

@@ -11,6 +11,12 @@ using ZalviRix;
 public static class Play
 {
     public const string AdultId = "110105199003071239";
+    public const string Me = "MainCanvas/Panel/MePanel/";
+    public const string Info = "MainCanvas/InfoPanel/";
+    public const string Popup = Info + "BuildingPopup/";
+    public const string Infos = "MainCanvas/Infos";
+
+    public static GameManager Gm { get { return GameManager.Instance; } }
 
     static Play()
     {
@@ -61,6 +67,41 @@ public static class Play
         building.buildingLevel = 1;
         PoolManager.Instance.GetBuildingCtrlByKey(key).UpdateState();
         return Building(key);
+    }
+
+    /// <summary>The screen under a path (a trailing slash left out).</summary>
+    public static string Show(HostSession game, string path)
+    {
+        return game.Run("show " + path.TrimEnd('/'));
+    }
+
+    /// <summary>Presses the dialogue's Continue while it shows; returns what was said.</summary>
+    public static string Talk(HostSession game)
+    {
+        string said = "";
+        while (UnityEngine.GameObject.Find("Dialogue Manager").transform.Find("Continue").gameObject.activeSelf)
+            said += game.Run("click Dialogue Manager/Continue");
+        return said + game.Run("wait 0.5");
+    }
+
+    /// <summary>Every day bought and no stamina left: the home building offers the chapter's end (the screen of its page).</summary>
+    public static string OpenChapterEnd(HostSession game)
+    {
+        GameManager.Instance.currentConsumeIndex = GameManager.Instance.consumeLightList.Count;
+        GameManager.Instance.Oppos = 0;
+        game.Run("tap " + Building(BuildingNameType.ZIZHAI));
+        game.Run("toggle " + Popup + "SwitchBtns/ChapterEndToggle on");
+        return game.Run("show " + Popup + "Panel");
+    }
+
+    /// <summary>The prologue's end as the game plays it: the end button, the popup's path animation, its next button.</summary>
+    public static void NextChapter(HostSession game)
+    {
+        OpenChapterEnd(game);
+        game.Run("click " + Popup + "Panel/ChapterEndPanel/endBtn");
+        game.Run("wait 3");
+        game.Run("click " + Info + "ChapterEndPopup/toNextBtn");
+        game.Run("wait 2");
     }
 
     public static string Auth(HostSession game, string name, string id)

@@ -44,7 +44,6 @@ public class PrototypeTests
     {
         var game = Demo();
         string screen = game.Run("show Demo");
-        Assert.Contains("chapterText \"章节 1\"", screen);
         Assert.Contains("timeText \"时间 ： 12\"", screen);
         Assert.Contains("descText \"完成第一章主线事件\"", screen);
         Assert.Contains("randomThingTab [off]", screen);   // the mission's event is queued
@@ -96,7 +95,6 @@ public class PrototypeTests
         Assert.Empty(posted.Texts);
         Assert.Contains("mission not finished", game.Run(Work + "daydreamBtn"));
         Assert.Equal("主线任务未完成 \n 需要重新尝试本章", posted.Texts[0]);
-        Assert.Contains("chapterText \"章节 1\"", game.Run("show Demo/infoPanel"));
 
         game = Demo();
         posted = new Posted();

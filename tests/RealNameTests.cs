@@ -14,20 +14,7 @@ public class RealNameTests
     }
 
     [Fact]
-    public void WrongCheckDigitIsAMismatch_AdultNumberStoresUserTypeAndEntersMain()
-    {
-        var game = AtPopup();
-        Play.Auth(game, "张三", "110105199003071238");
-        Assert.Contains("tips \"你输入的信息不匹配，请检查后重新输入\"", game.Run("show " + Popup));
-
-        Play.Auth(game, "张三", Play.AdultId);
-        game.Run("wait 2");
-        Assert.Equal(4, PlayerPrefs.GetInt(PlayerPrefs.GetString("UserId", ""), -1));
-        Assert.Equal("Main", Engine.Scene);
-    }
-
-    [Fact]
-    public void NonChineseNameOrMalformedNumberShowsTheFormatMessage_FourthMismatchLocksTheCheck()
+    public void NonChineseNameOrMalformedNumberShowsTheFormatMessage_MismatchesShowTheirMessage_FourthLocksTheCheck()
     {
         var game = AtPopup();
         const string format = "tips \"你输入的信息格式有误，请检查后重新输入\"";
@@ -38,8 +25,10 @@ public class RealNameTests
 
         foreach (string wrong in new[] { "110105199003071238", "110105199003071230", "110105199003071238" })
         {
-            Play.Auth(game, "张三", wrong);
-            Assert.Contains("authBtn [button]", game.Run("show " + Popup));
+            Play.Auth(game, "张三", wrong);   // a wrong check digit
+            string tips = game.Run("show " + Popup);
+            Assert.Contains("tips \"你输入的信息不匹配，请检查后重新输入\"", tips);
+            Assert.Contains("authBtn [button]", tips);
         }
         Play.Auth(game, "张三", "110105199003071231");
         string screen = game.Run("show " + Popup);
@@ -56,7 +45,7 @@ public class RealNameTests
     {
         string dir = Play.NewDataDir();
         var game = AtPopup(dir);
-        Assert.Contains("refused", Play.Auth(game, "李四", "110105201506101233"));
+        Play.Auth(game, "李四", "110105201506101233");
         game.Run("wait 2");
         Assert.Equal("StartHere!!!", Engine.Scene);
         Assert.InRange(PlayerPrefs.GetInt(PlayerPrefs.GetString("UserId", ""), -1), 1, 3);

@@ -3,17 +3,16 @@ using elmeria;
 using UnityEngine;
 using Xunit;
 using ZalviRix;
+using static Play;
 
 public class SaveTests
 {
-    const string Popup = "MainCanvas/InfoPanel/BuildingPopup/";
-
     [Fact]
     public void ActionsSaveThePlayedGame_ARestartedHostContinuesItAsItWas()
     {
         string dir = Play.NewDataDir();
         var game = Play.Enter(dir);
-        var gm = GameManager.Instance;
+        var gm = Gm;
         var data = DataManager.Instance;
         Assert.Equal(0, LevelManager.Instance.CurrentLevel);   // no save yet: a new game, the prologue
         Assert.Equal(0, gm.Coins);
@@ -29,7 +28,7 @@ public class SaveTests
         game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));    // buy a day: 10 coins, +3 stamina
         game.Run("toggle " + Popup + "SwitchBtns/DaysToggle on");
         game.Run("click " + Popup + "Panel/DaysPanel/getDaysBtn");
-        game.Run("click MainCanvas/Panel/MePanel/ClickBtn");       // the sister's house is offered
+        game.Run("click " + Me + "ClickBtn");                         // the sister's house is offered
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));    // build the sister's house: 5 coins, the game is saved
         game.Run("click " + Popup + "Panel/BuildingPanel/LevelUpBtn");
         game.Run("wait 1");
@@ -37,7 +36,7 @@ public class SaveTests
 
         game = Play.Boot(dir);                                   // the host starts again: straight into the saved game
         game.Run("wait 2");
-        gm = GameManager.Instance;
+        gm = Gm;
         data = DataManager.Instance;
         Assert.Equal("Main", Engine.Scene);
         Assert.InRange(gm.Coins, 105, 110);                     // 105 saved, then the sister's income
@@ -63,16 +62,16 @@ public class SaveTests
     {
         string dir = Play.NewDataDir();
         var game = Play.Enter(dir);
-        GameManager.Instance.Coins = 42;                         // earned without an action that saves
+        Gm.Coins = 42;                         // earned without an action that saves
         game.Run("wait 50");
         game = Play.Boot(dir);
         game.Run("wait 2");
-        Assert.Equal(0, GameManager.Instance.Coins);
+        Assert.Equal(0, Gm.Coins);
 
-        GameManager.Instance.Coins = 42;
+        Gm.Coins = 42;
         game.Run("wait 61");
         game = Play.Boot(dir);
         game.Run("wait 2");
-        Assert.Equal(42, GameManager.Instance.Coins);
+        Assert.Equal(42, Gm.Coins);
     }
 }

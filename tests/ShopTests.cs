@@ -2,25 +2,16 @@ using System;
 using GameHost;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using ZalviRix;
+using static Play;
 
 // Store, items, courses, magic, work and training, missions (jobs 11-14, 16).
 public class ShopTests
 {
-    const string Popup = "MainCanvas/InfoPanel/BuildingPopup/";
     const string Store = Popup + "Panel/StorePanel/";
     const string Course = Popup + "Panel/coursePanel/";
     const string Event = Popup + "Panel/randomThingPanel_new/";
-    const string Infos = "MainCanvas/Infos";
-
-    static GameManager Gm { get { return GameManager.Instance; } }
-
-    static string Show(HostSession game, string path)
-    {
-        return game.Run("show " + path.TrimEnd('/'));
-    }
 
     static void Tap(HostSession game, string building)
     {
@@ -145,13 +136,8 @@ public class ShopTests
     {
         var game = Play.Enter();
         DataManager.Instance.LearnedMagic("basicMagic");
-        LevelManager.Instance.CurrentLevel = 1;   // as ChapterEndPopup's next button does
-        Gm.LevelReset();
-        LevelManager.Instance.LoadLevel();
-        SceneManager.LoadScene("Main");
-        game.Run("wait 1");
-        while (Show(game, "Dialogue Manager").Contains("Continue [button]"))   // the chapter's opening lines
-            game.Run("click Dialogue Manager/Continue");
+        NextChapter(game);
+        Talk(game);                               // the chapter's opening lines
         string friend = Play.Built(BuildingNameType.FRIEND1);
         DataManager.Instance.randomThingsList.Find(x => x.randomThingKey == "friend_drink").currentRTType = CurrentRTType.Show_Detail;
         Gm.Coins = 100;

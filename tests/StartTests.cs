@@ -15,6 +15,7 @@ public class StartTests
         Play.Auth(game, "张三", Play.AdultId);
         game.Run("wait 2");
         Assert.Equal("Main", UnityEngine.Engine.Scene);
+        Assert.Equal(4, UnityEngine.PlayerPrefs.GetInt(UnityEngine.PlayerPrefs.GetString("UserId", ""), -1));   // an adult
         string screen = game.Run("show MainCanvas");
         Assert.Contains("序章", screen);
 

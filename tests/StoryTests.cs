@@ -5,25 +5,17 @@ using GameHost;
 using UnityEngine;
 using Xunit;
 using ZalviRix;
+using static Play;
 
 public class StoryTests
 {
-    const string Popup = "MainCanvas/InfoPanel/BuildingPopup";
-    const string Page = Popup + "/Panel/randomThingPanel_new";
+    const string Page = Popup + "Panel/randomThingPanel_new";
     const string Detail = Page + "/randomThing";
-
-    static string Talk(HostSession game)
-    {
-        string said = "";
-        while (GameObject.Find("Dialogue Manager").transform.Find("Continue").gameObject.activeSelf)
-            said += game.Run("click Dialogue Manager/Continue");
-        return said + game.Run("wait 0.5");
-    }
 
     static string OpenEvents(HostSession game, BuildingNameType key)
     {
         game.Run("tap " + Play.Building(key));
-        game.Run("toggle " + Popup + "/SwitchBtns/RandomthingToggle on");
+        game.Run("toggle " + Popup + "SwitchBtns/RandomthingToggle on");
         return game.Run("show " + Page);
     }
 
@@ -45,12 +37,12 @@ public class StoryTests
     {
         string dir = Play.NewDataDir();
         var game = Play.Enter(dir);
-        GameManager.Instance.Coins = 100;
-        game.Run("click MainCanvas/Panel/MePanel/ClickBtn");   // the sister's house is offered
+        Gm.Coins = 100;
+        game.Run("click " + Me + "ClickBtn");   // the sister's house is offered
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
         for (int i = 0; i < 3; i++)
-            game.Run("click " + Popup + "/Panel/BuildingPanel/LevelUpBtn");
-        game.Run("toggle " + Popup + "/SwitchBtns/RandomthingToggle on");
+            game.Run("click " + Popup + "Panel/BuildingPanel/LevelUpBtn");
+        game.Run("toggle " + Popup + "SwitchBtns/RandomthingToggle on");
         string screen = game.Run("show " + Page);
         Assert.Contains("randomThingBtn [button]", screen);
         Assert.Contains("前任的消息", screen);
@@ -69,15 +61,15 @@ public class StoryTests
         game.Run("toggle " + Detail + "/optionParent/0/optionToggle on");
         said = game.Run("click " + Detail + "/confirmBtn") + Talk(game);
         Assert.Contains("[对话] 前任: 好久不见。", said);
-        Assert.Equal(2, GameManager.Instance.Oppos);
+        Assert.Equal(2, Gm.Oppos);
         Assert.Equal(1, DataManager.Instance.GetPeopleHeartNum("ex"));
         Assert.Equal(CurrentRTType.End, Event("xuzhang_ex").currentRTType);
         Assert.Equal(CurrentRTType.Show, Event("xuzhang_zhizi").currentRTType);
         Assert.Contains("\"事件解锁！发生在 自宅 。\"", game.Run("show MainCanvas/Infos"));
         Assert.False(GameObject.Find(Popup).activeSelf);
-        GameManager.Instance.Oppos -= 1;
+        Gm.Oppos -= 1;
         Assert.Equal(CurrentRTType.Hide, Event("introduce").currentRTType);
-        GameManager.Instance.Oppos -= 1;
+        Gm.Oppos -= 1;
         Assert.Equal(CurrentRTType.Show, Event("introduce").currentRTType);
 
         Play.Boot(dir).Run("wait 2");
@@ -93,16 +85,16 @@ public class StoryTests
         Event("xuzhang_ex").currentRTType = CurrentRTType.Show;
         OpenEvents(game, BuildingNameType.SISTER);
         Choose(game, 1);
-        Assert.Equal(30, GameManager.Instance.Cash);
-        Assert.Equal(2, GameManager.Instance.PropA);
+        Assert.Equal(30, Gm.Cash);
+        Assert.Equal(2, Gm.PropA);
         Assert.Equal(CurrentRTType.Hide, Event("xuzhang_zhizi").currentRTType);
 
-        GameManager.Instance.Oppos += 3;
+        Gm.Oppos += 3;
         Assert.Equal(CurrentRTType.Show, Event("xuzhang_zhizi").currentRTType);
         OpenEvents(game, BuildingNameType.ZIZHAI);
         Choose(game, 0);
-        Assert.Equal(2, GameManager.Instance.PropB);
-        Assert.Equal(1, GameManager.Instance.Knowledge);
+        Assert.Equal(2, Gm.PropB);
+        Assert.Equal(1, Gm.Knowledge);
         Assert.True(DataManager.Instance.HasProdcut("basicMagicBook"));
         Assert.True(DataManager.Instance.GetCourseByKey("basicMagicBook").isActive);
         Assert.Equal(CurrentRTType.Show, Event("sister_help").currentRTType);
@@ -124,7 +116,7 @@ public class StoryTests
         Assert.Equal(3, screen.Split("(disabled)").Length - 1);
         Assert.DoesNotContain("用魔法逗她笑", screen);
 
-        GameManager.Instance.PropA = 2;
+        Gm.PropA = 2;
         DataManager.Instance.GetProductByKey("flowerA").ProductState = ProductState.HAS_BUY;
         DataManager.Instance.AddPeopleHeart("ex");
         screen = OpenEvents(game, BuildingNameType.EX);
@@ -134,7 +126,7 @@ public class StoryTests
         game.Run("toggle " + Detail + "/optionParent/3/optionToggle on");
         game.Run("click " + Detail + "/confirmBtn");
         Talk(game);
-        Assert.Equal("ending_ex", GameManager.Instance.endingAchPair.Value);
+        Assert.Equal("ending_ex", Gm.endingAchPair.Value);
         Assert.Contains("\"破镜重圆\"", game.Run("show MainCanvas/EndingPopup"));
     }
 
@@ -156,10 +148,10 @@ public class StoryTests
         Talk(game);
         Assert.Contains("消耗：20 <sprite=9> \\n收益： <sprite=35> 好感+1辣椒箱子）\"\n  optionToggle [off] (disabled)", game.Run("show " + Detail + "/optionParent/1"));
 
-        GameManager.Instance.Cash = 50;
+        Gm.Cash = 50;
         OpenEvents(game, BuildingNameType.SISTER);
         Choose(game, 1);
-        Assert.Equal(30, GameManager.Instance.Cash);
+        Assert.Equal(30, Gm.Cash);
         Assert.True(DataManager.Instance.HasProdcut("chiliBox"));
         Assert.Equal(1, DataManager.Instance.GetPeopleHeartNum("sister"));
         Assert.Equal(CurrentRTType.Show, Event("sister_gift").currentRTType);
@@ -172,8 +164,8 @@ public class StoryTests
         Assert.Contains("randomThingDesc \"姐姐的回礼\"", seen);
         Assert.Contains("randomThingDesc \"姐姐的小店\"", seen);
 
-        game.Run("toggle " + Popup + "/SwitchBtns/peopleToggle on");
-        string screen = game.Run("show " + Popup + "/Panel/PeoplePanel");
+        game.Run("toggle " + Popup + "SwitchBtns/peopleToggle on");
+        string screen = game.Run("show " + Popup + "Panel/PeoplePanel");
         Assert.Contains("\"姐姐\"", screen);
         Assert.Contains("\"姐姐好感达到1\"", screen);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "Heart <heart>"));   // one of two lit
@@ -184,16 +176,16 @@ public class StoryTests
     {
         var game = SisterHelp();
         Choose(game, 0);
-        Assert.Equal(2, GameManager.Instance.Oppos);
-        Assert.Equal(50, GameManager.Instance.Cash);
+        Assert.Equal(2, Gm.Oppos);
+        Assert.Equal(50, Gm.Cash);
 
         OpenEvents(game, BuildingNameType.SISTER);
-        Assert.DoesNotContain("CashBoxToggle", game.Run("show " + Popup + "/SwitchBtns"));
+        Assert.DoesNotContain("CashBoxToggle", game.Run("show " + Popup + "SwitchBtns"));
         game.Run("toggle " + Detail + "/optionParent/0/optionToggle on");
         game.Run("click " + Detail + "/confirmBtn");
         Assert.Contains("SkipBtn [button]", game.Run("show MainManager/DialogueTrigger"));
         game.Run("click MainManager/DialogueTrigger/Canvas/SkipBtn");
-        Assert.Equal(2, GameManager.Instance.Oppos);
+        Assert.Equal(2, Gm.Oppos);
         Assert.False(GameObject.Find(Popup).activeSelf);
 
         OpenEvents(game, BuildingNameType.SISTER);
@@ -201,27 +193,22 @@ public class StoryTests
         game.Run("click " + Detail + "/confirmBtn");
         Talk(game);
         game.Run("tap " + Play.Building(BuildingNameType.SISTER));
-        game.Run("toggle " + Popup + "/SwitchBtns/CashBoxToggle on");
-        string screen = game.Run("show " + Popup + "/Panel/CashBoxPanel");
+        game.Run("toggle " + Popup + "SwitchBtns/CashBoxToggle on");
+        string screen = game.Run("show " + Popup + "Panel/CashBoxPanel");
         Assert.Contains("Cost \"消耗：1机会点\"", screen);
         Assert.Contains("Gain \"获得：30现金\"", screen);
         Assert.DoesNotContain("costText", screen);   // each text and button once
         Assert.DoesNotContain("openBtn", screen);
-        game.Run("click " + Popup + "/Panel/CashBoxPanel/OpenBtn");
-        Assert.Equal(1, GameManager.Instance.Oppos);
-        Assert.Equal(60, GameManager.Instance.Cash);
-        Assert.DoesNotContain("CashBoxToggle", game.Run("show " + Popup + "/SwitchBtns"));
+        game.Run("click " + Popup + "Panel/CashBoxPanel/OpenBtn");
+        Assert.Equal(1, Gm.Oppos);
+        Assert.Equal(60, Gm.Cash);
+        Assert.DoesNotContain("CashBoxToggle", game.Run("show " + Popup + "SwitchBtns"));
     }
 
     static HostSession EnterChapterOne()
     {
         var game = Play.Enter();
-        // what the chapter-end popup's next button does
-        LevelManager.Instance.CurrentLevel = 1;
-        GameManager.Instance.LevelReset();
-        LevelManager.Instance.LoadLevel();
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
-        game.Run("wait 1");
+        NextChapter(game);
         return game;
     }
 
@@ -230,10 +217,10 @@ public class StoryTests
     {
         var game = EnterChapterOne();
         Assert.Contains("[对话]", Talk(game));
-        Assert.Contains("RandomthingToggle [on]", game.Run("show " + Popup + "/SwitchBtns"));
+        Assert.Contains("RandomthingToggle [on]", game.Run("show " + Popup + "SwitchBtns"));
         Assert.Contains("本章目标", game.Run("show " + Page));
         Choose(game, 0);
-        Assert.Equal(ChapTarget.Love, GameManager.Instance.chapTarget);
+        Assert.Equal(ChapTarget.Love, Gm.chapTarget);
         string panel = game.Run("show MainCanvas/InfoPanel/ChapTarget");
         Assert.Contains("\"章节目标： <sprite=33>  或  <sprite=34>  达到 <b>1</b> 好感\"", panel);
         Assert.Contains("[off]", panel);
@@ -244,7 +231,7 @@ public class StoryTests
         OpenEvents(game, BuildingNameType.EX);
         Choose(game, 1);
         Assert.Equal(CurrentRTType.Show_Detail, Event("ex_date").currentRTType);   // an Always option
-        Assert.True(GameManager.Instance.hasGot);
+        Assert.True(Gm.hasGot);
         panel = game.Run("show MainCanvas/InfoPanel/ChapTarget");
         Assert.Contains("[on]", panel);
         Assert.True(completeBg.activeSelf);
@@ -256,7 +243,7 @@ public class StoryTests
         var game = EnterChapterOne();
         Talk(game);
         string output = Choose(game, 3);
-        Assert.Equal(ChapTarget.Freedom, GameManager.Instance.chapTarget);
+        Assert.Equal(ChapTarget.Freedom, Gm.chapTarget);
         Assert.DoesNotContain("Exception", output);
         Assert.Contains("ChapTarget (inactive)", game.Run("show MainCanvas/InfoPanel/ChapTarget"));
     }
