@@ -1,5 +1,5 @@
 // One game run by the host: starts the engine with the build list and plays input commands (click, toggle,
-// type, tap, call, wait, show, pause, resume, quit; a line starting with # is a comment), one frame after each.
+// type, tap, wait, show, pause, resume, quit; a line starting with # is a comment), one frame after each.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
