@@ -44,6 +44,12 @@ public class EventManager : MonoBehaviour
         listeners.Remove(eventType);
     }
 
+    public void RemoveListener(EVENT_TYPE eventType, IListener listener)
+    {
+        if (listeners.TryGetValue(eventType, out var list))
+            list.Remove(listener);
+    }
+
     public void PostNotification(EVENT_TYPE eventType, Component sender = null, Object param = null)
     {
         if (!listeners.TryGetValue(eventType, out var list))

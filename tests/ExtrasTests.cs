@@ -168,7 +168,10 @@ public class ExtrasTests
         string screen = game.Run("show " + Info + "SettingPopup");
         Assert.Contains("soundEffect [off]", screen);
         Assert.Contains("soundMusic [off]", screen);
-        Assert.Contains("[FMOD] play event:/bgm/bgmMaster", game.Run("toggle " + S + "soundMusic on"));
+        AudioManager.Instance.SetDayNight(2);   // night falls while the music is off
+        string music = game.Run("toggle " + S + "soundMusic on");
+        Assert.Contains("[FMOD] play event:/bgm/bgmMaster", music);
+        Assert.Contains("[FMOD] event:/bgm/bgmMaster dayNight=2", music);
 
         Gm.Coins = 500;
         game.Run("click " + S + "replayBtn");
@@ -247,7 +250,9 @@ public class ExtrasTests
         var emitter = AudioManager.Instance.GetComponent<FMODUnity.StudioEventEmitter>();
         Assert.True(emitter.IsPlaying());
         Assert.Equal(0, AudioManager.Instance.currentMuxicIdx);
-        Assert.Contains("[FMOD] start event:/ui/ui_click_common", game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI)));
+        string tap = game.Run("tap " + Play.Building(BuildingNameType.ZIZHAI));
+        Assert.Contains("[FMOD] start event:/ui/ui_click_common", tap);
+        Assert.Contains("[FMOD] release event:/ui/ui_click_common", tap);
         Assert.Contains("[FMOD] start event:/ui/ui_click_close", game.Run("click " + Info + "BuildingPopup/CloseBtn"));
     }
 }

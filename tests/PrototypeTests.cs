@@ -63,6 +63,10 @@ public class PrototypeTests
         Assert.Contains("doneTips \"已完成\"", screen);
         Assert.DoesNotContain("randomThingTab", screen);   // no event left: back to the main tab
         Assert.DoesNotContain("RandomThingPage", screen);
+
+        Draw(game, "ex_meet");   // an option needing a person's good-will stays closed without it
+        game.Run("toggle Demo/Bottom/randomThingTab on");
+        Assert.Contains("好感度>1 ）\" [button disabled]", game.Run("show " + Option(3)));
     }
 
     [Fact]
@@ -161,6 +165,15 @@ public class PrototypeTests
         game.Run("click " + Option(0));
         game.Run("click " + Option(0));   // sister_help, the event it gains
         Assert.Contains("\"basicMagicBook\"", game.Run("show Demo/MainPage/Item"));
+        for (int i = 0; i < 2; i++)   // an item gained and given away, twice
+        {
+            EventManager.Instance.PostNotification(EVENT_TYPE.GET_ITEM, null, new PassString("flowerA"));
+            Draw(game, "ex_meet");
+            game.Run("toggle Demo/Bottom/randomThingTab on");
+            game.Run("click " + Option(0));
+            game.Run("toggle Demo/Bottom/mainTab on");
+            Assert.DoesNotContain("flowerA", game.Run("show Demo/MainPage/Item"));
+        }
 
         // a magic: the option needing it stays closed until the player has it
         Draw(game, "friend_drink");

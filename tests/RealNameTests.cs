@@ -41,6 +41,29 @@ public class RealNameTests
     }
 
     [Fact]
+    public void UnreachableOrFailingServiceShowsTheNetworkMessage_TheButtonStaysUsable()
+    {
+        string dir = Play.NewDataDir();   // the ID-check stand-in is up
+        string host = System.Environment.GetEnvironmentVariable("IDCHECK_HOST");
+        try
+        {
+            foreach (string wrong in new[] { "http://127.0.0.1:1", host + "/missing" })
+            {
+                System.Environment.SetEnvironmentVariable("IDCHECK_HOST", wrong);
+                var game = AtPopup(dir);
+                Play.Auth(game, "张三", Play.AdultId);
+                string screen = game.Run("show " + Popup);
+                Assert.Contains("tips \"获取认证信息失败，请检查网络后重试\"", screen);
+                Assert.Contains("authBtn [button]", screen);
+            }
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("IDCHECK_HOST", host);
+        }
+    }
+
+    [Fact]
     public void MinorIsRefusedByAntiAddiction_AlsoOnTheNextStart()
     {
         string dir = Play.NewDataDir();

@@ -87,6 +87,11 @@ public class StoryTests
         Choose(game, 1);
         Assert.Equal(30, Gm.Cash);
         Assert.Equal(2, Gm.PropA);
+        Gm.PropA = 3;   // two gains within 0.1 s: the icon's pulse still ends at its size
+        game.Run("wait 0.05");
+        Gm.PropA = 4;
+        game.Run("wait 0.5");
+        Assert.Equal(1f, GameObject.Find(Me + "Top/Prop/propA").transform.localScale.x, 3);
         Assert.Equal(CurrentRTType.Hide, Event("xuzhang_zhizi").currentRTType);
 
         Gm.Oppos += 3;

@@ -649,7 +649,7 @@ namespace ZalviRix
             SaveManager.Instance.SaveAchGameByES3();
         }
         /// <summary>
-        /// Re-locks every favour achievement at any level and saves the flags.
+        /// Re-locks every favour achievement at any level, rebuilds the totals and saves the flags.
         /// </summary>
         public void ClearGoodAchievement()
         {
@@ -660,6 +660,7 @@ namespace ZalviRix
                     item.IsActive=false;
                 }
             }
+            LoadAchievementEffect();
             SaveManager.Instance.SaveAchGameByES3();
         }
         

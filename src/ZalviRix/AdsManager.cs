@@ -258,7 +258,7 @@ namespace ZalviRix
         /// </summary>
         public void DisposeAds(AdsGainType type)
         {
-            // Drops the used ad reference. DayEight clears its flag and posts RELOAD_POPUP but
+            // Releases the used ad. DayEight clears its flag and posts RELOAD_POPUP but
             // does not reload. GainBuff clears its flag and immediately requests a fresh buff ad,
             // so the next offer can be prepared.
             switch (type)
@@ -266,12 +266,14 @@ namespace ZalviRix
                 case AdsGainType.Offline:
                     if (offlineRewardAd!=null)
                     {
+                        offlineRewardAd.Dispose();
                         offlineRewardAd = null;
                     }
                     break;
                 case AdsGainType.DayEight:
                     if (eightRewardAd!=null)
                     {
+                        eightRewardAd.Dispose();
                         eightRewardAd = null;
                     }
                     eightAdCached = false;
@@ -280,6 +282,7 @@ namespace ZalviRix
                 case AdsGainType.GainBuff:
                     if (buffRewardAd!=null)
                     {
+                        buffRewardAd.Dispose();
                         buffRewardAd = null;
                     }
                     buffAdCached=false;
@@ -451,9 +454,12 @@ namespace ZalviRix
                 Debug.Log("verify:" + rewardVerify
                           + " amount:" + rewardAmount
                           + " name:" + rewardName);
-                // DealAdsGain runs before DisposeAds, so the reward is granted and saved before
-                // the slot is cleared and, for GainBuff, reloaded.
-                AdsManager.Instance.DealAdsGain(adsGainType);
+                // A verified reward is granted and saved before DisposeAds clears the slot and,
+                // for GainBuff, reloads it.
+                if (rewardVerify)
+                {
+                    AdsManager.Instance.DealAdsGain(adsGainType);
+                }
                 AdsManager.Instance.DisposeAds(adsGainType);
             }
         }

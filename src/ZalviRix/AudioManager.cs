@@ -141,15 +141,17 @@ public class AudioManager : MonoBehaviour
     //通过名字去找到对应的event,操作
     public void CommonOneShot(string eventName,bool stop = false)
     {
-        // A fresh instance is created on every call; with stop true it is stopped at once without
-        // having been started.
+        // A fresh instance is created on every call and released, so FMOD frees it once it has
+        // played; with stop true it is stopped at once without having been started.
         playerState = RuntimeManager.CreateInstance(eventName);
         if (!stop) 
         {
             playerState.start();
+            playerState.release();
             return;
         } 
         playerState.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+        playerState.release();
     }
 
     //播放某种类型的音效
@@ -214,8 +216,9 @@ public class AudioManager : MonoBehaviour
     {
         isSoundMusicMute = false;
         // Resumes with the chapter read from LevelManager rather than the stored currentMuxicIdx,
-        // and day/night is not resent here.
+        // and resends the stored day/night.
         SetBgmIdx (LevelManager.Instance.CurrentLevel);
+        SetDayNight(currentDayNight);
     }
     public void CloseSoundMusic()
     {

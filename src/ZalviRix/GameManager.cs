@@ -551,7 +551,7 @@ namespace ZalviRix
                 animationRecordDic.Add(animationType, 0);
             }
             int lastPlayNum = animationRecordDic[animationType];
-            // Random mode picks any variant other than the previous one; sequential mode cycles
+            // Random mode picks any variant other than the previous one (a single variant repeats); sequential mode cycles
             // 1..animationCount. With "idle" and three variants in sequence the names are "idle",
             // "idle2", "idle3", then "idle" again.
             if (isRandom)
@@ -567,7 +567,10 @@ namespace ZalviRix
                     {
                         availableList.Add(i);
                     }
-                    availableList.Remove(lastPlayNum);
+                    if (availableList.Count > 1)
+                    {
+                        availableList.Remove(lastPlayNum);
+                    }
                     lastPlayNum = availableList[UnityEngine.Random.Range(0, availableList.Count)];
                 }
             }

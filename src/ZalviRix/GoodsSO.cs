@@ -20,6 +20,7 @@ namespace ZalviRix
             resourceIcon = goods.resourceIcon;
             goodsId = goods.goodsId;
             goodsName = goods.goodsName;
+            unlockLevel = goods.unlockLevel;
             consumeType = goods.consumeType;
             price = goods.price;
             description = goods.description;

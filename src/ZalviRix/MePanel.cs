@@ -612,6 +612,7 @@ namespace ZalviRix
 
         public void ScaleAndBack(Transform inTr)
         {
+            inTr.DOKill(true);
             inTr.DOScale(1.5f, 0.1f).SetLoops(2, LoopType.Yoyo);
         }
 

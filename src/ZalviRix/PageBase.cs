@@ -13,7 +13,7 @@ namespace ZalviRix
 
         private void OnDisable()
         {
-            EventManager.Instance.RemoveEvent(EVENT_TYPE.UPDATE_BUTTON_STATE);
+            EventManager.Instance.RemoveListener(EVENT_TYPE.UPDATE_BUTTON_STATE, this);
         }
 
         public virtual void ReloadPage()

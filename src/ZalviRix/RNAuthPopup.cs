@@ -105,16 +105,16 @@ namespace ZalviRix
             httpRequest.Method = method;
             httpRequest.Headers.Add("Authorization", "APPCODE YOUR_APPCODE");
             httpRequest.ContentType = "application/x-www-form-urlencoded; charset=UTF-8";
-            if (0 < this.bodys.Length)
-            {
-                byte[] data = Encoding.UTF8.GetBytes(bodys);
-                using (Stream stream = httpRequest.GetRequestStream())
-                {
-                    stream.Write(data, 0, data.Length);
-                }
-            }
             try
             {
+                if (0 < this.bodys.Length)
+                {
+                    byte[] data = Encoding.UTF8.GetBytes(bodys);
+                    using (Stream stream = httpRequest.GetRequestStream())
+                    {
+                        stream.Write(data, 0, data.Length);
+                    }
+                }
                 httpResponse = (HttpWebResponse)httpRequest.GetResponse();
             }
             catch (WebException ex)
@@ -134,18 +134,22 @@ namespace ZalviRix
             Debug.Log(httpResponse.Headers);
 
             //JSON字符串转换成JSON对象
-            JsonData jsonObj = JsonMapper.ToObject(new StreamReader(httpResponse.GetResponseStream(), Encoding.GetEncoding("utf-8")).ReadToEnd());
-            string birthday = jsonObj["result"]["IdCardInfor"]["birthday"].ToString();
+            JsonData jsonObj;
+            using (httpResponse)
+            using (StreamReader reader = new StreamReader(httpResponse.GetResponseStream(), Encoding.GetEncoding("utf-8")))
+            {
+                jsonObj = JsonMapper.ToObject(reader.ReadToEnd());
+            }
             Debug.Log(jsonObj["error_code"]);
-            Debug.Log(jsonObj["result"]["isok"]);
-            Debug.Log(birthday);
-
-            int userType = GetUserTypeByBirth(birthday);
 
             if (jsonObj["error_code"].ToString() == "0")
             {
+                Debug.Log(jsonObj["result"]["isok"]);
                 if ((bool)jsonObj["result"]["isok"])
                 {
+                    string birthday = jsonObj["result"]["IdCardInfor"]["birthday"].ToString();
+                    Debug.Log(birthday);
+                    int userType = GetUserTypeByBirth(birthday);
                     string userId = PlayerPrefs.GetString("UserId", "User001");
                     PlayerPrefs.SetInt(userId, userType);
                     Debug.Log("实名认证用户：" + userId);

@@ -50,6 +50,7 @@ namespace ZalviRix
                     randomThingIndex = 0;
                     currentRandomThing = rtList[randomThingIndex];
                 }
+                randomThingIndex = rtList.IndexOf(currentRandomThing);
             }
 
             UpdatePageByCurentRT();

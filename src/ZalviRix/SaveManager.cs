@@ -97,7 +97,7 @@ namespace ZalviRix
         public void LoadRT(string inRTKey, ref RandomThingSO inThing)
         {
             //将当前关卡中所有RT都赋值
-            ES3.LoadInto<RandomThingSO>(inRTKey, inThing);
+            ES3.LoadInto<RandomThingSO>(inRTKey, inThing, new ES3Settings("GameSaved.es3", ES3.Location.Cache));
         }
 
         public List<RandomThingSO> LoadRTList(List<string> inRtKeyList, ES3Settings settings)
@@ -145,7 +145,7 @@ namespace ZalviRix
             }
             catch (System.Exception e)
             {
-
+                Debug.LogError("游戏存档保存失败：" + e.Message);
                 GameAnalytics.NewErrorEvent(GAErrorSeverity.Error, "游戏存档保存：" + e.Message);
             }
         }

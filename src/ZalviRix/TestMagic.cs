@@ -16,6 +16,7 @@ namespace ZalviRix
         private string inAnimName;
         private string processAnimName;
         private string outAnimName;
+        private Spine.AnimationState.TrackEntryDelegate inComplete;
         public delegate void qwe();
 
         private void Awake()
@@ -55,22 +56,20 @@ namespace ZalviRix
 
             GameManager.Instance.PlayAnimation(animSpine, inAnimName, false);
 
-            animSpine.state.Complete += delegate (Spine.TrackEntry a)
+            inComplete = delegate (Spine.TrackEntry a)
             {
                 if (animSpine.AnimationName == inAnimName)
                 {
                     OnProcess();
                 }
             };
+            animSpine.state.Complete += inComplete;
         }
 
         private void OnProcess()
         {
             print("On process");
-            animSpine.state.Complete -= delegate (Spine.TrackEntry a)
-            {
-                OnProcess();
-            };
+            animSpine.state.Complete -= inComplete;
             StartCoroutine(ProcessCor());
         }
 

@@ -47,7 +47,8 @@ namespace elmeria
             } 
             else 
             {
-                DestroyImmediate(this);
+                DestroyImmediate(gameObject);
+                return;
             }
             chapCtrl = GetComponent<ChapCtrl>();
         }
@@ -184,6 +185,9 @@ namespace elmeria
                 AcitveARandomThing( ((PassString)param).value, true);
                 break;
                 case EVENT_TYPE.ACTIVE_COURSE:
+                break;
+                case EVENT_TYPE.TRIGGER_ENDING:
+                CheckEnding();
                 break;
             }
         }

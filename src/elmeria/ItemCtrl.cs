@@ -71,7 +71,9 @@ namespace elmeria
             }
 
             itemList.Remove(str);
-            Destroy( itemGoList.Find(x=>x.name == str));
+            GameObject itemGo = itemGoList.Find(x=>x.name == str);
+            itemGoList.Remove(itemGo);
+            Destroy(itemGo);
         }
 
         #region IListener - item

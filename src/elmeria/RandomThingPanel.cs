@@ -230,19 +230,25 @@ namespace elmeria
                         }
                         break;
                     case ResourceType.EXP:
-                        if (chapCtrl.myProp.Expirence <= option.conditionValue)
+                        if (chapCtrl.myProp.Expirence < option.conditionValue)
                         {
                             flag = false;
                         }
                         break;
                     case ResourceType.ATTACK:
-                        if (chapCtrl.myProp.Attack <= option.conditionValue)
+                        if (chapCtrl.myProp.Attack < option.conditionValue)
                         {
                             flag = false;
                         }
                         break;
                     case ResourceType.KNOWLEDGE:
-                        if (chapCtrl.myProp.Knowledge <= option.conditionValue)
+                        if (chapCtrl.myProp.Knowledge < option.conditionValue)
+                        {
+                            flag = false;
+                        }
+                        break;
+                    case ResourceType.Good:
+                        if (chapCtrl.myPeople.FIndTargetPeople(option.peopleCKey).GoodNum < option.conditionValue)
                         {
                             flag = false;
                         }
@@ -367,7 +373,7 @@ namespace elmeria
             var flag = true;
             if (option.consumeType.HasFlag(ResourceType.Time))
             {
-                 flag = CheckTimeEnough(option.consumeValue);
+                 flag = chapCtrl.Time >= option.consumeValue;
                  if (!flag)
                  {
                      return flag;

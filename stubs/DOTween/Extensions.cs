@@ -1,6 +1,6 @@
 // Stand-in for DOTween's extension methods (DG.Tweening.ShortcutExtensions, DOTweenModuleSprite,
 // DOTweenModuleUI, TweenSettingsExtensions, TweenExtensions; no DOTween here): the shortcuts the
-// game calls start a tween of a Transform's scale or local position, a SpriteRenderer's or a
+// game calls kill a target's tweens or start a tween of a Transform's scale or local position, a SpriteRenderer's or a
 // CanvasGroup's alpha, from the value the target has when the tween starts; the settings set
 // loops, delay and the completion callback (easing stays linear).
 using System;
@@ -16,6 +16,11 @@ namespace DG.Tweening
             Vector3 from = Vector3.zero;
             return new Tweener(target, duration, () => from = target.localScale,
                 p => target.localScale = Vector3.Lerp(from, endValue, p));
+        }
+
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return Tween.KillTarget(target, complete);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)

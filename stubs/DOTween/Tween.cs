@@ -93,6 +93,21 @@ namespace DG.Tweening
             if (!playing.Contains(this)) playing.Add(this);
         }
 
+        // Kills every tween of the target; with complete, each first jumps to its end and calls back.
+        internal static int KillTarget(UnityEngine.Object target, bool complete)
+        {
+            List<Tween> found = playing.FindAll(t => ReferenceEquals(t.target, target));
+            foreach (Tween t in found)
+            {
+                t.Kill();
+                if (!complete) continue;
+                if (!t.started) t.begin();
+                t.apply(t.loopType == LoopType.Yoyo && t.loops % 2 == 0 ? 0f : 1f);
+                if (t.onComplete != null) Engine.RunCallback(() => t.onComplete());
+            }
+            return found.Count;
+        }
+
         internal void Kill()
         {
             playing.Remove(this);

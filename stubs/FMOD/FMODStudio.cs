@@ -1,5 +1,5 @@
 // Stand-in for the FMOD Studio API (FMOD.Studio.EventInstance, STOP_MODE; no FMOD here): an event
-// instance knows its event path and logs (Debug.Log) what would start or stop.
+// instance knows its event path and logs (Debug.Log) what would start, stop or be released.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +20,11 @@ namespace FMOD.Studio
         public void stop(STOP_MODE mode)
         {
             Debug.Log("[FMOD] stop " + path + " (" + mode + ")");
+        }
+
+        public void release()
+        {
+            Debug.Log("[FMOD] release " + path);
         }
     }
 }
