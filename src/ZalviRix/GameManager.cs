@@ -551,9 +551,9 @@ namespace ZalviRix
                 animationRecordDic.Add(animationType, 0);
             }
             int lastPlayNum = animationRecordDic[animationType];
-            // Random mode picks any variant other than the previous one (a single variant repeats); sequential mode cycles
-            // 1..animationCount. With "idle" and three variants in sequence the names are "idle",
-            // "idle2", "idle3", then "idle" again.
+            // Random mode picks any variant other than the previous one (a single variant repeats);
+            // sequential mode cycles 1..animationCount. With "idle" and three variants in sequence
+            // the names are "idle", "idle2", "idle3", then "idle" again.
             if (isRandom)
             {
                 if (lastPlayNum == 0)
