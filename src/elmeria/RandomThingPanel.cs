@@ -82,7 +82,7 @@ namespace elmeria
 
                 
     
-                if (option.consumeType != 0)
+                if (option.consumeType != ResourceType.None)
                 {
                     okBtnText.text += "消耗：";
                     if (option.consumeType.HasFlag(ResourceType.Time))
@@ -142,7 +142,7 @@ namespace elmeria
                     }
                     else
                     {
-                        if (option.consumeType != 0)
+                        if (option.consumeType != ResourceType.None)
                         {
                             if (!CheckConsume(option))
                             {
@@ -162,7 +162,7 @@ namespace elmeria
                 }
                 else
                 {
-                    if (option.consumeType != 0)
+                    if (option.consumeType != ResourceType.None)
                     {
                         if (!CheckConsume(option))
                         {
