@@ -198,7 +198,7 @@ namespace elmeria
 
         private bool CheckCondition(Option option)
         {
-            var flag= true;
+            var isMet= true;
             
             if (option.conditionType.HasFlag(ConditionType.Value))
             {
@@ -207,50 +207,50 @@ namespace elmeria
                     case ResourceType.Prop_A:
                         if (chapCtrl.myProp.PropA < option.conditionValue)
                         {
-                            flag = false;
+                            isMet = false;
                         }
                         break;
                     
                     case ResourceType.Prop_B:
                         if (chapCtrl.myProp.PropB < option.conditionValue)
                         {
-                            flag = false;
+                            isMet = false;
                         }
                         break;
                     case ResourceType.Prop_C:
                         if (chapCtrl.myProp.PropC < option.conditionValue)
                         {
-                            flag = false;
+                            isMet = false;
                         }
                         break;
                     case ResourceType.Prop_D:
                         if (chapCtrl.myProp.PropD < option.conditionValue)
                         {
-                            flag = false;
+                            isMet = false;
                         }
                         break;
                     case ResourceType.EXP:
                         if (chapCtrl.myProp.Expirence < option.conditionValue)
                         {
-                            flag = false;
+                            isMet = false;
                         }
                         break;
                     case ResourceType.ATTACK:
                         if (chapCtrl.myProp.Attack < option.conditionValue)
                         {
-                            flag = false;
+                            isMet = false;
                         }
                         break;
                     case ResourceType.KNOWLEDGE:
                         if (chapCtrl.myProp.Knowledge < option.conditionValue)
                         {
-                            flag = false;
+                            isMet = false;
                         }
                         break;
                     case ResourceType.Good:
                         if (chapCtrl.myPeople.FIndTargetPeople(option.peopleCKey).GoodNum < option.conditionValue)
                         {
-                            flag = false;
+                            isMet = false;
                         }
                         break;
                 }
@@ -260,7 +260,7 @@ namespace elmeria
             {
                 if (!chapCtrl.myItem.HasItem(option.productKey))
                 {
-                    flag = false;
+                    isMet = false;
                 }
             }
             
@@ -268,11 +268,11 @@ namespace elmeria
             {
                 if (!chapCtrl.myMagic.HasMagic(option.magicKey))
                 {
-                    flag = false;
+                    isMet = false;
                 }
             }
 
-            return flag;
+            return isMet;
         }
 
 
@@ -370,30 +370,30 @@ namespace elmeria
 
         public bool CheckConsume(Option option)
         {
-            var flag = true;
+            var canConsume = true;
             if (option.consumeType.HasFlag(ResourceType.Time))
             {
-                 flag = chapCtrl.Time >= option.consumeValue;
-                 if (!flag)
+                 canConsume = chapCtrl.Time >= option.consumeValue;
+                 if (!canConsume)
                  {
-                     return flag;
+                     return canConsume;
                  }
             }
             if (option.consumeType.HasFlag(ResourceType.Money))
             {
-                flag = CheckMoneyEnough(option.consumeMoneyValue);
-                if (!flag)
+                canConsume = CheckMoneyEnough(option.consumeMoneyValue);
+                if (!canConsume)
                 {
-                    return flag;
+                    return canConsume;
                 }
             }
             if (option.consumeType.HasFlag(ResourceType.Product))
             {
-                flag = CheckProduct(option.consumeProductKey);
-                return flag;
+                canConsume = CheckProduct(option.consumeProductKey);
+                return canConsume;
             }
 
-            return flag;
+            return canConsume;
         }
 
 
