@@ -100,7 +100,7 @@ namespace elmeria
             currentChap++;
 
             // 完结一章 
-            if(currentChap <= 5)
+            if(currentChap <= maxChap)
             {
                 chapterText.text = "章节 " + currentChap.ToString();
                 AcitveChapNewThing();
