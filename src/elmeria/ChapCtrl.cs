@@ -177,7 +177,7 @@ namespace elmeria
         }
 
         // 获取下一个事件
-        public void FinishedCurrentThing(string inStr)
+        public void FinishedCurrentThing(string randomThingKey)
         {
             if(DataController.Instance.randomThingNameReocrdList.Count > 0)
             {
