@@ -62,16 +62,16 @@ namespace elmeria
             itemGoList.Add(newItem);
         }
 
-        public void CostItem(string str)
+        public void CostItem(string itemName)
         {
-            if(!HasItem(str))
+            if(!HasItem(itemName))
             {
                 print("没有该item ， 有问题");
                 return;
             }
 
-            itemList.Remove(str);
-            GameObject itemGo = itemGoList.Find(x=>x.name == str);
+            itemList.Remove(itemName);
+            GameObject itemGo = itemGoList.Find(x=>x.name == itemName);
             itemGoList.Remove(itemGo);
             Destroy(itemGo);
         }
