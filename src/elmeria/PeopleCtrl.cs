@@ -84,9 +84,9 @@ namespace elmeria
                 ReloadPage();
             } else if (eventType == EVENT_TYPE.ACTIVE_PEOPLE)
             {
-                var keyPair = (PassString)param;
+                var keyParam = (PassString)param;
                 
-                ActivePeople(keyPair.value);
+                ActivePeople(keyParam.value);
             }
         }
         
