@@ -30,12 +30,12 @@ namespace elmeria
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    AchievementSO gA = list[i];
-                    GameObject effectGO = goodParent.GetChild((int)gA.unlockValue - 1).gameObject;
+                    AchievementSO goodAchievement = list[i];
+                    GameObject effectGO = goodParent.GetChild((int)goodAchievement.unlockValue - 1).gameObject;
                     GameObject getHeart = effectGO.transform.Find("LockHeart/Heart").gameObject;
                     Text effectText = effectGO.transform.Find("Effect").GetComponent<Text>();
-                    effectText.text = gA.description;
-                    if (gA.IsActive)
+                    effectText.text = goodAchievement.description;
+                    if (goodAchievement.IsActive)
                     {
                         getHeart.SetActive(true);
                         effectText.color = new Color((float)68/255, (float)15/255, (float)49/255);
