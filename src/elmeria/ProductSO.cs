@@ -37,8 +37,8 @@ namespace elmeria
                 int baseMoney = Mathf.RoundToInt((float)ZalviRix.AchievementManager.Instance.GetRealData( costMoney , AchievementEffectType.AllProductPriceRate));
                 if(isBook)
                 {
-                    int inputAdd = Mathf.RoundToInt((float)ZalviRix.AchievementManager.Instance.GetRealData(costMoney, AchievementEffectType.BuyBookPriceRate));
-                    return baseMoney + inputAdd - costMoney;
+                    int bookMoney = Mathf.RoundToInt((float)ZalviRix.AchievementManager.Instance.GetRealData(costMoney, AchievementEffectType.BuyBookPriceRate));
+                    return baseMoney + bookMoney - costMoney;
                 }
                 else
                 {
