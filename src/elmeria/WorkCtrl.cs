@@ -53,11 +53,11 @@ namespace elmeria
 
         public List<string> BuildChapRandomThingsList(ChapType inChap) {
             var chapList = fatherCtrl.randomThingsList.FindAll(x => x.chapType == inChap);
-            List<string> ls = new List<string>();
+            List<string> keyList = new List<string>();
             foreach (var item in chapList) {
-                ls.Add(item.randomThingKey);
+                keyList.Add(item.randomThingKey);
             }
-            return ls;
+            return keyList;
         }
 
         public void OnEvent(EVENT_TYPE eventType, Component sender, Object param = null)
