@@ -100,7 +100,7 @@ namespace elmeria
             currentChap++;
 
             // 完结一章 
-            if(currentChap <= 5)
+            if(currentChap <= maxChap)
             {
                 chapterText.text = "章节 " + currentChap.ToString();
                 AcitveChapNewThing();
@@ -177,7 +177,7 @@ namespace elmeria
         }
 
         // 获取下一个事件
-        public void FinishedCurrentThing(string inStr)
+        public void FinishedCurrentThing(string randomThingKey)
         {
             if(DataController.Instance.randomThingNameReocrdList.Count > 0)
             {
