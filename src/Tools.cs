@@ -39,9 +39,7 @@ public static class Tools
         }
         else
         {
-            string 原样带小数格式化字符串 = number.ToString("N1");
-
-            return 原样带小数格式化字符串;
+            return number.ToString("N1");
         }
     }
 
@@ -150,9 +148,7 @@ public static class Tools
         }
         else
         {
-            string 原样带小数格式化字符串 = number.ToString("N1");
-
-            return 原样带小数格式化字符串;
+            return number.ToString("N1");
         }
     }
 
