@@ -42,9 +42,9 @@ namespace DG.Tweening
         {
             return FloatTween(target, duration, () => target.localPosition.y, v =>
             {
-                Vector3 s = target.localPosition;
-                s.y = v;
-                target.localPosition = s;
+                Vector3 position = target.localPosition;
+                position.y = v;
+                target.localPosition = position;
             }, endValue);
         }
 
