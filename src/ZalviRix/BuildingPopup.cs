@@ -248,20 +248,20 @@ namespace ZalviRix
             }
             else
             {
-                var flag = false;//确认有没有打开的panel
+                var hasOpenPanel = false;//确认有没有打开的panel
                 for (int i = 0; i < toggles.Count; i++)
                 {
 
                     if (toggles[i].gameObject.activeSelf && toggles[i].GetComponent<Toggle>().isOn)
                     {
-                        flag = true;
+                        hasOpenPanel = true;
                         //防止被取消
                         OnToggleClick(toggles[i], panels[i], true);
                         break;
                     }
                 }
 
-                if (!flag)
+                if (!hasOpenPanel)
                 {
                     SetFirstTap();
                 }
