@@ -420,7 +420,7 @@ namespace ZalviRix
                 dayEight.gameObject.SetActive(false);
                 var day = 7 - Mathf.CeilToInt(GameManager.Instance.GetUnusedTime() / 3f);
 
-                var tmpb = 7 - GameManager.Instance.GetLockedDays();
+                var unlockedDays = 7 - GameManager.Instance.GetLockedDays();
 
                 for (int i = 0; i < dayNormal.childCount; i++)
                 {
@@ -430,7 +430,7 @@ namespace ZalviRix
                     var tmpText = tmpTrans.GetComponentInChildren<Text>();
 
                     //如果在当天
-                    if ((i == day && day != tmpb) || (i == day - 1 && day == tmpb))
+                    if ((i == day && day != unlockedDays) || (i == day - 1 && day == unlockedDays))
                     {
                         tmpImage.sprite = DataManager.Instance.basicConfigure.currentDayIcon;
                         tmpHeadGo.SetActive(true);
@@ -449,7 +449,7 @@ namespace ZalviRix
                         {
                             tmpImage.sprite = DataManager.Instance.basicConfigure.usedDayIcon;
                         }
-                        else if (i >= tmpb)
+                        else if (i >= unlockedDays)
                         {
                             tmpImage.sprite = DataManager.Instance.basicConfigure.lockedDayIcon;
                         }
