@@ -500,30 +500,30 @@ namespace ZalviRix
 
             for (int i = 0; i < oneDayTimes.Length; i++)
             {
-                var tmpT = oneDayTimes[i];
-                var tmpBi = tmpT.Find("Big").GetComponent<Image>();
-                var tmpSi = tmpT.Find("Small").GetComponent<Image>();
+                var dayTime = oneDayTimes[i];
+                var bigImage = dayTime.Find("Big").GetComponent<Image>();
+                var smallImage = dayTime.Find("Small").GetComponent<Image>();
                 if (i == index)
                 {
                     MapManager.Instance.CurrentTime = (TimeType) (2 - i);
-                    tmpT.SetAsLastSibling();
-                    tmpBi.gameObject.SetActive(true);
-                    tmpSi.gameObject.SetActive(false);
-                    TimeAnim(tmpBi, tmpSi);
+                    dayTime.SetAsLastSibling();
+                    bigImage.gameObject.SetActive(true);
+                    smallImage.gameObject.SetActive(false);
+                    TimeAnim(bigImage, smallImage);
                     AudioManager.Instance.SetDayNight((int) MapManager.Instance.CurrentTime + 1);
                 }
                 else
                 {
-                    tmpBi.gameObject.SetActive(false);
-                    tmpSi.gameObject.SetActive(true);
+                    bigImage.gameObject.SetActive(false);
+                    smallImage.gameObject.SetActive(true);
                     //判断是否是早上
                     if (i > index)
                     {
-                        tmpSi.color = new Color(1, 1, 1);
+                        smallImage.color = new Color(1, 1, 1);
                     }
                     else
                     {
-                        tmpSi.color = new Color(0.49803922f, 0.49803922f, 0.49803922f);
+                        smallImage.color = new Color(0.49803922f, 0.49803922f, 0.49803922f);
                     }
                 }
             }
