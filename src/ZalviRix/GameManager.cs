@@ -479,11 +479,11 @@ namespace ZalviRix
         }
 
         /// <summary>
-        /// Reuses the child at index if one exists; otherwise it instantiates o under parent. A new
-        /// object is appended last, so indexes should be requested in ascending order to line up:
-        /// with two children, index 2 creates the third. The result is always activated.
+        /// Reuses the child at index if one exists; otherwise it instantiates prefab under parent.
+        /// A new object is appended last, so indexes should be requested in ascending order to line
+        /// up: with two children, index 2 creates the third. The result is always activated.
         /// </summary>
-        public GameObject GetChild(Transform parent, int index, UnityEngine.Object o)
+        public GameObject GetChild(Transform parent, int index, UnityEngine.Object prefab)
         {
             GameObject go;
             if (index < parent.childCount)
@@ -492,7 +492,7 @@ namespace ZalviRix
             }
             else
             {
-                go =  Instantiate(o, parent, false) as GameObject;
+                go =  Instantiate(prefab, parent, false) as GameObject;
             }
             go.SetActive(true);
             return go;
