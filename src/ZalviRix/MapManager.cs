@@ -139,21 +139,21 @@ namespace ZalviRix
             {
                 foreach (BuildingController tempController in PoolManager.Instance.buildingControllers)
                 {
-                    BuildingSO temp = tempController.building;
-                    if (temp.buildingType == BuildingType.AutoGain)
+                    BuildingSO building = tempController.building;
+                    if (building.buildingType == BuildingType.AutoGain)
                     {
                         tempController.ShowInfo();                      
-                        if (temp.buildingLevel == temp.levelLimit)
+                        if (building.buildingLevel == building.levelLimit)
                         {
-                            tempController.SetCpsText(string.Format("{0}/s(MAX)", Tools.FormatNumberViaChinese(temp.GetCurrentGainPerSecond())));
+                            tempController.SetCpsText(string.Format("{0}/s(MAX)", Tools.FormatNumberViaChinese(building.GetCurrentGainPerSecond())));
                         }
-                        else if (temp.buildingLevel == 0)
+                        else if (building.buildingLevel == 0)
                         {
                             tempController.SetCpsText("");
                         }
                         else
                         {
-                            tempController.SetCpsText(string.Format("{0}/s(Lv.{1})", Tools.FormatNumberViaChinese(temp.GetCurrentGainPerSecond()), temp.buildingLevel));
+                            tempController.SetCpsText(string.Format("{0}/s(Lv.{1})", Tools.FormatNumberViaChinese(building.GetCurrentGainPerSecond()), building.buildingLevel));
                         }
                     }
                     else
