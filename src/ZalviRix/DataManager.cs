@@ -613,7 +613,7 @@ public class DataManager : MonoBehaviour
     {
         var list = achievementList.FindAll(o => o.achievementType == achievementType);
 
-        AchievementSO tmp = null;
+        AchievementSO advancedAchievement = null;
         // The next achievement of a type is the inactive one with the lowest achievementDegree. If
         // all are active, the highest degree is returned instead. For example, degrees 1, 2 and 3
         // with 1 active give 2, and with all active give 3. Ties keep the earlier item, since both
@@ -625,28 +625,28 @@ public class DataManager : MonoBehaviour
             {
                 if (!item.IsActive)
                 {
-                    if (tmp == null)
+                    if (advancedAchievement == null)
                     {
-                        tmp = item;
+                        advancedAchievement = item;
                     }
-                    else if (item.achievementDegree < tmp.achievementDegree)
+                    else if (item.achievementDegree < advancedAchievement.achievementDegree)
                     {
-                        tmp = item;
+                        advancedAchievement = item;
                     }
                 }
             }
             //找到最高的
-            if (tmp == null)
+            if (advancedAchievement == null)
             {
                 foreach (var item in list)
                 {
-                    if (tmp == null)
+                    if (advancedAchievement == null)
                     {
-                        tmp = item;
+                        advancedAchievement = item;
                     }
-                    else if (item.achievementDegree > tmp.achievementDegree)
+                    else if (item.achievementDegree > advancedAchievement.achievementDegree)
                     {
-                        tmp = item;
+                        advancedAchievement = item;
                     }
                 }
             }
@@ -657,7 +657,7 @@ public class DataManager : MonoBehaviour
             Debug.LogError("未找到" + achievementType.ToString() + "类型的成就");
         }
 
-        return tmp;
+        return advancedAchievement;
     }
 
     public int GetAchievementCountByType(AchievementType achievementType)
