@@ -127,8 +127,7 @@ namespace ZalviRix
                 {
                     for (int i = 0; i < DataManager.Instance.randomThingsList.Count; i++)
                     {
-                        RandomThingSO tmp = DataManager.Instance.randomThingsList[i];
-                        SaveRT(tmp);
+                        SaveRT(DataManager.Instance.randomThingsList[i]);
                     }
                 }
 
