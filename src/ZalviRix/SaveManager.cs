@@ -105,9 +105,9 @@ namespace ZalviRix
             List<RandomThingSO> tmpList = new List<RandomThingSO>();
             for (int i = 0; i < inRtKeyList.Count; i++)
             {
-                RandomThingSO tmp = ScriptableObject.CreateInstance<RandomThingSO>();
-                ES3.LoadInto<RandomThingSO>(inRtKeyList[i], tmp, settings);
-                tmpList.Add(tmp);
+                RandomThingSO randomThing = ScriptableObject.CreateInstance<RandomThingSO>();
+                ES3.LoadInto<RandomThingSO>(inRtKeyList[i], randomThing, settings);
+                tmpList.Add(randomThing);
             }
             return tmpList;
         }
@@ -183,8 +183,8 @@ namespace ZalviRix
             //先储存RT
             for (int i = 0; i < DataManager.Instance.randomThingsList.Count; i++)
             {
-                RandomThingSO tmp = DataManager.Instance.randomThingsList[i];
-                ES3.Save<RandomThingSO>(tmp.randomThingKey, tmp, setting);
+                RandomThingSO randomThing = DataManager.Instance.randomThingsList[i];
+                ES3.Save<RandomThingSO>(randomThing.randomThingKey, randomThing, setting);
             }
             ES3.Save<List<CourseSO>>("LevelCourse", DataManager.Instance.courses, setting);
             ES3.Save<List<PeopleSO>>("LevelPeople", DataManager.Instance.peopleList, setting);
