@@ -114,8 +114,7 @@ namespace ZalviRix
         /// <returns></returns>
         public double GetOfflineTime()
         {
-            TimeSpan span = now - last;
-            return span.TotalSeconds;
+            return (now - last).TotalSeconds;
         }
 
         [HideInInspector]
