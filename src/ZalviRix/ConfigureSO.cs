@@ -119,8 +119,7 @@ namespace ZalviRix
             var list = new List<double>();
             foreach (var consume in consumeLightList)
             {
-                double real = AchievementManager.Instance.GetRealData(consume, AchievementEffectType.BuyDayCoinRate);
-                list.Add(real);
+                list.Add(AchievementManager.Instance.GetRealData(consume, AchievementEffectType.BuyDayCoinRate));
             }
             return list;
         }
