@@ -95,8 +95,7 @@ namespace ZalviRix {
 
             // 购买触发任务
             if(product.missionKey != "") {
-                PassString passStr = new PassString(product.missionKey);
-                EventManager.Instance.PostNotification(EVENT_TYPE.MAIN_MISSION_FINISHED, this, passStr);
+                EventManager.Instance.PostNotification(EVENT_TYPE.MAIN_MISSION_FINISHED, this, new PassString(product.missionKey));
             }
         }
     }
