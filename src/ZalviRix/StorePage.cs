@@ -20,12 +20,12 @@ namespace ZalviRix {
         public override void ReloadPage() {
             base.ReloadPage();
 
-            var buildingsList = PoolManager.Instance.buildingController.prodcutList;
+            var productList = PoolManager.Instance.buildingController.prodcutList;
             buyBtn.gameObject.SetActive(false);
             GameManager.Instance.HideAllChildren(goodsContainer);
 
-            for(int i = 0; i < buildingsList.Count; i++) {
-                ProductSO product = buildingsList[i];
+            for(int i = 0; i < productList.Count; i++) {
+                ProductSO product = productList[i];
                 if(product.ProductState == ProductState.NOT_BUY) {
                     GameObject tempProduct = GameManager.Instance.GetChild(goodsContainer, i, productItem);
                     SingleProduct sp = tempProduct.GetComponent<SingleProduct>();
