@@ -14,8 +14,7 @@ namespace ZalviRix
         {
             base.ReloadPopup();
 
-            double value = OfflineManager.Instance.GetOfflineGain();
-            offlineGain.text = Tools.FormatNumberViaChinese(value);
+            offlineGain.text = Tools.FormatNumberViaChinese(OfflineManager.Instance.GetOfflineGain());
             
             adsGainBtn.onClick.RemoveAllListeners();
             adsGainBtn.onClick.AddListener(() =>
