@@ -83,8 +83,8 @@ namespace ZalviRix
                 {
                     EventManager.Instance.PostNotification(EVENT_TYPE.INFO_WITH_NOTHING, this);
 
-                    string str = string.Format("\"#chapNum\": \"{0}\",\"#withTarget\": \"{1}\"", LevelManager.Instance.CurrentLevel, GameManager.Instance.chapTarget.ToNeededString());
-                    string jsonData = "{" + str + "}";
+                    string propStr = string.Format("\"#chapNum\": \"{0}\",\"#withTarget\": \"{1}\"", LevelManager.Instance.CurrentLevel, GameManager.Instance.chapTarget.ToNeededString());
+                    string jsonData = "{" + propStr + "}";
                     TapDB.TrackEvent("#finish_chapter", jsonData);
                 }
                 else
