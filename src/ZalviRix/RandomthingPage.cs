@@ -557,11 +557,11 @@ namespace ZalviRix
             {
                 if (option.productGainKey != "" && option.productGainKey != null)
                 {
-                    var p = DataManager.Instance.GetProductByKey(option.productGainKey);
-                    p.ProductState = ProductState.HAS_BUY;
-                    if(p.isBook)
+                    var gainProduct = DataManager.Instance.GetProductByKey(option.productGainKey);
+                    gainProduct.ProductState = ProductState.HAS_BUY;
+                    if(gainProduct.isBook)
                     {
-                        DataManager.Instance.ActiveCourse(p.productKey);
+                        DataManager.Instance.ActiveCourse(gainProduct.productKey);
                     }
                 }
                 if (option.productActiveKey != "" && option.productActiveKey != null)
