@@ -683,10 +683,10 @@ namespace ZalviRix
             else
             {
                 EventManager.Instance.PostNotification(EVENT_TYPE.USE_MAGIC_ANIM, this, new PassMagic(inMaigc.magicName,false));
-                string str = $"使用了 {inMaigc.magicName}, 但是什么都没有发生。";
-                print(str);
+                string info = $"使用了 {inMaigc.magicName}, 但是什么都没有发生。";
+                print(info);
                 GameManager.Instance.AddMagicUseNum();
-                EventManager.Instance.PostNotification(EVENT_TYPE.INFO_JUST_INFO, this, new PassString(str));
+                EventManager.Instance.PostNotification(EVENT_TYPE.INFO_JUST_INFO, this, new PassString(info));
                 
             }
             EventManager.Instance.PostNotification(EVENT_TYPE.RELOAD_POPUP, this, null);
