@@ -60,14 +60,14 @@ namespace ZalviRix
             GameManager.Instance.TrainingTimes = 0;
             GameManager.Instance.MagicResolveTimes = 0;
             GameManager.Instance.magicActiveList = new List<string>();
-            Dictionary<string, bool> dic = new Dictionary<string, bool>();
+            Dictionary<string, bool> lookDialogueDic = new Dictionary<string, bool>();
             foreach (var item in DialogueManager.masterDatabase.conversations)
             {
                 // Conversation titles are the dictionary keys. Two conversations with the same
                 // title make Dictionary.Add throw, which stops Init before the effects are loaded.
-                dic.Add(item.Title, false);
+                lookDialogueDic.Add(item.Title, false);
             }
-            GameManager.Instance.lookDialogueDic =dic;
+            GameManager.Instance.lookDialogueDic =lookDialogueDic;
             // The totals are rebuilt from the achievements' IsActive flags, which Init does not
             // reset, so unlocked bonuses carry over into the new run.
             LoadAchievementEffect();
