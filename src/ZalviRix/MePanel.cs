@@ -420,7 +420,7 @@ namespace ZalviRix
                 dayEight.gameObject.SetActive(false);
                 var day = 7 - Mathf.CeilToInt(GameManager.Instance.GetUnusedTime() / 3f);
 
-                var tmpb = 7 - GameManager.Instance.GetLockedDays();
+                var unlockedDays = 7 - GameManager.Instance.GetLockedDays();
 
                 for (int i = 0; i < dayNormal.childCount; i++)
                 {
@@ -430,7 +430,7 @@ namespace ZalviRix
                     var tmpText = tmpTrans.GetComponentInChildren<Text>();
 
                     //如果在当天
-                    if ((i == day && day != tmpb) || (i == day - 1 && day == tmpb))
+                    if ((i == day && day != unlockedDays) || (i == day - 1 && day == unlockedDays))
                     {
                         tmpImage.sprite = DataManager.Instance.basicConfigure.currentDayIcon;
                         tmpHeadGo.SetActive(true);
@@ -449,7 +449,7 @@ namespace ZalviRix
                         {
                             tmpImage.sprite = DataManager.Instance.basicConfigure.usedDayIcon;
                         }
-                        else if (i >= tmpb)
+                        else if (i >= unlockedDays)
                         {
                             tmpImage.sprite = DataManager.Instance.basicConfigure.lockedDayIcon;
                         }
@@ -500,30 +500,30 @@ namespace ZalviRix
 
             for (int i = 0; i < oneDayTimes.Length; i++)
             {
-                var tmpT = oneDayTimes[i];
-                var tmpBi = tmpT.Find("Big").GetComponent<Image>();
-                var tmpSi = tmpT.Find("Small").GetComponent<Image>();
+                var dayTime = oneDayTimes[i];
+                var bigImage = dayTime.Find("Big").GetComponent<Image>();
+                var smallImage = dayTime.Find("Small").GetComponent<Image>();
                 if (i == index)
                 {
                     MapManager.Instance.CurrentTime = (TimeType) (2 - i);
-                    tmpT.SetAsLastSibling();
-                    tmpBi.gameObject.SetActive(true);
-                    tmpSi.gameObject.SetActive(false);
-                    TimeAnim(tmpBi, tmpSi);
+                    dayTime.SetAsLastSibling();
+                    bigImage.gameObject.SetActive(true);
+                    smallImage.gameObject.SetActive(false);
+                    TimeAnim(bigImage, smallImage);
                     AudioManager.Instance.SetDayNight((int) MapManager.Instance.CurrentTime + 1);
                 }
                 else
                 {
-                    tmpBi.gameObject.SetActive(false);
-                    tmpSi.gameObject.SetActive(true);
+                    bigImage.gameObject.SetActive(false);
+                    smallImage.gameObject.SetActive(true);
                     //判断是否是早上
                     if (i > index)
                     {
-                        tmpSi.color = new Color(1, 1, 1);
+                        smallImage.color = new Color(1, 1, 1);
                     }
                     else
                     {
-                        tmpSi.color = new Color(0.49803922f, 0.49803922f, 0.49803922f);
+                        smallImage.color = new Color(0.49803922f, 0.49803922f, 0.49803922f);
                     }
                 }
             }

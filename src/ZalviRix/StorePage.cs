@@ -20,12 +20,12 @@ namespace ZalviRix {
         public override void ReloadPage() {
             base.ReloadPage();
 
-            var buildingsList = PoolManager.Instance.buildingController.prodcutList;
+            var productList = PoolManager.Instance.buildingController.prodcutList;
             buyBtn.gameObject.SetActive(false);
             GameManager.Instance.HideAllChildren(goodsContainer);
 
-            for(int i = 0; i < buildingsList.Count; i++) {
-                ProductSO product = buildingsList[i];
+            for(int i = 0; i < productList.Count; i++) {
+                ProductSO product = productList[i];
                 if(product.ProductState == ProductState.NOT_BUY) {
                     GameObject tempProduct = GameManager.Instance.GetChild(goodsContainer, i, productItem);
                     SingleProduct sp = tempProduct.GetComponent<SingleProduct>();
@@ -95,8 +95,7 @@ namespace ZalviRix {
 
             // 购买触发任务
             if(product.missionKey != "") {
-                PassString passStr = new PassString(product.missionKey);
-                EventManager.Instance.PostNotification(EVENT_TYPE.MAIN_MISSION_FINISHED, this, passStr);
+                EventManager.Instance.PostNotification(EVENT_TYPE.MAIN_MISSION_FINISHED, this, new PassString(product.missionKey));
             }
         }
     }
